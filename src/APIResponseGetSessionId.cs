@@ -1,0 +1,49 @@
+using System.Collections.Generic;
+using MiniJSON;
+
+public class APIResponseGetSessionId: APIResponse
+{
+    public string sessionId;
+    private bool checkCallback = false;
+    public Dictionary<string, object> dataJson;
+
+    public APIResponseGetSessionId()
+    {
+    }
+
+    public string getSessionId()
+    {
+        return sessionId;
+    }
+
+    public override bool parseResponse(string json)
+
+    {
+
+        if (!base.parseResponse(json))
+        {
+            // The raw reply is kept when base parsing fails, for callers to inspect.
+            if (!string.IsNullOrEmpty(json))
+            {
+                dataJson = Json.Deserialize(json) as Dictionary<string, object>;
+
+            }
+
+            return false;
+
+        }
+
+        if (isSuccess())
+        {
+            // After a 200 reply responseJson is the inner data; a 426 reply without session_id
+            // makes this throw.
+            sessionId = responseJson["session_id"].ToString();
+        }
+
+        responseJson = null;
+
+        return true;
+
+
+    }
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class Backey : MonoBehaviour {
+
+	/// <summary>
+	/// Does nothing on click.
+	/// </summary>
+	void OnClick () {
+  }
+}

@@ -1,0 +1,30 @@
+/// <summary>
+/// None is 0; inserting a member shifts every later member's number by one.
+/// </summary>
+public enum DialogName{
+	None,
+	MessageBox,
+	UIItemsDialog,
+	UIConfirmUseItem,
+	UICollectionDetail,
+	UIConversation,
+	UIConfirmExchangeItem,
+	UIScreenshot,
+	UILevelUpResult,
+	UIFeverConfirm,
+	UISocialShare,
+	UIReview,
+	UIShop,
+	UITermOfUse,
+	ForceUpdate,
+	UISkipTutorial,
+	UIHelp,
+	UISetting,
+	UINews,
+	UISerialCode,
+	UIConfirmUseFestival,
+	UIConfirmDeleteImage,
+	UIShareAlbum,
+	UIGameplayService,
+	RewardError,
+}

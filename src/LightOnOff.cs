@@ -1,0 +1,38 @@
+using UnityEngine;
+
+public class LightOnOff : MonoBehaviour
+{
+    /// <summary>
+    /// The night light is hidden in both branches, so clearing it lets the controller's next Update
+    /// rebuild the night setup with the new choice.
+    /// </summary>
+    public LightController light;
+
+    public UILabel lbl;
+
+    void OnClick()
+    {
+        if (light.time == TimeOfDay.NIGHT)
+        {
+            if (!light.lightOff)
+            {
+                light.nightLight.SetActive(false);
+                light.lightOff = true; 
+            }
+            else
+            {
+                light.nightLight.SetActive(false);
+                light.lightOff = false; 
+            }
+        }
+
+        // The flag is saved as its ToString text under the same per-room keys that LightController
+        // reads at start.
+        if(Navigator.currentScene == Scene.RoomMain)
+            SingletonMono<GameConfig>.Instance.Save("light_main", light.lightOff.ToString());
+        else if(Navigator.currentScene == Scene.RoomKitchen)
+            SingletonMono<GameConfig>.Instance.Save("light_kitchen", light.lightOff.ToString());
+         else if(Navigator.currentScene == Scene.RoomEntrance)
+            SingletonMono<GameConfig>.Instance.Save("light_entrance", light.lightOff.ToString());
+    }
+}

@@ -1,0 +1,20 @@
+using UnityEngine;
+
+/// <summary>
+/// Moves its object forward at 10 units per second every frame.
+/// </summary>
+public class TestForward : MonoBehaviour
+{
+
+    void Start()
+    {
+
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        // Translate works in local space, so passing transform.forward may turn it twice.
+        transform.Translate(transform.forward * Time.deltaTime * 10.0f);
+    }
+}

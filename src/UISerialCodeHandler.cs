@@ -1,0 +1,77 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+/// <summary>
+/// Serial code dialog switching among input, other-app, complete and error panels.
+/// </summary>
+public class UISerialCodeHandler : GUIBaseDialogHandler {
+	public GameObject serialCode;
+	public GameObject serialCodeOtherApp;
+	public GameObject inputComplete;
+	public GameObject inputError;
+	public News news;
+
+	public override void OnBeginShow (object parameter)
+	{
+		// The parameter must be a dictionary with bool "input" and News "news"; a missing key
+		// throws.
+		Dictionary<string,object> dict = parameter as Dictionary<string,object>;
+		bool isInputnig = (bool)dict ["input"];
+
+		news = (News)dict ["news"];
+
+		if (isInputnig) {
+			serialCode.SetActive (true);
+			serialCodeOtherApp.SetActive (false);
+			inputComplete.SetActive (false);
+			inputError.SetActive (false);
+		} else {
+			serialCode.SetActive (false);
+			serialCodeOtherApp.SetActive (true);
+			inputComplete.SetActive (false);
+			inputError.SetActive (false);
+		}
+	}
+
+	public void CopyCode ()
+	{
+
+	}
+
+	public void ReturnNewsDetail ()
+	{
+		UIManager.Instance.ShowDialog (DialogName.UINews, news);
+		UIManager.Instance.HideDialog (DialogName.UISerialCode);
+	}
+
+	public void ReturnInputCode ()
+	{
+		serialCode.SetActive (true);
+		serialCodeOtherApp.SetActive (false);
+		inputComplete.SetActive (false);
+		inputError.SetActive (false);
+	}
+
+	public void VerifyCode ()
+	{
+		// Verification always fails here, so the error panel is always shown.
+		bool verified = false;
+
+		if (verified) {
+			serialCode.SetActive (false);
+			serialCodeOtherApp.SetActive (false);
+			inputComplete.SetActive (true);
+			inputError.SetActive (false);
+		} else {
+			serialCode.SetActive (true);
+			serialCodeOtherApp.SetActive (false);
+			inputComplete.SetActive (false);
+			inputError.SetActive (true);
+		}
+	}
+
+	public void Hide ()
+	{
+		UIManager.Instance.HideDialog (DialogName.UISerialCode);
+	}
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+/// <summary>
+/// NONE is the only member, and its value is 0.
+/// </summary>
+public enum UnitTypeEnum{ NONE }
