@@ -75,7 +75,7 @@ public class AdColonyManager : SingletonMono<AdColonyManager> {
 			Logger.w("V4VC FAILED!");
 		}
 
-		HitBuilder<EventHitBuilder> hitBuilder = new EventHitBuilder()
+		EventHitBuilder hitBuilder = new EventHitBuilder()
 			.SetEventCategory("View Video Ads")
 				.SetEventAction("ad_" + zoneID)
 				.SetEventLabel(GameConfig.Instance.viewVadTimes.ToString())

@@ -1,10 +1,5 @@
 using System.Collections.Generic;
 
-public interface GotTableName
-{
-    string GetTableName();
-}
-
 public delegate void CRUDOnChange(object value);
 
 /// <summary>

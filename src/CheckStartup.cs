@@ -364,7 +364,7 @@ public class CheckStartup : MonoBehaviour {
 			Dictionary<string, object> dict = pair as Dictionary<string, object>;
 			FeatureType type = Parser.ParseEnum<FeatureType> (Parser.GetString (dict, "feature_type", string.Empty));
 			switch (type) {
-			case FeatureType.MESSAGE:
+			case FeatureType.APP_REVIEW:
 				// Once the player has reviewed, the server switch no longer changes the review
 				// prompt.
 				if (!SingletonMono<GameConfig>.Instance.isReviewed) {

@@ -126,7 +126,7 @@ public class ContentSyncManagerv2 : MonoBehaviour
 
 						if (resourceOld != null && resourceOld.checksum.Equals (resource.checksum) && resourceOld.isDownloaded) {
 						} else {
-							if (resource.action == ResourceAction.UPDATE) {
+							if (resource.action == ResourceAction.INSERT) {
 								if (resource.resourceFile.Count > 0) {
 									string fileName = resource.GetFileName();
 									// An updated resource keeps the file name it already has, so

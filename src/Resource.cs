@@ -55,7 +55,7 @@ public class Resource : JsonSerializer,JsonDeserializer
 	}
 
 	/// <summary>
-	/// Only UPDATE entries carry files. The first resource_file gives url and checksum, and any
+	/// Only INSERT entries carry files. The first resource_file gives url and checksum, and any
 	/// error is only logged, which leaves the fields partly set.
 	/// </summary>
 	public void ParseFromAPI(Dictionary<string, object> dict){
@@ -63,7 +63,7 @@ public class Resource : JsonSerializer,JsonDeserializer
 			if (dict != null) {
 				this.id =  Parser.GetLong (dict, "id");
 				this.action =  Parser.ParseEnum<ResourceAction> (Parser.GetString (dict, "action"));
-				if (this.action == ResourceAction.UPDATE) {
+				if (this.action == ResourceAction.INSERT) {
 					this.resourceFile = ResourceFile.GetAllResourceFileFromList (Parser.GetListDict (dict, "resource_file"));
 					this.url = this.resourceFile [0].url;
 					this.checksum = this.resourceFile [0].checksum;
