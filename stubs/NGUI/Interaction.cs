@@ -75,6 +75,9 @@ public class UICamera : MonoBehaviour
 {
     /// <summary>The object under the touch; nothing is raycast, so only a test sets it.</summary>
     public static GameObject hoveredObject { get; set; }
+
+    /// <summary>The last hit of a touch; nothing is raycast, so it stays empty.</summary>
+    public static RaycastHit lastHit;
 }
 
 public class UIDrawCall : MonoBehaviour
