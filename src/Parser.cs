@@ -66,6 +66,12 @@ public static class Parser
         return defaultValue;
     }
 
+    public static float GetFloat(Dictionary<string, object> dict, string key)
+    {
+        double d;
+        return double.TryParse(GetString(dict, key), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out d) ? (float)d : 0f;
+    }
+
     public static string GetString(Dictionary<string, object> dict, string key, string defaultValue = null)
     {
         object value = Get(dict, key);

@@ -35,14 +35,14 @@ public class SqliteCommands : MonoBehaviour
     /// <summary>
     /// Created on the first SqlDB call and then shared by every table.
     /// </summary>
-    static private SqliteDatabase sqlDBInsert;
-    static private SqliteDatabase sqlDBReplace;
+    static private SqliteDatabaseEncrypted sqlDBInsert;
+    static private SqliteDatabaseEncrypted sqlDBReplace;
 
-    public static SqliteDatabase SqlDB()
+    public static SqliteDatabaseEncrypted SqlDB()
     {
         if (sqlDBInsert == null)
         {
-            sqlDBInsert = new SqliteDatabase("database");
+            sqlDBInsert = new SqliteDatabaseEncrypted("database");
         }
         return sqlDBInsert;
     }

@@ -256,8 +256,9 @@ public class SqliteDatabaseEncrypted
     {
         IntPtr stmHandle;
         // Only the first statement is compiled. The tail is not collected, so any SQL after it is
-        // ignored.
-        if (_sqlite3_prepare_v2(_connection, query, query.Length, out stmHandle, IntPtr.Zero) != 0)
+        // ignored. The length -1 reads the marshalled UTF-8 text up to its end; query.Length counts
+        // chars, fewer than the bytes of non-ASCII text, and cut such SQL short.
+        if (_sqlite3_prepare_v2(_connection, query, -1, out stmHandle, IntPtr.Zero) != 0)
         {
             IntPtr errMsg = _sqlite3_errmsg(this._connection);
             throw new SqliteException(Marshal.PtrToStringAnsi(errMsg));

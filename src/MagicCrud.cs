@@ -1,0 +1,6 @@
+/// <summary>
+/// Storage access for Magic records.
+/// </summary>
+public class MagicCrud : CRUD<Magic>
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Storage access for News records.
+/// </summary>
+public class NewsCrud : CRUD<News>
+{
+}

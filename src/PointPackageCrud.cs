@@ -1,0 +1,6 @@
+/// <summary>
+/// Storage access for PointPackage records.
+/// </summary>
+public class PointPackageCrud : CRUD<PointPackage>
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Storage access for RoomCounter records; every write also queues a UserDataChange.
+/// </summary>
+public class RoomCounterCrud : UserBaseCrud<RoomCounter>
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Storage access for SerialCodeReward records.
+/// </summary>
+public class SerialCodeRewardCrud : CRUD<SerialCodeReward>
+{
+}

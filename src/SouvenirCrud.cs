@@ -1,0 +1,6 @@
+/// <summary>
+/// Storage access for Souvenir records.
+/// </summary>
+public class SouvenirCrud : CRUD<Souvenir>
+{
+}

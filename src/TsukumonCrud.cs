@@ -1,0 +1,6 @@
+/// <summary>
+/// Storage access for Tsukumon records.
+/// </summary>
+public class TsukumonCrud : CRUD<Tsukumon>
+{
+}

@@ -1,0 +1,55 @@
+using System.Collections.Generic;
+
+/// <summary>
+/// The player's item, by the item's Id, with the uses left.
+/// </summary>
+public class UserItem : UserModel
+{
+    public UserItem()
+    {
+    }
+
+    public UserItem(Dictionary<string, object> dict)
+    {
+        ParseObject(dict);
+    }
+
+    public int Id { get; set; }
+    public int RemainUseTimes { get; set; }
+
+    public void ParseObject(Dictionary<string, object> dict)
+    {
+        Id = Parser.GetInt(dict, "id");
+        RemainUseTimes = Parser.GetInt(dict, "remain_use_times");
+    }
+
+    public Dictionary<string, object> ToDict()
+    {
+        return new Dictionary<string, object>()
+        {
+            {"id", Id},
+            {"remain_use_times", RemainUseTimes},
+        };
+    }
+
+    public long GetId()
+    {
+        return Id;
+    }
+
+    public string Serialize()
+    {
+        return MiniJSON.Json.Serialize(ToDict());
+    }
+
+    /// <summary>
+    /// A null string leaves the object unchanged.
+    /// </summary>
+    public void Deserialize(string json)
+    {
+        if (json != null)
+        {
+            ParseObject(MiniJSON.Json.Deserialize(json) as Dictionary<string, object>);
+        }
+    }
+}

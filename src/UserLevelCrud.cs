@@ -1,0 +1,6 @@
+/// <summary>
+/// Storage access for PlayerLevel records.
+/// </summary>
+public class UserLevelCrud : CRUD<PlayerLevel>
+{
+}

@@ -1,0 +1,52 @@
+using System.Collections.Generic;
+
+/// <summary>
+/// A souvenir the player has unlocked, by the souvenir's Id.
+/// </summary>
+public class UserSouvenir : UserModel
+{
+    public UserSouvenir()
+    {
+    }
+
+    public UserSouvenir(Dictionary<string, object> dict)
+    {
+        ParseObject(dict);
+    }
+
+    public int Id { get; set; }
+
+    public void ParseObject(Dictionary<string, object> dict)
+    {
+        Id = Parser.GetInt(dict, "id");
+    }
+
+    public Dictionary<string, object> ToDict()
+    {
+        return new Dictionary<string, object>()
+        {
+            {"id", Id},
+        };
+    }
+
+    public long GetId()
+    {
+        return Id;
+    }
+
+    public string Serialize()
+    {
+        return MiniJSON.Json.Serialize(ToDict());
+    }
+
+    /// <summary>
+    /// A null string leaves the object unchanged.
+    /// </summary>
+    public void Deserialize(string json)
+    {
+        if (json != null)
+        {
+            ParseObject(MiniJSON.Json.Deserialize(json) as Dictionary<string, object>);
+        }
+    }
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Storage access for UserTsukumon records; every write also queues a UserDataChange.
+/// </summary>
+public class UserTsukumonCrud : UserBaseCrud<UserTsukumon>
+{
+}
