@@ -65,4 +65,12 @@ public static class Navigator
     {
         parameters[key] = value;
     }
+
+    /// <summary>
+    /// Posts the player's points to the leaderboard.
+    /// </summary>
+    public static void ReportRanking()
+    {
+        RankingManager.reportScore(UserInfoService.GetUserInfo().Point);
+    }
 }
