@@ -75,5 +75,9 @@ public static class Sandbox
         {
             ExceptionDispatchInfo.Capture(e.InnerException).Throw();
         }
+        finally
+        {
+            tests.GetType("Play").GetMethod("Cleanup").Invoke(null, null);
+        }
     }
 }
