@@ -165,8 +165,6 @@ public class MasterDataService
 	public static void StoreData(MasterTypeEnum type, ActionTypeEnum action, Dictionary<string, object> data)
 	{
 		Logger.d(string.Format("StoreData: {0}, {1}, {2}", type, action, Json.Serialize(data)));
-		// UPDATE actions are dropped before reaching storage.
-		if (action == ActionTypeEnum.UPDATE) return;
 		switch (type) {
 			case MasterTypeEnum.Item:
 				StorageManager.DoAction<Item>(action, data);
