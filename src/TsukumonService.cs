@@ -43,7 +43,7 @@ public static class TsukumonService
 
     public static UserTsukumon GetUserTsukumon(int id)
     {
-        throw new NotImplementedException();
+        return CRUDFactory.GetCRUDByType<UserTsukumonCrud>().FindById(id);
     }
 
     public static void InsertNewAlbumItem(AlbumItem item)

@@ -6,6 +6,11 @@ using System.Collections.Generic;
 
 public static class UserInfoService
 {
+    static UserInfoCrud Crud()
+    {
+        return CRUDFactory.GetCRUDByType<UserInfoCrud>();
+    }
+
     public static void CachePoint(int point)
     {
         throw new NotImplementedException();
@@ -28,17 +33,19 @@ public static class UserInfoService
 
     public static int GetCurrentPoint()
     {
-        throw new NotImplementedException();
+        UserInfo u = GetUserInfo();
+        return u == null ? 0 : u.Point;
     }
 
     public static string GetCurrentVersionGift()
     {
-        throw new NotImplementedException();
+        return StorageHelper.GetVersionServerData().ToString();
     }
 
     public static string GetIdString()
     {
-        throw new NotImplementedException();
+        UserInfo u = GetUserInfo();
+        return u == null || u.UserID == null ? string.Empty : u.UserID;
     }
 
     public static DateTime GetLastTimeBuyFestival()
@@ -68,7 +75,7 @@ public static class UserInfoService
 
     public static UserInfo GetUserInfo()
     {
-        throw new NotImplementedException();
+        return Crud().FindById(1);
     }
 
     public static LevelUpResult LevelUp()
@@ -83,12 +90,12 @@ public static class UserInfoService
 
     public static void SaveCurrentVersionGift(string version)
     {
-        throw new NotImplementedException();
+        StorageHelper.StoreVersionServerData(long.Parse(version));
     }
 
     public static void SaveUserInfo(UserInfo userInfo, bool record = true)
     {
-        throw new NotImplementedException();
+        Crud().Insert(userInfo, record);
     }
 
     public static void SetLastBuyFestival(DateTime time)
