@@ -3,7 +3,7 @@ using System.Collections.Generic;
 /// <summary>
 /// Magic master data: EffectTime in minutes, GenSouvenirNum souvenirs made at once, and the factors
 /// on points, creature size and speed (0 means no change). TskumonSizeFactor keeps its spelling;
-/// its key is "tsukumon_size_factor".
+/// its key is "tsukumon_size_factor". SubType is the tier of magic card that draws it.
 /// </summary>
 public class Magic : JsonSerializer, JsonDeserializer
 {
@@ -17,6 +17,7 @@ public class Magic : JsonSerializer, JsonDeserializer
     }
 
     public int Id { get; set; }
+    public SubItemType SubType { get; set; }
     public string Description { get; set; }
     public int EffectTime { get; set; }
     public int GenSouvenirNum { get; set; }
@@ -27,6 +28,7 @@ public class Magic : JsonSerializer, JsonDeserializer
     public void ParseObject(Dictionary<string, object> dict)
     {
         Id = Parser.GetInt(dict, "id");
+        SubType = Parser.ParseEnum<SubItemType>(Parser.GetString(dict, "sub_type"));
         Description = Parser.GetString(dict, "description");
         EffectTime = Parser.GetInt(dict, "effect_time");
         GenSouvenirNum = Parser.GetInt(dict, "gen_souvenir_num");
@@ -40,6 +42,7 @@ public class Magic : JsonSerializer, JsonDeserializer
         return new Dictionary<string, object>()
         {
             {"id", Id},
+            {"sub_type", SubType},
             {"description", Description},
             {"effect_time", EffectTime},
             {"gen_souvenir_num", GenSouvenirNum},

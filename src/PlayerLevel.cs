@@ -1,7 +1,8 @@
 using System.Collections.Generic;
 
 /// <summary>
-/// Level master data: Id is the level and LvupPoint the points needed to reach it.
+/// Level master data: Id is the level, LvupPoint the points needed to reach it and MaxTsukumonNum how
+/// many creatures a room holds at once at this level.
 /// </summary>
 public class PlayerLevel : JsonSerializer, JsonDeserializer
 {
@@ -16,11 +17,13 @@ public class PlayerLevel : JsonSerializer, JsonDeserializer
 
     public int Id { get; set; }
     public int LvupPoint { get; set; }
+    public int MaxTsukumonNum { get; set; }
 
     public void ParseObject(Dictionary<string, object> dict)
     {
         Id = Parser.GetInt(dict, "id");
         LvupPoint = Parser.GetInt(dict, "lvup_point");
+        MaxTsukumonNum = Parser.GetInt(dict, "max_tsukumon_num");
     }
 
     public Dictionary<string, object> ToDict()
@@ -29,6 +32,7 @@ public class PlayerLevel : JsonSerializer, JsonDeserializer
         {
             {"id", Id},
             {"lvup_point", LvupPoint},
+            {"max_tsukumon_num", MaxTsukumonNum},
         };
     }
 

@@ -1,7 +1,8 @@
 using System.Collections.Generic;
 
 /// <summary>
-/// Point package sold in the shop: PackageId is the store product id, PointNumber the points it gives.
+/// Point package sold in the shop: PackageId is the store product id, PointNumber the points it gives,
+/// Type the store's platform.
 /// </summary>
 public class PointPackage : JsonSerializer, JsonDeserializer
 {
@@ -19,6 +20,7 @@ public class PointPackage : JsonSerializer, JsonDeserializer
     public string PackageName { get; set; }
     public int PointNumber { get; set; }
     public int Price { get; set; }
+    public PointPackageType Type { get; set; }
 
     public void ParseObject(Dictionary<string, object> dict)
     {
@@ -27,6 +29,7 @@ public class PointPackage : JsonSerializer, JsonDeserializer
         PackageName = Parser.GetString(dict, "package_name");
         PointNumber = Parser.GetInt(dict, "point_number");
         Price = Parser.GetInt(dict, "price");
+        Type = Parser.ParseEnum<PointPackageType>(Parser.GetString(dict, "type"));
     }
 
     public Dictionary<string, object> ToDict()
@@ -38,6 +41,7 @@ public class PointPackage : JsonSerializer, JsonDeserializer
             {"package_name", PackageName},
             {"point_number", PointNumber},
             {"price", Price},
+            {"type", Type},
         };
     }
 

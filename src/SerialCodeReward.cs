@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 
 /// <summary>
-/// Serial code reward master data.
+/// Serial code reward master data: the item ItemId, ItemNum of it, that a serial code gives.
 /// </summary>
 public class SerialCodeReward : JsonSerializer, JsonDeserializer
 {
@@ -15,10 +15,14 @@ public class SerialCodeReward : JsonSerializer, JsonDeserializer
     }
 
     public int Id { get; set; }
+    public int ItemId { get; set; }
+    public int ItemNum { get; set; }
 
     public void ParseObject(Dictionary<string, object> dict)
     {
         Id = Parser.GetInt(dict, "id");
+        ItemId = Parser.GetInt(dict, "item_id");
+        ItemNum = Parser.GetInt(dict, "item_num");
     }
 
     public Dictionary<string, object> ToDict()
@@ -26,6 +30,8 @@ public class SerialCodeReward : JsonSerializer, JsonDeserializer
         return new Dictionary<string, object>()
         {
             {"id", Id},
+            {"item_id", ItemId},
+            {"item_num", ItemNum},
         };
     }
 

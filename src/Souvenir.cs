@@ -1,7 +1,8 @@
 using System.Collections.Generic;
 
 /// <summary>
-/// Souvenir master data: ConditionNum is how many catches of its creature unlock it.
+/// Souvenir master data: ConditionNum is how many catches of its creature unlock it; it spawns in
+/// room Room.
 /// </summary>
 public class Souvenir : JsonSerializer, JsonDeserializer
 {
@@ -18,6 +19,7 @@ public class Souvenir : JsonSerializer, JsonDeserializer
     public string Name { get; set; }
     public int ConditionNum { get; set; }
     public int ResourceId { get; set; }
+    public RoomType Room { get; set; }
 
     public void ParseObject(Dictionary<string, object> dict)
     {
@@ -25,6 +27,7 @@ public class Souvenir : JsonSerializer, JsonDeserializer
         Name = Parser.GetString(dict, "name");
         ConditionNum = Parser.GetInt(dict, "condition_num");
         ResourceId = Parser.GetInt(dict, "resource_id");
+        Room = Parser.ParseEnum<RoomType>(Parser.GetString(dict, "room"));
     }
 
     public Dictionary<string, object> ToDict()
@@ -35,6 +38,7 @@ public class Souvenir : JsonSerializer, JsonDeserializer
             {"name", Name},
             {"condition_num", ConditionNum},
             {"resource_id", ResourceId},
+            {"room", Room},
         };
     }
 

@@ -2,7 +2,8 @@ using System.Collections.Generic;
 
 /// <summary>
 /// Creature master data. Catching it gives Point; catching it often enough unlocks the souvenir
-/// UnlockSouvenirId. The property keeps its spelling Desciption; its key is "description".
+/// UnlockSouvenirId. It is met from player level Level on, in room Room. The property keeps its
+/// spelling Desciption; its key is "description".
 /// </summary>
 public class Tsukumon : JsonSerializer, JsonDeserializer
 {
@@ -21,6 +22,8 @@ public class Tsukumon : JsonSerializer, JsonDeserializer
     public int Point { get; set; }
     public int ResourceId { get; set; }
     public int UnlockSouvenirId { get; set; }
+    public int Level { get; set; }
+    public RoomType Room { get; set; }
 
     public void ParseObject(Dictionary<string, object> dict)
     {
@@ -30,6 +33,8 @@ public class Tsukumon : JsonSerializer, JsonDeserializer
         Point = Parser.GetInt(dict, "point");
         ResourceId = Parser.GetInt(dict, "resource_id");
         UnlockSouvenirId = Parser.GetInt(dict, "unlock_souvenir_id");
+        Level = Parser.GetInt(dict, "level");
+        Room = Parser.ParseEnum<RoomType>(Parser.GetString(dict, "room"));
     }
 
     public Dictionary<string, object> ToDict()
@@ -42,6 +47,8 @@ public class Tsukumon : JsonSerializer, JsonDeserializer
             {"point", Point},
             {"resource_id", ResourceId},
             {"unlock_souvenir_id", UnlockSouvenirId},
+            {"level", Level},
+            {"room", Room},
         };
     }
 

@@ -1,7 +1,8 @@
 using System.Collections.Generic;
 
 /// <summary>
-/// The player's item, by the item's Id, with the uses left.
+/// The player's item, by the item's Id, with the uses left today and the time (Java timestamp) of its
+/// last use.
 /// </summary>
 public class UserItem : UserModel
 {
@@ -16,11 +17,13 @@ public class UserItem : UserModel
 
     public int Id { get; set; }
     public int RemainUseTimes { get; set; }
+    public long LastUseTime { get; set; }
 
     public void ParseObject(Dictionary<string, object> dict)
     {
         Id = Parser.GetInt(dict, "id");
         RemainUseTimes = Parser.GetInt(dict, "remain_use_times");
+        LastUseTime = Parser.GetLong(dict, "last_use_time");
     }
 
     public Dictionary<string, object> ToDict()
@@ -29,6 +32,7 @@ public class UserItem : UserModel
         {
             {"id", Id},
             {"remain_use_times", RemainUseTimes},
+            {"last_use_time", LastUseTime},
         };
     }
 
