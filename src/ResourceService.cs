@@ -1,13 +1,13 @@
-// SKELETON
-using UnityEngine;
-using System;
-using System.Collections;
-using System.Collections.Generic;
-
+/// <summary>
+/// Content files downloaded by the content sync (RESOURCE rows).
+/// </summary>
 public static class ResourceService
 {
-    public static string GetResourceLink(long resourceId, bool flag)
+    /// <summary>
+    /// The local path of the resource's downloaded file (see Resource.GetLocalLinkOfResource).
+    /// </summary>
+    public static string GetResourceLink(long resourceId, bool ignoreIfMissing)
     {
-        throw new NotImplementedException();
+        return Resource.GetLocalLinkOfResource(resourceId.ToString(), ignoreIfMissing);
     }
 }
