@@ -213,10 +213,10 @@ public class ContentSyncManagerv2 : MonoBehaviour
 			if (errorList.Count > 0) {
 				// Wait until no error
 				bool pause = true;
-				// pause never becomes false, so after any download error this coroutine stays here
-				// and the lines below are never reached.
+				// The pause lasts a second; then the failed files are queued again.
 				while (pause) {
 					yield return new WaitForSeconds(1);
+					pause = false;
 				}
 				// Get to work !!
 				while (errorList.Count > 0) {

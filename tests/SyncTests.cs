@@ -25,25 +25,28 @@ public class SyncTests
 
             Assert.Equal(new[] { "{\"segment_key\":0}", "{\"segment_key\":50}" },
                 server.Requests.Where(r => r.Path == "/api/data/sync_master_data").Select(r => r.Body));
-            Assert.Equal(7, CRUDFactory.GetCRUDByModel<Tsukumon>().Count());
+            Func<string, int> rowsOf = type => server.Data["master_data"].AsArray().Count(r => (string)r["type"] == type);
+            Assert.Equal(rowsOf("Tsukumon"), CRUDFactory.GetCRUDByModel<Tsukumon>().Count());
+            Assert.Equal(rowsOf("PlayerLevel"), CRUDFactory.GetCRUDByModel<PlayerLevel>().Count());
+            Assert.Equal(rowsOf("Item"), CRUDFactory.GetCRUDByModel<Item>().Count());
+            Assert.Equal(rowsOf("BannerItem"), CRUDFactory.GetCRUDByModel<BannerItem>().Count());
+            Assert.Equal(rowsOf("PointPackage"), CRUDFactory.GetCRUDByModel<PointPackage>().Count());
             Assert.Equal("かがみ", CRUDFactory.GetCRUDByModel<Tsukumon>().FindById(40).Name);
-            Assert.Equal(40, CRUDFactory.GetCRUDByModel<PlayerLevel>().Count());
-            Assert.Equal(6, CRUDFactory.GetCRUDByModel<Item>().Count());
-            Assert.Equal(2, CRUDFactory.GetCRUDByModel<BannerItem>().Count());
-            Assert.Equal(5, CRUDFactory.GetCRUDByModel<PointPackage>().Count());
             Assert.Empty(EnginePlayer.Exceptions);
 
             Sandbox.Restart(() =>
             {
                 GameServer again = StartupTests.ServerKnowingTheStoredUser();
                 again.Data["master_data"].AsArray().Add(JsonNode.Parse("{\"type\":\"Item\",\"action\":\"DELETE\",\"id\":6}"));
+                int total = again.Data["master_data"].AsArray().Count;
+                int items = CRUDFactory.GetCRUDByModel<Item>().Count();
                 Play.Launch();
-                Play.Until(() => StartupTests.Loaded() && StorageManager.GetDataVersion() == 79);
+                Play.Until(() => StartupTests.Loaded() && StorageManager.GetDataVersion() == total);
 
                 GameServer.Request fetch = Assert.Single(again.Requests, r => r.Path == "/api/data/sync_master_data");
-                Assert.Equal("{\"segment_key\":78}", fetch.Body);
+                Assert.Equal("{\"segment_key\":" + (total - 1) + "}", fetch.Body);
                 Assert.Null(CRUDFactory.GetCRUDByModel<Item>().FindById(6));
-                Assert.Equal(5, CRUDFactory.GetCRUDByModel<Item>().Count());
+                Assert.Equal(items - 1, CRUDFactory.GetCRUDByModel<Item>().Count());
                 Assert.Empty(EnginePlayer.Exceptions);
             });
         });
