@@ -191,10 +191,11 @@ public class ContentSyncManagerv2 : MonoBehaviour
 				Logger.d ("Response not success");
 				error = true;
 			}
-			// Once error is set nothing clears it, so the coroutine waits here for good.
+			// After an error the same page is asked for again a second later.
 			while (error) {
 				Logger.d ("Wait in content sync manager");
 				yield return new WaitForSeconds (1);
+				error = false;
 			}
 		}
 	}

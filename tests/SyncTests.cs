@@ -140,8 +140,11 @@ public class SyncTests
         Sandbox.Run(() =>
         {
             GameServer server = Play.StartServer();
-            server.Data["resources"].AsArray().Add(JsonNode.Parse("{\"id\":3,\"action\":\"INSERT\",\"type\":\"IMAGE\",\"file\":\"missing.png\"}"));
+            server.Data["resources"].AsArray().Add(JsonNode.Parse("{\"id\":3,\"action\":\"INSERT\",\"type\":\"IMAGE\"}"));
             Play.Launch();
+            // A page the game cannot apply (a row without its file) is asked for again.
+            Play.Until(() => EnginePlayer.Log.Any(l => l.Contains("No resource link id=3")));
+            server.Data["resources"][2]["file"] = "missing.png";
             ResourceCrud crud = CRUDFactory.GetCRUDByType<ResourceCrud>();
             Play.Until(() => crud.FindById("1") != null && crud.FindById("1").isDownloaded && crud.FindById("2").isDownloaded);
 
