@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using UnityEngine;
 
 /// <summary>
@@ -21,6 +22,48 @@ public static class Play
     {
         Scenes.Register();
         EnginePlayer.LoadFirstScene(Scene.Loading.ToString());
+    }
+
+    /// <summary>CheckStartup.StartLoadGame has run: the game is let in.</summary>
+    public static bool Loaded()
+    {
+        return CheckStartup.instance != null && CheckStartup.instance.timeManager.activeSelf;
+    }
+
+    /// <summary>
+    /// A first start against the server stand-in, run until its syncs are done: master data
+    /// stored, player data uploaded, content downloaded, push token sent.
+    /// </summary>
+    public static void FirstStart()
+    {
+        GameServer server = StartServer();
+        Launch();
+        Until(() => Loaded() && server.Tokens.Count > 0 && server.AppData.Count > 0
+            && StorageManager.GetDataVersion() > 0 && StorageHelper.GetLastPublishId() > 0);
+    }
+
+    /// <summary>
+    /// A returning player: this device's data after a finished first start (made once per test
+    /// run, then copied), the server stand-in knowing the stored user, the program launched and
+    /// let in.
+    /// </summary>
+    public static GameServer Returning()
+    {
+        Sandbox.CopyFirstStart();
+        GameServer server = ServerKnowingTheStoredUser();
+        Launch();
+        Until(Loaded);
+        return server;
+    }
+
+    /// <summary>A restart: the server stand-in starts anew, knowing the user stored on this device
+    /// as the real server keeps it.</summary>
+    public static GameServer ServerKnowingTheStoredUser()
+    {
+        GameServer server = StartServer();
+        string id = UserDataManager.instance.GetUserID();
+        server.Users[id] = new GameServer.User { UserId = id, DeviceId = UserDataManager.instance.GetAndroidId() };
+        return server;
     }
 
     /// <summary>Runs frames until the condition holds, failing after maxFrames.</summary>

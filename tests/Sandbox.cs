@@ -32,7 +32,10 @@ public static class Sandbox
 
     public static void Run(Action body)
     {
-        string data = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+        // In memory where the machine has it: the database syncs every write to disk, which costs
+        // a second a row on some disks.
+        string root = Directory.Exists("/dev/shm") ? "/dev/shm" : Path.GetTempPath();
+        string data = Path.Combine(root, "game-test-" + Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(data);
         Environment.SetEnvironmentVariable("GAME_DATA", data);
         try
@@ -44,6 +47,40 @@ public static class Sandbox
             Environment.SetEnvironmentVariable("GAME_DATA", null);
             Environment.SetEnvironmentVariable("GAME_SERVER", null);
             try { Directory.Delete(data, true); } catch (IOException) { }
+        }
+    }
+
+    /// <summary>
+    /// Fills this run's GAME_DATA with the data of a finished first start (Play.FirstStart), made
+    /// once per test process in a program of its own.
+    /// </summary>
+    public static void CopyFirstStart()
+    {
+        string cache = Path.Combine(Directory.Exists("/dev/shm") ? "/dev/shm" : Path.GetTempPath(), "game-first-start-" + Environment.ProcessId);
+        string data = Environment.GetEnvironmentVariable("GAME_DATA");
+        if (!Directory.Exists(cache))
+        {
+            string server = Environment.GetEnvironmentVariable("GAME_SERVER");
+            Directory.CreateDirectory(cache + ".tmp");
+            Environment.SetEnvironmentVariable("GAME_DATA", cache + ".tmp");
+            try
+            {
+                Action make = Play.FirstStart;
+                RunIn(cache + ".tmp", make.Method);
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("GAME_DATA", data);
+                Environment.SetEnvironmentVariable("GAME_SERVER", server);
+            }
+            Directory.Move(cache + ".tmp", cache);
+            AppDomain.CurrentDomain.ProcessExit += (s, e) => Directory.Delete(cache, true);
+        }
+        foreach (string file in Directory.GetFiles(cache, "*", SearchOption.AllDirectories))
+        {
+            string target = Path.Combine(data, Path.GetRelativePath(cache, file));
+            Directory.CreateDirectory(Path.GetDirectoryName(target));
+            File.Copy(file, target, true);
         }
     }
 

@@ -5,25 +5,9 @@ using Xunit;
 /// <summary>The first start (issue 4): check-startup, registration, session, seed rows, push token.</summary>
 public class StartupTests
 {
-    /// <summary>CheckStartup.StartLoadGame has run: the game is let in.</summary>
-    internal static bool Loaded()
-    {
-        return CheckStartup.instance != null && CheckStartup.instance.timeManager.activeSelf;
-    }
-
     internal static string[] Paths()
     {
         return Play.Server.Requests.Select(r => r.Path).ToArray();
-    }
-
-    /// <summary>A restart: the server stand-in starts anew, knowing the user stored on this device
-    /// as the real server keeps it.</summary>
-    internal static GameServer ServerKnowingTheStoredUser()
-    {
-        GameServer server = Play.StartServer();
-        string id = UserDataManager.instance.GetUserID();
-        server.Users[id] = new GameServer.User { UserId = id, DeviceId = UserDataManager.instance.GetAndroidId() };
-        return server;
     }
 
     [Fact]
@@ -33,7 +17,7 @@ public class StartupTests
         {
             GameServer server = Play.StartServer();
             Play.Launch();
-            Play.Until(() => Loaded() && server.Tokens.Count > 0);
+            Play.Until(() => Play.Loaded() && server.Tokens.Count > 0);
 
             GameServer.User user = Assert.Single(server.Users.Values);
             Assert.Equal(user.UserId, UserDataManager.instance.GetUserID());
@@ -57,11 +41,11 @@ public class StartupTests
 
             Sandbox.Restart(() =>
             {
-                GameServer again = ServerKnowingTheStoredUser();
+                GameServer again = Play.ServerKnowingTheStoredUser();
                 string userId = again.Users.Keys.Single();
                 again.Data["check_startup"]["review_move_room"] = 9;
                 Play.Launch();
-                Play.Until(Loaded);
+                Play.Until(Play.Loaded);
 
                 Assert.DoesNotContain("/api/user/getuserid", Paths());
                 GameServer.Request session = Assert.Single(again.Requests, r => r.Path == "/api/system/getsession");
@@ -80,7 +64,7 @@ public class StartupTests
         Sandbox.Run(() =>
         {
             Play.Launch();
-            Play.Until(Loaded);
+            Play.Until(Play.Loaded);
 
             Assert.Equal(string.Empty, APIHelper.currentSession);
             Assert.False(GameConfig.IsRegistered());
@@ -93,7 +77,7 @@ public class StartupTests
             {
                 GameServer server = Play.StartServer();
                 Play.Launch();
-                Play.Until(() => Loaded() && APIHelper.currentSession != string.Empty);
+                Play.Until(() => Play.Loaded() && APIHelper.currentSession != string.Empty);
 
                 GameServer.User user = Assert.Single(server.Users.Values);
                 Assert.Equal(UserDataManager.instance.GetAndroidId(), user.DeviceId);

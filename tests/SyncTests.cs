@@ -21,7 +21,7 @@ public class SyncTests
             GameServer server = Play.StartServer();
             int rows = server.Data["master_data"].AsArray().Count;
             Play.Launch();
-            Play.Until(() => StartupTests.Loaded() && StorageManager.GetDataVersion() == rows);
+            Play.Until(() => Play.Loaded() && StorageManager.GetDataVersion() == rows);
 
             Assert.Equal(new[] { "{\"segment_key\":0}", "{\"segment_key\":50}" },
                 server.Requests.Where(r => r.Path == "/api/data/sync_master_data").Select(r => r.Body));
@@ -36,12 +36,12 @@ public class SyncTests
 
             Sandbox.Restart(() =>
             {
-                GameServer again = StartupTests.ServerKnowingTheStoredUser();
+                GameServer again = Play.ServerKnowingTheStoredUser();
                 again.Data["master_data"].AsArray().Add(JsonNode.Parse("{\"type\":\"Item\",\"action\":\"DELETE\",\"id\":6}"));
                 int total = again.Data["master_data"].AsArray().Count;
                 int items = CRUDFactory.GetCRUDByModel<Item>().Count();
                 Play.Launch();
-                Play.Until(() => StartupTests.Loaded() && StorageManager.GetDataVersion() == total);
+                Play.Until(() => Play.Loaded() && StorageManager.GetDataVersion() == total);
 
                 GameServer.Request fetch = Assert.Single(again.Requests, r => r.Path == "/api/data/sync_master_data");
                 Assert.Equal("{\"segment_key\":" + (total - 1) + "}", fetch.Body);
@@ -59,7 +59,7 @@ public class SyncTests
         {
             GameServer server = Play.StartServer();
             Play.Launch();
-            Play.Until(() => StartupTests.Loaded() && server.AppData.Count > 0);
+            Play.Until(() => Play.Loaded() && server.AppData.Count > 0);
 
             string upload = Assert.Single(server.AppData[UserDataManager.instance.GetUserID()]);
             Assert.Contains("\"UserInfo\"", upload);
@@ -75,10 +75,10 @@ public class SyncTests
             // The same day: the new change waits.
             Sandbox.Restart(() =>
             {
-                GameServer again = StartupTests.ServerKnowingTheStoredUser();
+                GameServer again = Play.ServerKnowingTheStoredUser();
                 CRUDFactory.GetCRUDByModel<UserTsukumon>().Insert(new UserTsukumon(2));
                 Play.Launch();
-                Play.Until(() => StartupTests.Loaded() && Count(again, "/api/data/sync_server_data") > 0);
+                Play.Until(() => Play.Loaded() && Count(again, "/api/data/sync_server_data") > 0);
 
                 Assert.Equal(0, Count(again, "/api/data/sync_app_data"));
                 Assert.Contains(CRUDFactory.GetCRUDByModel<UserDataChange>().GetAll(), c => c.ModelType == "UserTsukumon");
@@ -88,10 +88,10 @@ public class SyncTests
             // The next day: it goes up.
             Sandbox.Restart(() =>
             {
-                GameServer again = StartupTests.ServerKnowingTheStoredUser();
+                GameServer again = Play.ServerKnowingTheStoredUser();
                 GameConfig.SetLastTimeLogin(DateTime.Now.DayOfYear - 1);
                 Play.Launch();
-                Play.Until(() => StartupTests.Loaded() && again.AppData.Count > 0);
+                Play.Until(() => Play.Loaded() && again.AppData.Count > 0);
 
                 Assert.Contains("\"UserTsukumon\"", Assert.Single(again.AppData.Values.Single()));
                 Assert.Empty(CRUDFactory.GetCRUDByModel<UserDataChange>().GetAll());
@@ -122,9 +122,9 @@ public class SyncTests
 
             Sandbox.Restart(() =>
             {
-                GameServer again = StartupTests.ServerKnowingTheStoredUser();
+                GameServer again = Play.ServerKnowingTheStoredUser();
                 Play.Launch();
-                Play.Until(() => StartupTests.Loaded() && Count(again, "/api/data/sync_resource") > 0);
+                Play.Until(() => Play.Loaded() && Count(again, "/api/data/sync_resource") > 0);
                 EnginePlayer.Frames(40);
 
                 Assert.DoesNotContain(again.Requests, r => r.Path.StartsWith("/resource/"));
@@ -154,7 +154,7 @@ public class SyncTests
 
             Sandbox.Restart(() =>
             {
-                GameServer again = StartupTests.ServerKnowingTheStoredUser();
+                GameServer again = Play.ServerKnowingTheStoredUser();
                 again.Data["resources"].AsArray().Add(JsonNode.Parse("{\"id\":3,\"action\":\"INSERT\",\"type\":\"IMAGE\",\"file\":\"banner2.png\"}"));
                 Play.Launch();
                 Play.Until(() => StorageHelper.GetLastPublishId() == 3);
