@@ -1,4 +1,7 @@
-// SKELETON
+/// <summary>
+/// The game's sounds: background music and effects. The numbers are stored in scenes
+/// (PlaySoundOnClick.sound), so the order is fixed.
+/// </summary>
 public enum Audio
 {
     BELL = 0,

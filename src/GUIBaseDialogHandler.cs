@@ -1,18 +1,17 @@
-// SKELETON
 using UnityEngine;
-using System;
-using System.Collections;
-using System.Collections.Generic;
 
+/// <summary>
+/// The script of a dialog's content. Its GUIDialogBase calls OnBeginShow with the parameter given to
+/// UIManager.ShowDialog once the content is active, and OnBeginHide with the HideDialog parameter as
+/// the dialog starts to hide.
+/// </summary>
 public class GUIBaseDialogHandler : MonoBehaviour
 {
     public virtual void OnBeginShow(object parameter)
     {
-        throw new NotImplementedException();
     }
 
     public virtual void OnBeginHide(object parameter)
     {
-        throw new NotImplementedException();
     }
 }

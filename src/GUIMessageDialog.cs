@@ -1,13 +1,10 @@
-// SKELETON
-using UnityEngine;
-using System;
-using System.Collections;
-using System.Collections.Generic;
-
+/// <summary>
+/// The queue of message-box items (DialogName.MessageBox). Nothing in the game posts one, so the
+/// queue is always empty and clearing it has nothing to do.
+/// </summary>
 public static class GUIMessageDialog
 {
     public static void ClearAllMessageItem()
     {
-        throw new NotImplementedException();
     }
 }

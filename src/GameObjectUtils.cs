@@ -1,13 +1,16 @@
-// SKELETON
 using UnityEngine;
-using System;
-using System.Collections;
-using System.Collections.Generic;
 
 public static class GameObjectUtils
 {
+    /// <summary>
+    /// Puts the object and everything under it on the layer, so the camera for that layer draws it.
+    /// </summary>
     public static void SetLayerRecursively(GameObject go, int layer)
     {
-        throw new NotImplementedException();
+        go.layer = layer;
+        foreach (Transform child in go.transform)
+        {
+            SetLayerRecursively(child.gameObject, layer);
+        }
     }
 }

@@ -1,0 +1,93 @@
+using System;
+using UnityEngine;
+
+public static partial class Scenes
+{
+    /// <summary>The dialogs whose handler the game holds.</summary>
+    static readonly (DialogName, Type)[] Dialogs =
+    {
+        (DialogName.UIItemsDialog, typeof(UIItemDialogHandler)),
+        (DialogName.UIConfirmUseItem, typeof(UIConfirmUseItemHandler)),
+        (DialogName.UIConversation, typeof(UIConversationHandler)),
+        (DialogName.UIConfirmExchangeItem, typeof(UIConfirmExchangeHandler)),
+        (DialogName.UIScreenshot, typeof(UIScreenshotHandler)),
+        (DialogName.UILevelUpResult, typeof(UILevelUpHandler)),
+        (DialogName.UIFeverConfirm, typeof(UIFeverConfirmHandler)),
+        (DialogName.UISocialShare, typeof(UISocialShareHandler)),
+        (DialogName.UIReview, typeof(UIReviewHandler)),
+        (DialogName.UIShop, typeof(UIShopHandler)),
+        (DialogName.UITermOfUse, typeof(UITermOfUse)),
+        (DialogName.UISkipTutorial, typeof(UISkipTutorialConfirm)),
+        (DialogName.UIHelp, typeof(UIHelp)),
+        (DialogName.UISetting, typeof(UISetting)),
+        (DialogName.UINews, typeof(UINewsHandler)),
+        (DialogName.UISerialCode, typeof(UISerialCodeHandler)),
+        (DialogName.UIConfirmUseFestival, typeof(UIConfirmUseFestivalHandler)),
+        (DialogName.UIConfirmDeleteImage, typeof(UIConfirmDeleteImageHandler)),
+        (DialogName.UIShareAlbum, typeof(UIShareAlbumHandler)),
+        (DialogName.UIGameplayService, typeof(UIGameplayServiceHandler)),
+        (DialogName.RewardError, typeof(UIRewardError)),
+    };
+
+    /// <summary>
+    /// "GUIManager": the UIManager with its black border (a panel) and cover, a GUIDialogBase for each
+    /// dialog, and under "Prefabs" (inactive) what each dialog loads: a panel with the handler and
+    /// its widgets as blank placeholders (a conversation's box takes clicks through its collider).
+    /// Every dialog but the conversation box has the black border behind it.
+    /// </summary>
+    static partial void GUIManager()
+    {
+        GameObject root = new GameObject("GUIManager");
+        UIManager manager = root.AddComponent<UIManager>();
+        manager.blackBorder = Wiring.Child(root, "blackBorder", false);
+        manager.blackBorder.AddComponent<UIPanel>();
+        manager.blackBorder.AddComponent<UISprite>();
+        GameObject prefabs = Wiring.Child(root, "Prefabs", false);
+        foreach ((DialogName name, Type type) in Dialogs)
+        {
+            GUIDialogBase dialog = Wiring.Child(root, name.ToString(), true).AddComponent<GUIDialogBase>();
+            dialog.dialogName = name;
+            dialog.useBlackBolder = name != DialogName.UIConversation;
+            dialog.prefab = Wiring.Child(prefabs, name.ToString(), true);
+            dialog.prefab.AddComponent<UIPanel>();
+            Component handler = dialog.prefab.AddComponent(type);
+            Wiring.Fill(handler);
+            Widgets(handler, prefabs);
+            foreach (MonoBehaviour part in dialog.prefab.GetComponentsInChildren<MonoBehaviour>(true))
+            {
+                if (part != handler && part.GetType().Assembly == type.Assembly) Wiring.Fill(part);
+            }
+        }
+        Wiring.Fill(manager);
+    }
+
+    /// <summary>What a handler's code needs of its widgets beyond blank placeholders.</summary>
+    static void Widgets(Component handler, GameObject prefabs)
+    {
+        switch (handler)
+        {
+            case UIConversationHandler h:
+                h.gameObject.AddComponent<Collider>();
+                break;
+            case UIItemDialogHandler h:
+                h.sprRadarImage.gameObject.AddComponent<UIButton>();
+                h.sprMagicCardImage.gameObject.AddComponent<UIButton>();
+                break;
+            case UIGameplayServiceHandler h:
+                Wiring.Child(h.btnLogin.gameObject, "Label", typeof(UILabel));
+                break;
+            case UISetting h:
+                h.soundToggle.onValueChange = new EventDelegate(h, "OnOffSound");
+                h.pushToggle.onValueChange = new EventDelegate(h, "OnOffPush");
+                break;
+            case UIShopHandler h:
+                h.packagePrefab = Wiring.Add<UICoinPackage>(Wiring.Child(prefabs, "CoinPackage", true)).gameObject;
+                h.festivalPackage.isFestival = true;
+                h.festivalPackage.gameObject.AddComponent<UIButton>();
+                break;
+            case UINewsHandler h:
+                h.newsItemPref = Wiring.Add<UINewsItem>(Wiring.Child(prefabs, "NewsItem", true)).gameObject;
+                break;
+        }
+    }
+}
