@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 public static partial class Scenes
@@ -30,10 +31,10 @@ public static partial class Scenes
     };
 
     /// <summary>
-    /// "GUIManager": the UIManager with its black border (a panel) and cover, a GUIDialogBase for each
-    /// dialog, and under "Prefabs" (inactive) what each dialog loads: a panel with the handler and
-    /// its widgets as blank placeholders (a conversation's box takes clicks through its collider).
-    /// Every dialog but the conversation box has the black border behind it.
+    /// "GUIManager": the UIManager with its black border (a panel) and cover, and a GUIDialogBase for
+    /// each dialog with the prefab it loads: a panel with the handler and its widgets as blank
+    /// placeholders (a conversation's box takes clicks through its collider). Every dialog but the
+    /// conversation box has the black border behind it.
     /// </summary>
     static partial void GUIManager()
     {
@@ -42,27 +43,35 @@ public static partial class Scenes
         manager.blackBorder = Wiring.Child(root, "blackBorder", false);
         manager.blackBorder.AddComponent<UIPanel>();
         manager.blackBorder.AddComponent<UISprite>();
-        GameObject prefabs = Wiring.Child(root, "Prefabs", false);
         foreach ((DialogName name, Type type) in Dialogs)
         {
             GUIDialogBase dialog = Wiring.Child(root, name.ToString(), true).AddComponent<GUIDialogBase>();
             dialog.dialogName = name;
             dialog.useBlackBolder = name != DialogName.UIConversation;
-            dialog.prefab = Wiring.Child(prefabs, name.ToString(), true);
-            dialog.prefab.AddComponent<UIPanel>();
-            Component handler = dialog.prefab.AddComponent(type);
-            Wiring.Fill(handler);
-            Widgets(handler, prefabs);
-            foreach (MonoBehaviour part in dialog.prefab.GetComponentsInChildren<MonoBehaviour>(true))
-            {
-                if (part != handler && part.GetType().Assembly == type.Assembly) Wiring.Fill(part);
-            }
+            dialog.prefab = DialogPrefab(name, type);
         }
         Wiring.Fill(manager);
     }
 
+    static readonly Dictionary<DialogName, GameObject> dialogPrefabs = new Dictionary<DialogName, GameObject>();
+
+    static GameObject DialogPrefab(DialogName name, Type type)
+    {
+        if (dialogPrefabs.TryGetValue(name, out GameObject prefab)) return prefab;
+        prefab = dialogPrefabs[name] = Wiring.Prefab(name.ToString());
+        prefab.AddComponent<UIPanel>();
+        Component handler = prefab.AddComponent(type);
+        Wiring.Fill(handler);
+        Widgets(handler);
+        foreach (MonoBehaviour part in prefab.GetComponentsInChildren<MonoBehaviour>(true))
+        {
+            if (part != handler && part.GetType().Assembly == type.Assembly) Wiring.Fill(part);
+        }
+        return prefab;
+    }
+
     /// <summary>What a handler's code needs of its widgets beyond blank placeholders.</summary>
-    static void Widgets(Component handler, GameObject prefabs)
+    static void Widgets(Component handler)
     {
         switch (handler)
         {
@@ -81,12 +90,12 @@ public static partial class Scenes
                 h.pushToggle.onValueChange = new EventDelegate(h, "OnOffPush");
                 break;
             case UIShopHandler h:
-                h.packagePrefab = Wiring.Add<UICoinPackage>(Wiring.Child(prefabs, "CoinPackage", true)).gameObject;
+                h.packagePrefab = Wiring.Add<UICoinPackage>(Wiring.Prefab("CoinPackage")).gameObject;
                 h.festivalPackage.isFestival = true;
                 h.festivalPackage.gameObject.AddComponent<UIButton>();
                 break;
             case UINewsHandler h:
-                h.newsItemPref = Wiring.Add<UINewsItem>(Wiring.Child(prefabs, "NewsItem", true)).gameObject;
+                h.newsItemPref = Wiring.Add<UINewsItem>(Wiring.Prefab("NewsItem")).gameObject;
                 break;
         }
     }

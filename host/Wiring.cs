@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
 
@@ -24,18 +25,34 @@ public static class Wiring
         return c;
     }
 
+    /// <summary>A prefab (outside every scene, for Instantiate); its children made here are prefabs too.</summary>
+    public static GameObject Prefab(string name)
+    {
+        GameObject go = EnginePlayer.CreatePrefab(name);
+        prefabs.Add(go);
+        return go;
+    }
+
+    static readonly HashSet<GameObject> prefabs = new HashSet<GameObject>();
+
+    static GameObject NewChild(GameObject parent, string name)
+    {
+        if (prefabs.Contains(parent.transform.root.gameObject)) return EnginePlayer.CreatePrefab(name, parent);
+        GameObject child = new GameObject(name);
+        child.transform.SetParent(parent.transform, false);
+        return child;
+    }
+
     /// <summary>A child object carrying a component of the given type.</summary>
     public static Component Child(GameObject parent, string name, Type type)
     {
-        GameObject child = new GameObject(name);
-        child.transform.SetParent(parent.transform, false);
+        GameObject child = NewChild(parent, name);
         return type == typeof(Transform) ? child.transform : child.GetComponent(type) ?? child.AddComponent(type);
     }
 
     public static GameObject Child(GameObject parent, string name, bool active)
     {
-        GameObject child = new GameObject(name);
-        child.transform.SetParent(parent.transform, false);
+        GameObject child = NewChild(parent, name);
         child.SetActive(active);
         return child;
     }

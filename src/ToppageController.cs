@@ -21,7 +21,7 @@ public class ToppageController : MonoBehaviour
             // once.
             SingletonMono<GameConfig>.Instance.Save("first_launch", "off");
 
-			builder.SetCustomDimension(5, UserInfoService.GetUserInfo().UserID);
+			builder.SetCustomDimension(5, UserInfoService.GetIdString());
 			builder.SetCustomDimension(2, "FreeUser");
 			builder.SetCustomDimension(3, "Used No Item");
         }

@@ -179,9 +179,8 @@ public class UIConversationHandler : GUIBaseDialogHandler {
 			
 			curText++;
 			
-			// Stops past the end of the text; this check uses the full length even when pages come
-			// from "<br>".
-			if (curText * LIMIT_CHAR_PER_POPUP > content.Content.Length-1) {
+			// Stops past the last page: the "<br>" pages, else the chunks of the full text.
+			if (arrText != null ? curText >= arrText.Length : curText * LIMIT_CHAR_PER_POPUP > content.Content.Length-1) {
 				return;
 			}
 			
