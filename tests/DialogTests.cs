@@ -115,7 +115,9 @@ public class DialogTests
             UIManager ui = UIManager.Instance;
             // The skip-tutorial dialog, once closed, no longer holds the conversation's taps.
             ui.ShowDialog(DialogName.UISkipTutorial);
+            Assert.True(ui.blackBorder.activeSelf);
             ui.GetComponentInChildren<UISkipTutorialConfirm>().No();
+            Assert.False(ui.blackBorder.activeSelf);
 
             ui.ShowDialog(DialogName.UIConversation, new ConversationContent(ConversationType.ME, "わたし", "one<br>two<br>three", Next));
             ui.ShowDialog(DialogName.UIConversation, new ConversationContent("ignored while shown"));
