@@ -47,7 +47,7 @@ public class DialogTests
         {
             Play.StartServer();
             Play.Launch();
-            Play.Until(() => StartupTests.Loaded() && Navigator.CurrentScene == Scene.Top);
+            Play.Until(() => Play.Loaded() && Navigator.CurrentScene == Scene.Top);
             EnginePlayer.Frames(100);
             Assert.Equal(Scene.Top, Navigator.CurrentScene);
             Assert.Empty(EnginePlayer.Exceptions);

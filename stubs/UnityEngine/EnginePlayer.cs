@@ -187,14 +187,21 @@ namespace UnityEngine
         /// <summary>A key (the Android back key is Escape) pressed for the next frame.</summary>
         public static void Key(KeyCode key) { Input.Key(key); }
 
+        /// <summary>The app goes to the background (true) or comes back (false): active scripts hear it.</summary>
         public static void Pause(bool paused)
         {
-            foreach (MonoBehaviour mb in Behaviours()) Message(mb, "OnApplicationPause", paused, true);
+            foreach (MonoBehaviour mb in Behaviours())
+            {
+                if (mb.gameObject.activeInHierarchy) Message(mb, "OnApplicationPause", paused, true);
+            }
         }
 
         public static void Quit()
         {
-            foreach (MonoBehaviour mb in Behaviours()) Message(mb, "OnApplicationQuit", null, false);
+            foreach (MonoBehaviour mb in Behaviours())
+            {
+                if (mb.gameObject.activeInHierarchy) Message(mb, "OnApplicationQuit", null, false);
+            }
         }
 
         // ---- objects ----
