@@ -9,6 +9,7 @@ public static partial class Scenes
 {
     public static void Register()
     {
+        Prefabs();
         EnginePlayer.RegisterScene(Scene.Loading.ToString(), Loading);
         EnginePlayer.RegisterScene(Scene.Top.ToString(), () => Top());
         EnginePlayer.RegisterScene(Scene.RoomMain.ToString(), () => RoomMain());

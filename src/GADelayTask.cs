@@ -1,13 +1,19 @@
-// SKELETON
 using UnityEngine;
-using System;
 using System.Collections;
-using System.Collections.Generic;
 
+/// <summary>
+/// Sends an analytics event after a delay, so it follows the hits of the moment that caused it.
+/// </summary>
 public static class GADelayTask
 {
     public static void NewTask(EventHitBuilder builder, float delay)
     {
-        throw new NotImplementedException();
+        SingletonMono<GAv3>.Instance.StartCoroutine(Send(builder, delay));
+    }
+
+    static IEnumerator Send(EventHitBuilder builder, float delay)
+    {
+        yield return new WaitForSeconds(delay);
+        GAv3.getInstance().LogEvent(builder);
     }
 }

@@ -1,9 +1,11 @@
-// SKELETON
 using UnityEngine;
 using System;
 using System.Collections;
-using System.Collections.Generic;
 
+/// <summary>
+/// Whether the device has a network; callers run CheckConnection as a coroutine and get the
+/// answer through the callback.
+/// </summary>
 public class NetworkUtils
 {
     private static NetworkUtils single;
@@ -11,6 +13,7 @@ public class NetworkUtils
 
     public IEnumerator CheckConnection(Action<bool> callback)
     {
-        throw new NotImplementedException();
+        callback(Application.internetReachability != NetworkReachability.NotReachable);
+        yield break;
     }
 }

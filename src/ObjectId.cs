@@ -1,9 +1,6 @@
-// SKELETON
-using UnityEngine;
-using System;
-using System.Collections;
-using System.Collections.Generic;
-
+/// <summary>
+/// Debug switch: while isShow is set, each creature draws its id above its feet.
+/// </summary>
 public class ObjectId
 {
     private static ObjectId single;

@@ -1,13 +1,16 @@
-// SKELETON
 using UnityEngine;
-using System;
-using System.Collections;
-using System.Collections.Generic;
 
+/// <summary>
+/// A souvenir a creature left in the room: it lies at a spawn point of the room, turned at random.
+/// </summary>
 public class SouvenirController : MonoBehaviour
 {
+    public Souvenir Data { get; private set; }
+
     public void Init(Souvenir souvenir)
     {
-        throw new NotImplementedException();
+        Data = souvenir;
+        transform.position = RoomManager.Instance.GetRandomSpawnPoint();
+        transform.rotation = Quaternion.Euler(0f, Random.Range(0f, 360f), 0f);
     }
 }

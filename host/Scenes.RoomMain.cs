@@ -1,0 +1,7 @@
+public static partial class Scenes
+{
+    static partial void RoomMain()
+    {
+        Room(RoomType.ROOM_MAIN);
+    }
+}

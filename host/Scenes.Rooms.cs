@@ -1,0 +1,132 @@
+using UnityEngine;
+
+/// <summary>
+/// What every room scene holds (main room, kitchen, entrance, festival): the RoomManager of the
+/// room with its HUD, the camera rig, the lights, the TV, the status bar, the spots where
+/// creatures appear, and the GUIManager. Also the models ResManager loads, registered once.
+/// </summary>
+public static partial class Scenes
+{
+    /// <summary>
+    /// The camera rig's start and the four ChangeCam views, per room.
+    /// </summary>
+    static readonly Vector3[] CamPositions =
+    {
+        new Vector3(0f, 4.5f, -5.2f), new Vector3(2f, 4.5f, 0f), new Vector3(0f, 4.5f, 5.2f), new Vector3(-2f, 4.5f, 0f)
+    };
+
+    static void Room(RoomType room)
+    {
+        GUIManager();
+
+        RoomManager rm = Wiring.Root<RoomManager>("RoomManager");
+        rm.currentRoom = room;
+
+        // The floor where creatures walk, and the hidden spots (tag ObscurePoint) where resting
+        // ones sit.
+        GameObject area = new GameObject("SpawnableArea");
+        area.transform.position = new Vector3(0f, 3.5f, 0f);
+        SpawnableArea spawnable = area.AddComponent<SpawnableArea>();
+        spawnable.spawnBounds = new Vector3(4f, 0f, 4f);
+        rm.spawnAreas.Add(spawnable);
+        for (int i = 0; i < 3; i++)
+        {
+            GameObject spot = new GameObject("ObscurePoint" + i);
+            spot.tag = "ObscurePoint";
+            spot.transform.position = new Vector3(-1.5f + 1.5f * i, 3.6f, 1.5f);
+        }
+
+        rm.camPositions = new Transform[CamPositions.Length];
+        for (int i = 0; i < CamPositions.Length; i++)
+        {
+            rm.camPositions[i] = Wiring.Child(rm.gameObject, "CamPos" + i, true).transform;
+            rm.camPositions[i].position = CamPositions[i];
+        }
+
+        // The point sprites fly up on the UI over the point camera.
+        rm.pointCamera.SetActive(true);
+        rm.pointPrefab = EnginePlayer.CreatePrefab("Point");
+        rm.pointPrefab.tag = "Point";
+        rm.pointPrefab.AddComponent<Collider>();
+        Point point = rm.pointPrefab.AddComponent<Point>();
+        point.uiTexture = rm.pointPrefab.AddComponent<UITexture>();
+        point.renderTextures = new RenderTexture[] { new RenderTexture() };
+        rm.naviCharacter.AddComponent<Animator>();
+
+        // The creatures find the world camera as the rig's child "Camera".
+        MoveCamera cam = new GameObject("MoveCamera").AddComponent<MoveCamera>();
+        cam.worldCamera = (Camera)Wiring.Child(cam.gameObject, "Camera", typeof(Camera));
+        Wiring.Fill(cam);
+        cam.transform.position = CamPositions[0];
+        cam.gameObject.AddComponent<Rigidbody>();
+        cam.pointArea.width = 800;
+        cam.pointArea.height = 400;
+        foreach (GameObject mark in new[] { cam.holdMark, cam.aimingMark, cam.newMark })
+        {
+            mark.AddComponent<UIWidget>();
+        }
+        foreach (GameObject door in new[] { cam.moveRoomEntrance, cam.moveRoomKitchen, cam.moveRoomMain })
+        {
+            door.AddComponent<UIPanel>();
+        }
+        cam.doorKitchen.position = new Vector3(0f, 4.5f, 6f);
+        cam.doorEntrance.position = new Vector3(0f, 4.5f, -6f);
+        cam.doorRoomMain.position = new Vector3(0f, 4.5f, -6f);
+
+        LightController light = Wiring.Root<LightController>("LightController");
+        light.lightSwitch = rm.btnLightSwitch;
+        LightOnOff onOff = rm.btnLightSwitch.AddComponent<LightOnOff>();
+        onOff.light = light;
+        Wiring.Fill(onOff);
+
+        TVController tv = Wiring.Root<TVController>("TV");
+        tv.button.worldCamera = cam.worldCamera;
+        tv.button.guiCamera = cam.guiCamera;
+        tv.button.gameObject.AddComponent<UISprite>();
+
+        Wiring.Root<UserInfoUI>("UserInfoUI");
+        new GameObject("PointTarget").AddComponent<PointTarget>();
+    }
+
+    /// <summary>
+    /// The models by resource id: blank art with the scripts the game gets from them. Every id
+    /// shares one model of each kind.
+    /// </summary>
+    static void Prefabs()
+    {
+        GameObject character = EnginePlayer.CreatePrefab("Tsukumon");
+        character.tag = "Tsukumon";
+        character.AddComponent<CharacterController>();
+        character.AddComponent<Animator>();
+        TsukumonController controller = character.AddComponent<TsukumonController>();
+        controller.mainRenderer = Model(character);
+        character.AddComponent<TsukumonMovement>();
+
+        GameObject original = EnginePlayer.CreatePrefab("TsukumonORG");
+        original.tag = "Tsukumon";
+        original.AddComponent<Animator>();
+        original.AddComponent<TsukumonAnim>();
+        Model(original);
+
+        GameObject souvenir = EnginePlayer.CreatePrefab("Souvenir");
+        souvenir.AddComponent<SouvenirController>();
+        Model(souvenir);
+
+        for (int id = 1; id <= 40; id++)
+        {
+            EnginePlayer.RegisterResource("Tsukumon/" + GameUtil.FormatId(id), character);
+            EnginePlayer.RegisterResource("TsukumonORG/" + GameUtil.FormatId(id), original);
+            EnginePlayer.RegisterResource("Souvenir/" + GameUtil.FormatId(id), souvenir);
+        }
+    }
+
+    /// <summary>
+    /// A blank mesh, and the "lockon" mark over it where the aim and the "new" tag point.
+    /// </summary>
+    static Renderer Model(GameObject prefab)
+    {
+        GameObject body = EnginePlayer.CreatePrefab("body", prefab);
+        EnginePlayer.CreatePrefab(MoveCamera.LOCK_MARK, prefab).transform.localPosition = new Vector3(0f, 1f, 0f);
+        return body.AddComponent<Renderer>();
+    }
+}
