@@ -58,20 +58,16 @@ public class TimeManager : ManualSingletonMono<TimeManager>
     {
         base.Awake();
         counters = CRUDFactory.GetCRUDByModel<RoomCounter>().GetAll();
-        // The first start seeds the main room and the festival; the kitchen and the entrance get
-        // theirs here, their Id being the room's number.
-        AddCounter(RoomType.ROOM_KITCHEN);
-        AddCounter(RoomType.ROOM_ENTRANCE);
         UpdateMaxSpawn();
         DrawFeverFactor();
     }
 
-    void AddCounter(RoomType room)
+    /// <summary>
+    /// The first start seeds the main room's and the festival's counters; the kitchen and the
+    /// entrance get theirs when their first creatures are unlocked, their Id being the room's number.
+    /// </summary>
+    RoomCounter AddCounter(RoomType room)
     {
-        if (GetCounter(room) != null)
-        {
-            return;
-        }
         RoomCounter counter = new RoomCounter();
         counter.Id = (int)room;
         counter.Room = room;
@@ -79,6 +75,7 @@ public class TimeManager : ManualSingletonMono<TimeManager>
         counter.CanMinus10s = true;
         CRUDFactory.GetCRUDByModel<RoomCounter>().Insert(counter);
         counters.Add(counter);
+        return counter;
     }
 
     public RoomCounter GetCounter(RoomType room)
@@ -229,13 +226,18 @@ public class TimeManager : ManualSingletonMono<TimeManager>
     /// </summary>
     public void UpdateMaxSpawn()
     {
-        foreach (RoomCounter counter in counters)
+        foreach (RoomType room in new RoomType[] { RoomType.ROOM_MAIN, RoomType.ROOM_KITCHEN, RoomType.ROOM_ENTRANCE })
         {
-            if (counter.Room == RoomType.FESTIVAL)
+            int max = UserInfoService.GetMaxTsukumonNumAtCurrentLevel(room);
+            RoomCounter counter = GetCounter(room);
+            if (counter == null)
             {
-                continue;
+                if (max == 0)
+                {
+                    continue;
+                }
+                counter = AddCounter(room);
             }
-            int max = UserInfoService.GetMaxTsukumonNumAtCurrentLevel(counter.Room);
             if (counter.MaxTsuSpawnNum != max)
             {
                 counter.MaxTsuSpawnNum = max;
