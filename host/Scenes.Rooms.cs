@@ -57,6 +57,8 @@ public static partial class Scenes
         MoveCamera cam = new GameObject("MoveCamera").AddComponent<MoveCamera>();
         cam.worldCamera = (Camera)Wiring.Child(cam.gameObject, "Camera", typeof(Camera));
         Wiring.Fill(cam);
+        cam.target = null;
+        cam.newTarget = null;
         cam.transform.position = CamPositions[0];
         cam.gameObject.AddComponent<Rigidbody>();
         cam.pointArea.width = 800;

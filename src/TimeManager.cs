@@ -15,10 +15,6 @@ public class TimeManager : ManualSingletonMono<TimeManager>
     public const float SPAWN_TIME = 60f;
     public const float FESTIVAL_SPAWN_TIME = 5f;
     /// <summary>
-    /// Ten minutes, as the festival's confirm dialog tells the player.
-    /// </summary>
-    public const int FESTIVAL_TIME = 600;
-    /// <summary>
     /// The longest time the fever label shows.
     /// </summary>
     public const float FEVER_TIME = 1200f;
@@ -350,13 +346,13 @@ public class TimeManager : ManualSingletonMono<TimeManager>
 
     #region Festival
     /// <summary>
-    /// A festival goes on from the time saved with the player (after a restart), or starts with
-    /// its full ten minutes.
+    /// A festival goes on from the time saved with the player (the festival item's, or what was left
+    /// before a restart), or else lasts the item's full time.
     /// </summary>
     public void StartFestival()
     {
         UserInfo userInfo = UserInfoService.GetUserInfo();
-        festivalTime = userInfo.RemainFestivalTime > 0 ? userInfo.RemainFestivalTime : FESTIVAL_TIME;
+        festivalTime = userInfo.RemainFestivalTime > 0 ? userInfo.RemainFestivalTime : UserInfoService.FESTIVAL_TIME;
         festivalCount = Mathf.CeilToInt(festivalTime);
         SaveFestival();
     }

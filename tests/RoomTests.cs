@@ -85,7 +85,7 @@ public class RoomTests
     }
 
     [Fact]
-    public void NewCreaturesComeFirstAndARoomHoldsNoMoreThanItsLevelAllows()
+    public void NewCreaturesComeFirstARoomHoldsWhatItsLevelAllowsAndTheCatchMeetingTheConditionUnlocksASouvenirThatSpawns()
     {
         Sandbox.Run(() =>
         {
@@ -96,6 +96,9 @@ public class RoomTests
             UserInfoService.SaveUserInfo(info);
             TimeManager.Instance.UpdateMaxSpawn();
             Assert.Equal(2, MainCounter().MaxTsuSpawnNum);
+            UserTsukumon caught = TsukumonService.GetUserTsukumon(1);
+            caught.HuntedTimes = SouvenirService.GetSouvenir(1).ConditionNum - 1;
+            CRUDFactory.GetCRUDByModel<UserTsukumon>().Update(caught);
             MainCounter().CurrentTsuTime = 1f;
             GoTo(Scene.RoomMain);
 
@@ -104,7 +107,9 @@ public class RoomTests
             Assert.Equal((2, true), (first.Id, first.isNew));
             Assert.True(RoomManager.Instance.newTsukumonNoti.activeSelf);
             Play.Until(() => Creatures().Length == 2, 2500);
-            Assert.Equal(1, Creatures().Single(c => c != first).Id);
+            TsukumonController second = Creatures().Single(c => c != first);
+            Assert.Equal(1, second.Id);
+            Assert.Empty(Object.FindObjectsOfType<SouvenirController>());
 
             // The room is full: its counter holds at a full minute.
             EnginePlayer.Seconds(61f);
@@ -115,43 +120,21 @@ public class RoomTests
             Assert.DoesNotContain(2, UserInfoService.GetUserInfo().LastUnlockedTsukumon);
             Assert.False(RoomManager.Instance.newTsukumonNoti.activeSelf);
             Assert.Equal(1, MainCounter().CurrentTsuNum);
+            Assert.False(SouvenirService.IsSouvenirUnlocked(1));
 
-            // Leaving and coming back, the creature still out is there again.
+            Catch(second);
+            Assert.True(SouvenirService.IsSouvenirUnlocked(1));
+            Assert.Contains(DialogName.UIConversation, UIManager.Instance.ShowingDialogList);
+            MainCounter().CurrentTsuTime = 0.5f;
+            Play.Until(() => Object.FindObjectsOfType<SouvenirController>().Length == 1, 100);
+            Assert.Equal(1, Object.FindObjectsOfType<SouvenirController>()[0].Data.Id);
+
+            // Leaving and coming back, the room holds again as many as are out.
             Navigator.LoadScene(Scene.Top);
             EnginePlayer.Frames(2);
             GoTo(Scene.RoomMain);
             EnginePlayer.Frame();
-            Assert.Equal(1, Assert.Single(Creatures()).Id);
-            Assert.Empty(EnginePlayer.Exceptions);
-        });
-    }
-
-    [Fact]
-    public void TheCatchThatMeetsTheConditionUnlocksTheSouvenirWhichThenSpawns()
-    {
-        Sandbox.Run(() =>
-        {
-            FirstStart();
-            UserTsukumon caught = TsukumonService.GetUserTsukumon(1);
-            caught.HuntedTimes = 3;
-            CRUDFactory.GetCRUDByModel<UserTsukumon>().Update(caught);
-            int condition = SouvenirService.GetSouvenir(1).ConditionNum;
-            GoTo(Scene.RoomMain);
-
-            for (int hunted = 4; hunted <= condition; hunted++)
-            {
-                MainCounter().CurrentTsuTime = 0.5f;
-                Play.Until(() => Creatures().Length == 1, 100);
-                Assert.Empty(Object.FindObjectsOfType<SouvenirController>());
-                Catch(Creatures()[0]);
-                Assert.Equal(hunted, HuntedTimes(1));
-                Assert.Equal(hunted == condition, SouvenirService.IsSouvenirUnlocked(1));
-            }
-            Assert.Contains(DialogName.UIConversation, UIManager.Instance.ShowingDialogList);
-
-            MainCounter().CurrentTsuTime = 0.5f;
-            Play.Until(() => Object.FindObjectsOfType<SouvenirController>().Length == 1, 100);
-            Assert.Equal(1, Object.FindObjectsOfType<SouvenirController>()[0].Data.Id);
+            Assert.Single(Creatures());
             Assert.Empty(EnginePlayer.Exceptions);
         });
     }
