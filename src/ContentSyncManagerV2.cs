@@ -191,10 +191,11 @@ public class ContentSyncManagerv2 : MonoBehaviour
 				Logger.d ("Response not success");
 				error = true;
 			}
-			// Once error is set nothing clears it, so the coroutine waits here for good.
+			// After an error the same page is asked for again a second later.
 			while (error) {
 				Logger.d ("Wait in content sync manager");
 				yield return new WaitForSeconds (1);
+				error = false;
 			}
 		}
 	}
@@ -213,10 +214,10 @@ public class ContentSyncManagerv2 : MonoBehaviour
 			if (errorList.Count > 0) {
 				// Wait until no error
 				bool pause = true;
-				// pause never becomes false, so after any download error this coroutine stays here
-				// and the lines below are never reached.
+				// The pause lasts a second; then the failed files are queued again.
 				while (pause) {
 					yield return new WaitForSeconds(1);
+					pause = false;
 				}
 				// Get to work !!
 				while (errorList.Count > 0) {
