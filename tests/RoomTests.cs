@@ -17,7 +17,7 @@ public class RoomTests
     static void GoTo(Scene room)
     {
         Navigator.LoadScene(room);
-        Play.Until(() => RoomManager.Instance != null && RoomManager.Instance.currentRoom != RoomType.NONE);
+        Play.Until(() => RoomManager.Instance != null);
     }
 
     static TsukumonController[] Creatures()
@@ -55,8 +55,11 @@ public class RoomTests
             RoomCounter counter = MainCounter();
             Assert.Empty(Creatures());
             Assert.Equal(1, counter.MaxTsuSpawnNum);
+            EnginePlayer.Seconds(15f);
+            Assert.Equal(((int)counter.CurrentTsuTime).ToString(), RoomManager.Instance.lblRemainSpawnTime.text);
+            Assert.Equal(counter.CurrentTsuTime / 60f, RoomManager.Instance.countBar.value, 3);
 
-            Play.Until(() => Creatures().Length == 1, 2500);
+            Play.Until(() => Creatures().Length == 1, 2000);
             Assert.Equal(1, counter.CurrentTsuNum);
             Assert.Equal("1/1", RoomManager.Instance.lblNum.text);
             TsukumonController creature = Creatures()[0];
