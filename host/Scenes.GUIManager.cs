@@ -95,7 +95,14 @@ public static partial class Scenes
                 h.festivalPackage.gameObject.AddComponent<UIButton>();
                 break;
             case UINewsHandler h:
-                h.newsItemPref = Wiring.Add<UINewsItem>(Wiring.Prefab("NewsItem")).gameObject;
+                UINewsItem item = Wiring.Add<UINewsItem>(Wiring.Prefab("NewsItem"));
+                item.gameObject.AddComponent<UIButton>().onClick.Add(new EventDelegate(item, "View"));
+                h.newsItemPref = item.gameObject;
+                h.newsGrid.transform.SetParent(h.newsList.transform, false);
+                h.newsGrid.SetActive(true);
+                break;
+            case UISerialCodeHandler h:
+                Wiring.Child(h.serialCode, "Input", typeof(UIInput));
                 break;
         }
     }

@@ -54,10 +54,19 @@ public class UISerialCodeHandler : GUIBaseDialogHandler {
 
 	public void VerifyCode ()
 	{
-		// Verification always fails here, so the error panel is always shown.
-		bool verified = false;
+		StartCoroutine (APIHelperSendInviteCode.newInstance ().callAPI (serialCode.GetComponentInChildren<UIInput> (true).value, OnVerifyCode));
+	}
+
+	/// <summary>
+	/// The server takes another player's invite code once and names the reward item; a refused
+	/// code or no reply shows the error panel.
+	/// </summary>
+	void OnVerifyCode (APIResponseSendInviteCode response)
+	{
+		bool verified = response != null && response.isSuccess ();
 
 		if (verified) {
+			ItemService.AddItem ((int)response.itemID);
 			serialCode.SetActive (false);
 			serialCodeOtherApp.SetActive (false);
 			inputComplete.SetActive (true);

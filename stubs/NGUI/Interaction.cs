@@ -1,4 +1,4 @@
-// Stand-in for NGUI's interaction types: UIWidgetContainer, UIButtonColor, UIButton, UIToggle,
+// Stand-in for NGUI's interaction types: UIWidgetContainer, UIButtonColor, UIButton, UIToggle, UIInput,
 // UIProgressBar, UIScrollView, UIAnchor, UICamera and UIDrawCall. Clicks arrive as the OnClick
 // message (a test or the host sends it); nothing is raycast, laid out or drawn.
 using System.Collections.Generic;
@@ -54,6 +54,12 @@ public class UIToggle : UIWidgetContainer
     {
         if (enabled) value = group != 0 || !value;
     }
+}
+
+/// <summary>A text field: value is what the player typed.</summary>
+public class UIInput : UIWidgetContainer
+{
+    public string value = string.Empty;
 }
 
 public class UIProgressBar : UIWidgetContainer
