@@ -839,7 +839,7 @@ public class RoomManager : ManualSingletonMono<RoomManager> {
 	/// <summary>
 	/// On pause, floating point sprites are cleared outside the tutorial and any capture is stopped
 	/// with MIN_APP. On resume, a "review" navigation parameter of "true" grants rewardPoint points
-	/// and logs the grant.
+	/// once (the parameter is taken) and logs the grant.
 	/// </summary>
 	public void OnApplicationPause(bool pause) {
 		if(pause) {
@@ -851,7 +851,7 @@ public class RoomManager : ManualSingletonMono<RoomManager> {
 			}
 		}
 		else {
-			if(Navigator.GetParams("review") == "true") {
+			if(Navigator.GetParams("review", true) == "true") {
 				UserInfoService.UpdatePoint(SingletonMono<GameConfig>.Instance.rewardPoint);
 				UserInfoUI.Instance.UpdateUI();
 				UIManager.Instance.ShowDialog(DialogName.UIConversation,new ConversationContent(string.Format("レビュー記載ありがとう！{0}ポイントをあげちゃいます！", SingletonMono<GameConfig>.Instance.rewardPoint), 0.25f));
