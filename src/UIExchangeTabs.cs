@@ -1,18 +1,24 @@
-// SKELETON
 using UnityEngine;
-using System;
-using System.Collections;
-using System.Collections.Generic;
 
+/// <summary>
+/// Two tabs, NGUI toggles of one group: the first (magic cards in the exchange, the creatures in
+/// the collection) and the second (radars in the exchange, the album in the collection). Choosing
+/// one from code turns its toggle on, which turns the other off.
+/// </summary>
 public class UIExchangeTabs : MonoBehaviour
 {
+    public UIToggle magicTab;
+    public UIToggle radarTab;
+
     public void TabMagic()
     {
-        throw new NotImplementedException();
+        magicTab.value = true;
+        radarTab.value = false;
     }
 
     public void TabRadar()
     {
-        throw new NotImplementedException();
+        radarTab.value = true;
+        magicTab.value = false;
     }
 }
