@@ -51,6 +51,8 @@ public static partial class Scenes
             dialog.prefab = DialogPrefab(name, type);
         }
         Wiring.Fill(manager);
+        // The device's share answers go to the object of this name (UISocialShareHandler).
+        Wiring.Root<FeverManager>("CallbackReceiver");
     }
 
     static readonly Dictionary<DialogName, GameObject> dialogPrefabs = new Dictionary<DialogName, GameObject>();
@@ -94,9 +96,24 @@ public static partial class Scenes
                 h.festivalPackage.isFestival = true;
                 h.festivalPackage.gameObject.AddComponent<UIButton>();
                 break;
+            case UIScreenshotHandler h:
+                Share(h.gameObject, ShareType.CAPTURE);
+                break;
+            case UIShareAlbumHandler h:
+                Share(h.gameObject, ShareType.ALBUM);
+                break;
+            case UIFeverConfirmHandler h:
+                Share(h.snsShare, ShareType.FEVER);
+                break;
             case UINewsHandler h:
                 h.newsItemPref = Wiring.Add<UINewsItem>(Wiring.Prefab("NewsItem")).gameObject;
                 break;
         }
+    }
+
+    /// <summary>The share buttons a dialog holds: a UISocialShareHandler of the dialog's kind.</summary>
+    static void Share(GameObject parent, ShareType type)
+    {
+        ((UISocialShareHandler)Wiring.Child(parent, "Share", typeof(UISocialShareHandler))).type = type;
     }
 }
