@@ -56,9 +56,7 @@ public class UIConfirmDeleteImageHandler : GUIBaseDialogHandler {
 			UIManager.Instance.HideDialog(DialogName.UIConfirmDeleteImage);
 			UIManager.Instance.HideDialog(DialogName.UIScreenshot);
 			string p =  GameUtil.ToURL(Application.persistentDataPath, "album");
-			// Appended without ToURL, unlike the other album paths, so the result depends on how
-			// the folder URL ends.
-			p+= ai.FileName;
+			p = GameUtil.ToURL(p, ai.FileName);
 			// Declining a new photo when the album is full discards its file.
 			System.IO.File.Delete(p);
 		}else {

@@ -37,7 +37,7 @@ public class UIScreenshotHandler : GUIBaseDialogHandler
         save = true;
 
         // The timestamp is the file name; two saves in the same second share one name.
-        fileName = DateTime.Now.ToString("yyyy-MM-ddxhh-mm-ss");
+        fileName = DateTime.Now.ToString("yyyy-MM-ddxHH-mm-ss");
 
         AlbumItem newAlbumItem = TsukumonService.NewAlbumItem(fileName + ".jpg", DateTime.Now.ToString("yyyy-M-dd"));
 
