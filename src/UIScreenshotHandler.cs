@@ -90,9 +90,7 @@ public class UIScreenshotHandler : GUIBaseDialogHandler
     {
         //Delete file created after taking picture
         string folderName = Path.Combine(Application.persistentDataPath, "album");
-        // No separator is added between the folder and the file name, so the path is a plain
-        // concatenation.
-        folderName = folderName + fileName + ".jpg";
+        folderName = Path.Combine(folderName, fileName + ".jpg");
         File.Delete(folderName);
     }
 }
