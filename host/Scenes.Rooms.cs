@@ -52,6 +52,11 @@ public static partial class Scenes
         point.uiTexture = rm.pointPrefab.AddComponent<UITexture>();
         point.renderTextures = new RenderTexture[] { new RenderTexture() };
         rm.naviCharacter.AddComponent<Animator>();
+        // The −10 s button, and the rare-ad popup that takes its place from the tenth ad on.
+        foreach (GameObject minus in new[] { rm.btnMinus10s, rm.adTsuPopup })
+        {
+            minus.AddComponent<UIButton>().onClick.Add(new EventDelegate(rm, "Minus10s"));
+        }
 
         // The creatures find the world camera as the rig's child "Camera".
         MoveCamera cam = new GameObject("MoveCamera").AddComponent<MoveCamera>();
@@ -67,9 +72,11 @@ public static partial class Scenes
         {
             mark.AddComponent<UIWidget>();
         }
+        // The door shortcuts, each a button that moves to its room.
         foreach (GameObject door in new[] { cam.moveRoomEntrance, cam.moveRoomKitchen, cam.moveRoomMain })
         {
             door.AddComponent<UIPanel>();
+            door.AddComponent<UIButton>().onClick.Add(new EventDelegate(rm, door.name.Substring(0, 1).ToUpper() + door.name.Substring(1)));
         }
         cam.doorKitchen.position = new Vector3(0f, 4.5f, 6f);
         cam.doorEntrance.position = new Vector3(0f, 4.5f, -6f);
@@ -85,6 +92,10 @@ public static partial class Scenes
         tv.button.worldCamera = cam.worldCamera;
         tv.button.guiCamera = cam.guiCamera;
         tv.button.gameObject.AddComponent<UISprite>();
+        // The screen shows its default picture until the button beside it changes the channel.
+        tv.defaultTexture = new Texture2D(1, 1);
+        rm.tvRenderer.material.mainTexture = tv.defaultTexture;
+        tv.button.gameObject.AddComponent<UIButton>().onClick.Add(new EventDelegate(rm, "TapTV"));
 
         Wiring.Root<UserInfoUI>("UserInfoUI");
         new GameObject("PointTarget").AddComponent<PointTarget>();

@@ -26,13 +26,13 @@ public class LightOnOff : MonoBehaviour
             }
         }
 
-        // The flag is saved as its ToString text under the same per-room keys that LightController
-        // reads at start.
+        // The flag is saved as "on"/"off" under the same per-room keys that LightController reads
+        // at start with GetBool.
         if(Navigator.currentScene == Scene.RoomMain)
-            SingletonMono<GameConfig>.Instance.Save("light_main", light.lightOff.ToString());
+            SingletonMono<GameConfig>.Instance.Save("light_main", light.lightOff ? "on" : "off");
         else if(Navigator.currentScene == Scene.RoomKitchen)
-            SingletonMono<GameConfig>.Instance.Save("light_kitchen", light.lightOff.ToString());
+            SingletonMono<GameConfig>.Instance.Save("light_kitchen", light.lightOff ? "on" : "off");
          else if(Navigator.currentScene == Scene.RoomEntrance)
-            SingletonMono<GameConfig>.Instance.Save("light_entrance", light.lightOff.ToString());
+            SingletonMono<GameConfig>.Instance.Save("light_entrance", light.lightOff ? "on" : "off");
     }
 }
