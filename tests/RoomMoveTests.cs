@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
 using Xunit;
+using Object = UnityEngine.Object;
 
 /// <summary>Rooms (issue 8): the camera, the −10 s skip, moving between rooms, the lights and the TV.</summary>
 public class RoomMoveTests
@@ -51,11 +52,12 @@ public class RoomMoveTests
     }
 
     [Fact]
-    public void ADragTurnsTheRoomCameraAndChangeCamCyclesItsPositions()
+    public void ADragTurnsTheRoomCameraChangeCamCyclesItsPositionsAndATappedCreatureIsLockedOn()
     {
         Sandbox.Run(() =>
         {
             Returning();
+            CounterAt45().CurrentTsuNum = 1;
             RoomManager room = Enter(Scene.RoomMain);
             Transform rig = MoveCamera.Instance.transform;
             Assert.Equal(room.defCamPos_Kitchen, rig.position);
@@ -75,6 +77,14 @@ public class RoomMoveTests
                 room.ChangeCam();
                 Assert.Equal(room.camPositions[i].position, rig.position);
             }
+
+            // A tapped creature: the rig locks on and turns to it.
+            TsukumonController creature = Object.FindObjectOfType<TsukumonController>();
+            creature.SendMessage("OnMouseDown");
+            EnginePlayer.Seconds(3f);
+            Assert.Same(creature.gameObject, MoveCamera.Instance.target);
+            Assert.True(MoveCamera.Instance.aimingOffBtn.activeSelf);
+            Assert.InRange(Vector3.Angle(rig.forward, creature.CharacterCenter - rig.position), 0f, 1f);
             Assert.Empty(EnginePlayer.Exceptions);
         });
     }
