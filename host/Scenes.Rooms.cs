@@ -43,37 +43,12 @@ public static partial class Scenes
             rm.camPositions[i].position = CamPositions[i];
         }
 
-        // The point sprites fly up on the UI over the point camera.
-        rm.pointCamera.SetActive(true);
-        rm.pointPrefab = EnginePlayer.CreatePrefab("Point");
-        rm.pointPrefab.tag = "Point";
-        rm.pointPrefab.AddComponent<Collider>();
-        Point point = rm.pointPrefab.AddComponent<Point>();
-        point.uiTexture = rm.pointPrefab.AddComponent<UITexture>();
-        point.renderTextures = new RenderTexture[] { new RenderTexture() };
+        Points(rm);
         rm.naviCharacter.AddComponent<Animator>();
+        Wiring.Add<UIFirstTimesTutorial>(rm.firstTimesTipMessage);
 
-        // The creatures find the world camera as the rig's child "Camera".
-        MoveCamera cam = new GameObject("MoveCamera").AddComponent<MoveCamera>();
-        cam.worldCamera = (Camera)Wiring.Child(cam.gameObject, "Camera", typeof(Camera));
-        Wiring.Fill(cam);
-        cam.target = null;
-        cam.newTarget = null;
+        MoveCamera cam = CameraRig();
         cam.transform.position = CamPositions[0];
-        cam.gameObject.AddComponent<Rigidbody>();
-        cam.pointArea.width = 800;
-        cam.pointArea.height = 400;
-        foreach (GameObject mark in new[] { cam.holdMark, cam.aimingMark, cam.newMark })
-        {
-            mark.AddComponent<UIWidget>();
-        }
-        foreach (GameObject door in new[] { cam.moveRoomEntrance, cam.moveRoomKitchen, cam.moveRoomMain })
-        {
-            door.AddComponent<UIPanel>();
-        }
-        cam.doorKitchen.position = new Vector3(0f, 4.5f, 6f);
-        cam.doorEntrance.position = new Vector3(0f, 4.5f, -6f);
-        cam.doorRoomMain.position = new Vector3(0f, 4.5f, -6f);
 
         LightController light = Wiring.Root<LightController>("LightController");
         light.lightSwitch = rm.btnLightSwitch;
@@ -130,5 +105,42 @@ public static partial class Scenes
         GameObject body = EnginePlayer.CreatePrefab("body", prefab);
         EnginePlayer.CreatePrefab(MoveCamera.LOCK_MARK, prefab).transform.localPosition = new Vector3(0f, 1f, 0f);
         return body.AddComponent<Renderer>();
+    }
+
+    /// <summary>The point sprites fly up on the UI over the point camera.</summary>
+    static void Points(RoomManager rm)
+    {
+        rm.pointCamera.SetActive(true);
+        rm.pointPrefab = EnginePlayer.CreatePrefab("Point");
+        rm.pointPrefab.tag = "Point";
+        rm.pointPrefab.AddComponent<Collider>();
+        Point point = rm.pointPrefab.AddComponent<Point>();
+        point.uiTexture = rm.pointPrefab.AddComponent<UITexture>();
+        point.renderTextures = new RenderTexture[] { new RenderTexture() };
+    }
+
+    /// <summary>The camera rig; the creatures find the world camera as its child "Camera".</summary>
+    static MoveCamera CameraRig()
+    {
+        MoveCamera cam = new GameObject("MoveCamera").AddComponent<MoveCamera>();
+        cam.worldCamera = (Camera)Wiring.Child(cam.gameObject, "Camera", typeof(Camera));
+        Wiring.Fill(cam);
+        cam.target = null;
+        cam.newTarget = null;
+        cam.gameObject.AddComponent<Rigidbody>();
+        cam.pointArea.width = 800;
+        cam.pointArea.height = 400;
+        foreach (GameObject mark in new[] { cam.holdMark, cam.aimingMark, cam.newMark })
+        {
+            mark.AddComponent<UIWidget>();
+        }
+        foreach (GameObject door in new[] { cam.moveRoomEntrance, cam.moveRoomKitchen, cam.moveRoomMain })
+        {
+            door.AddComponent<UIPanel>();
+        }
+        cam.doorKitchen.position = new Vector3(0f, 4.5f, 6f);
+        cam.doorEntrance.position = new Vector3(0f, 4.5f, -6f);
+        cam.doorRoomMain.position = new Vector3(0f, 4.5f, -6f);
+        return cam;
     }
 }
