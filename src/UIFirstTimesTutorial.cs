@@ -55,7 +55,8 @@ public class UIFirstTimesTutorial : MonoBehaviour
 
 	void Update ()
 	{
-		if (Input.GetMouseButtonUp(0)) {
+		// Releases page the tips only while they show; the help that follows is paged by its dialogs.
+		if (Input.GetMouseButtonUp(0) && bg.enabled) {
 			ShowMessage();
 		}
 	}
