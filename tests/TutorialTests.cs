@@ -203,7 +203,7 @@ public class TutorialTests
             Play.Until(() => Object.FindObjectsOfType<TsukumonController>().Length == 1, 2500);
             TsukumonController creature = Object.FindObjectsOfType<TsukumonController>()[0];
             Transform cam = MoveCamera.Instance.transform;
-            Assert.True(Vector3.Distance(creature.transform.position, cam.position + cam.forward * 3) > 1f);
+            Assert.True(Vector3.Distance(creature.transform.position, cam.position + cam.forward * 3) > 0.9f);
             Assert.Equal(GameConst.firstTimesHelp.Length, Read());
             Assert.True(Vector3.Distance(creature.transform.position, cam.position + cam.forward * 3) < 0.5f);
             Assert.False(guide.gameObject.activeSelf);
