@@ -81,6 +81,8 @@ public static partial class Scenes
             case UIItemDialogHandler h:
                 h.sprRadarImage.gameObject.AddComponent<UIButton>();
                 h.sprMagicCardImage.gameObject.AddComponent<UIButton>();
+                h.btnRadar.onClick.Add(new EventDelegate(h, "UseRadar"));
+                h.btnMagicCard.onClick.Add(new EventDelegate(h, "UseMagicCard"));
                 break;
             case UIGameplayServiceHandler h:
                 Wiring.Child(h.btnLogin.gameObject, "Label", typeof(UILabel));

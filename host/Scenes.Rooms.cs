@@ -52,6 +52,7 @@ public static partial class Scenes
         point.uiTexture = rm.pointPrefab.AddComponent<UITexture>();
         point.renderTextures = new RenderTexture[] { new RenderTexture() };
         rm.naviCharacter.AddComponent<Animator>();
+        foreach (GameObject radar in new[] { rm.radarObject1, rm.radarObject2, rm.radarObject3 }) radar.AddComponent<RadarController>();
 
         // The creatures find the world camera as the rig's child "Camera".
         MoveCamera cam = new GameObject("MoveCamera").AddComponent<MoveCamera>();
@@ -86,7 +87,8 @@ public static partial class Scenes
         tv.button.guiCamera = cam.guiCamera;
         tv.button.gameObject.AddComponent<UISprite>();
 
-        Wiring.Root<UserInfoUI>("UserInfoUI");
+        UserInfoUI ui = Wiring.Root<UserInfoUI>("UserInfoUI");
+        ui.lvUpButton.AddComponent<UIButton>().onClick.Add(new EventDelegate(ui, "LevelUp"));
         new GameObject("PointTarget").AddComponent<PointTarget>();
     }
 
