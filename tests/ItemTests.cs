@@ -48,6 +48,29 @@ public class ItemTests
         return text;
     }
 
+    static TsukumonController Creature()
+    {
+        TimeManager.Instance.GetCounter(RoomType.ROOM_MAIN).CurrentTsuTime = 0.1f;
+        Play.Until(() => Object.FindObjectOfType<TsukumonController>() != null, 100);
+        return Object.FindObjectOfType<TsukumonController>();
+    }
+
+    static void Catch(TsukumonController creature)
+    {
+        for (int i = 0; i < 6; i++)
+        {
+            creature.gameObject.SendMessage("OnMouseDown");
+            EnginePlayer.Frame();
+        }
+    }
+
+    /// <summary>The items dialog as the room's menu opens it.</summary>
+    static UIItemDialogHandler Items()
+    {
+        UIManager.Instance.ShowDialog(DialogName.UIItemsDialog);
+        return Dialog<UIItemDialogHandler>();
+    }
+
     [Fact]
     public void WithEnoughPointsTheLevelUpButtonShowsAndRaisesTheLevelForItsCost()
     {
@@ -66,6 +89,59 @@ public class ItemTests
             Assert.Equal(("2", "50 pt", "Next  200pt"), (ui.lblLv.text, ui.lblPt.text, ui.lblNextPoint.text));
             Assert.False(ui.lvUpButton.activeSelf);
             Assert.Equal(2, TimeManager.Instance.GetCounter(RoomType.ROOM_MAIN).MaxTsuSpawnNum);
+            Assert.Empty(EnginePlayer.Exceptions);
+        });
+    }
+
+    [Fact]
+    public void ANormalRadarCostsItsPriceAndPointsAtACreatureAMagicCardSetsItsFactorsUntilItsTimeIsOver()
+    {
+        Sandbox.Run(() =>
+        {
+            Returning(100);
+            ItemService.AddItem(1);
+            ItemService.AddItem(6);
+            RoomManager room = GoTo<RoomManager>(Scene.RoomMain);
+            TsukumonController creature = Creature();
+
+            UIItemDialogHandler items = Items();
+            Assert.Equal(("radar_normal", "magic_super_deluxe"), (items.sprRadarImage.spriteName, items.sprMagicCardImage.spriteName));
+            Play.Click(items.btnRadar.gameObject);
+            UIConfirmUseItemHandler confirm = Dialog<UIConfirmUseItemHandler>();
+            Assert.Equal("30Pt", confirm.lblPrice.text);
+            confirm.Use();
+            Assert.Equal((70, true, SubItemType.NORMAL), (Info().Point, Info().UseRadar, Info().RadarType));
+            Assert.True(room.radarObject1.activeSelf);
+            EnginePlayer.Frame();
+            Transform radar = room.radarObject1.transform;
+            Assert.True(Vector3.Dot(radar.forward, (creature.transform.position - radar.position).normalized) > 0.99f);
+
+            // The super deluxe card is free: the conversations, then its magic (the only one of the tier).
+            Play.Click(Items().btnMagicCard.gameObject);
+            Assert.Equal("さ～～～、魔法をかけるよ！", Conversation());
+            Assert.Null(MagicManager.Instance.CurrentMagic);
+            Assert.Equal("ポイントが5倍になる魔法！", Conversation());
+            Assert.Equal((5, 5, 600f), (MagicManager.Instance.CurrentMagic.Id, Info().MagicId, TimeManager.Instance.remainMagicTime));
+            Assert.Equal(70, Info().Point);
+
+            // A catch takes the radar down and gives five times the points.
+            Catch(creature);
+            Assert.False(room.radarObject1.activeSelf);
+            Assert.False(Info().UseRadar);
+            Assert.Equal(TsukumonService.GetTsukumon(creature.Id).Point * 5 / 10, Object.FindObjectsOfType<Point>().Length);
+
+            float left = TimeManager.Instance.remainMagicTime;
+            EnginePlayer.Seconds(10f);
+            Assert.Equal(left - 10f, TimeManager.Instance.remainMagicTime, 1);
+            Assert.Equal(GameUtil.FormatTime(left - 10f), UserInfoUI.Instance.lblMagicTime.text);
+            // Nine minutes on, the last second.
+            TimeManager.Instance.remainMagicTime = 1f;
+            EnginePlayer.Seconds(0.9f);
+            Assert.NotNull(MagicManager.Instance.CurrentMagic);
+            EnginePlayer.Seconds(0.2f);
+            Assert.Null(MagicManager.Instance.CurrentMagic);
+            Assert.Equal("", UserInfoUI.Instance.lblMagicTime.text);
+            Assert.Equal("魔法がとけたみたいだね", Conversation());
             Assert.Empty(EnginePlayer.Exceptions);
         });
     }
