@@ -12,6 +12,7 @@ public class ItemTests
         GameConfig.Instance.feverTimeInterval = 0;
         UserInfo info = UserInfoService.GetUserInfo();
         info.Point = points;
+        info.LastFeverTime = 0;
         UserInfoService.SaveUserInfo(info);
     }
 
@@ -142,6 +143,123 @@ public class ItemTests
             Assert.Null(MagicManager.Instance.CurrentMagic);
             Assert.Equal("", UserInfoUI.Instance.lblMagicTime.text);
             Assert.Equal("魔法がとけたみたいだね", Conversation());
+            Assert.Empty(EnginePlayer.Exceptions);
+        });
+    }
+
+    [Fact]
+    public void AnItemExchangedWithEnoughPointsIsOwnedAndSoldOutWithTooFewNothingChanges()
+    {
+        Sandbox.Run(() =>
+        {
+            Returning(350);
+            ExchangeController exchange = GoTo<ExchangeController>(Scene.Exchange);
+            UIExchangeItem radar = exchange.radarGrid.FindChild("2").GetComponent<UIExchangeItem>();
+            Assert.Equal(("300Pt", false), (radar.lblPrice.text, radar.cover.activeSelf));
+
+            Play.Click(radar.gameObject);
+            Assert.Equal("3回使えるレーダー", Conversation());
+            UIConfirmExchangeHandler confirm = Dialog<UIConfirmExchangeHandler>();
+            Assert.Equal(("radar_deluxe", "300Pt"), (confirm.itemImage.spriteName, confirm.lblPrice.text));
+            EnginePlayer.Seconds(0.25f);
+            Assert.Equal("このアイテムとポイントを引換えする？", Conversation());
+            confirm.Exchange();
+            Assert.Equal(50, Info().Point);
+            Assert.Equal(3, CRUDFactory.GetCRUDByType<UserItemCrud>().FindById(2).RemainUseTimes);
+            Assert.True(radar.cover.activeSelf);
+            Assert.Equal("50 pt", UserInfoUI.Instance.lblPt.text);
+            Play.Click(radar.gameObject);
+            Assert.Equal("もう必要ないようじゃな", Conversation());
+
+            Play.Click(exchange.transform.FindChild("ShowMagicCard").gameObject);
+            Assert.False(exchange.radarGrid.gameObject.activeSelf);
+            UIExchangeItem card = exchange.magicCardGrid.FindChild("3").GetComponent<UIExchangeItem>();
+            Assert.Equal("1500Pt", card.lblPrice.text);
+            Play.Click(card.gameObject);
+            Assert.Equal("ポイントが足りないみたい……", Conversation());
+            Assert.Equal(50, Info().Point);
+            Assert.False(ItemService.IsItemSoldOut(6));
+            Assert.Empty(UIManager.Instance.ShowingDialogList);
+            Assert.Empty(EnginePlayer.Exceptions);
+        });
+    }
+
+    [Fact]
+    public void TheLevelUpButtonWaitsForTheCostAndAFeverHidesItAndRefusesMagicCards()
+    {
+        Sandbox.Run(() =>
+        {
+            Returning(90);
+            ItemService.AddItem(4);
+            GoTo<RoomManager>(Scene.RoomMain);
+            UserInfoUI ui = UserInfoUI.Instance;
+            Assert.False(ui.lvUpButton.activeSelf);
+            // What a collected point sprite calls.
+            ui.CollectPoint();
+            Assert.True(ui.lvUpButton.activeSelf);
+            Assert.Equal(100, Info().Point);
+
+            GameConfig.Instance.feverTimeInterval = 30;
+            Play.Until(() => TimeManager.Instance.IsFeverTime, 10);
+            EnginePlayer.Frame();
+            Assert.False(ui.lvUpButton.activeSelf);
+            // The normal card: its confirm takes nothing.
+            Play.Click(Items().btnMagicCard.gameObject);
+            Dialog<UIConfirmUseItemHandler>().Use();
+            Assert.Equal("フィーバータイム中は魔法のお札は使えないよ。もう少し待ってね", Conversation());
+            Assert.Equal(100, Info().Point);
+            // The deluxe card keeps its uses.
+            ItemService.AddItem(5);
+            Play.Click(Items().btnMagicCard.gameObject);
+            Assert.Equal("フィーバータイム中は魔法のお札は使えないよ。もう少し待ってね", Conversation());
+            Assert.Equal(3, ItemService.GetUserItem(ItemType.MAGIC_CARD, SubItemType.DELUXE).RemainUseTimes);
+            Assert.Null(MagicManager.Instance.CurrentMagic);
+            Assert.Empty(EnginePlayer.Exceptions);
+        });
+    }
+
+    [Fact]
+    public void TheItemsDialogShowsTheBestTierADeluxeRadarSpendsADailyUseAndANormalOneNeedsItsPrice()
+    {
+        Sandbox.Run(() =>
+        {
+            Returning(20);
+            RoomManager room = GoTo<RoomManager>(Scene.RoomMain);
+            Items();
+            Assert.Equal("まだアイテムは持ってないみたい・・", Conversation());
+            Assert.False(UIManager.Instance.HasShowingDialog());
+
+            ItemService.AddItem(1);
+            ItemService.AddItem(2);
+            TsukumonController creature = Creature();
+            UIItemDialogHandler items = Items();
+            Assert.Equal(("radar_deluxe", "3"), (items.sprRadarImage.spriteName, items.lblRadarNum.text));
+            Assert.False(items.btnMagicCard.isEnabled);
+            Play.Click(items.btnMagicCard.gameObject);
+            Assert.True(UIManager.IsDialogShowing(DialogName.UIItemsDialog));
+            Play.Click(items.btnRadar.gameObject);
+            Assert.True(room.radarObject2.activeSelf);
+            Assert.Equal((2, 20), (ItemService.GetUserItem(ItemType.RADAR, SubItemType.DELUXE).RemainUseTimes, Info().Point));
+            Play.Click(Items().btnRadar.gameObject);
+            Assert.Equal("既にレーダーを使用しているよ。", Conversation());
+
+            Catch(creature);
+            Assert.False(room.IsAlreadyUseRadar());
+            Play.Click(Items().btnRadar.gameObject);
+            Assert.Equal("この部屋にはつくもんはいないみたい・・", Conversation());
+
+            // Today's uses spent, the normal radar shows; its price is more than the points.
+            UserItem deluxe = ItemService.GetUserItem(ItemType.RADAR, SubItemType.DELUXE);
+            deluxe.RemainUseTimes = 0;
+            CRUDFactory.GetCRUDByType<UserItemCrud>().Update(deluxe);
+            Creature();
+            items = Items();
+            Assert.Equal("radar_normal", items.sprRadarImage.spriteName);
+            Play.Click(items.btnRadar.gameObject);
+            Dialog<UIConfirmUseItemHandler>().Use();
+            Assert.Equal("ポイントが足りないみたい……", Conversation());
+            Assert.Equal(20, Info().Point);
+            Assert.False(room.IsAlreadyUseRadar());
             Assert.Empty(EnginePlayer.Exceptions);
         });
     }
