@@ -45,6 +45,7 @@ public static partial class Scenes
 
         Points(rm);
         rm.naviCharacter.AddComponent<Animator>();
+        foreach (GameObject radar in new[] { rm.radarObject1, rm.radarObject2, rm.radarObject3 }) radar.AddComponent<RadarController>();
         // The −10 s button, and the rare-ad popup that takes its place from the tenth ad on.
         foreach (GameObject minus in new[] { rm.btnMinus10s, rm.adTsuPopup })
         {
@@ -75,7 +76,8 @@ public static partial class Scenes
         rm.tvRenderer.material.mainTexture = tv.defaultTexture;
         tv.button.gameObject.AddComponent<UIButton>().onClick.Add(new EventDelegate(rm, "TapTV"));
 
-        Wiring.Root<UserInfoUI>("UserInfoUI");
+        UserInfoUI ui = Wiring.Root<UserInfoUI>("UserInfoUI");
+        ui.lvUpButton.AddComponent<UIButton>().onClick.Add(new EventDelegate(ui, "LevelUp"));
         new GameObject("PointTarget").AddComponent<PointTarget>();
     }
 

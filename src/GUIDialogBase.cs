@@ -84,7 +84,8 @@ public class GUIDialogBase : MonoBehaviour
             manager.CheckShowBorder();
         if (handler != null)
             handler.OnBeginShow(param);
-        return true;
+        // A handler that hid its dialog while showing it (nothing to show) leaves it unshown.
+        return status != GUIPanelStatus.Invalid;
     }
 
     IEnumerator Showed()
