@@ -90,6 +90,8 @@ public static partial class Scenes
             case UISetting h:
                 h.soundToggle.onValueChange = new EventDelegate(h, "OnOffSound");
                 h.pushToggle.onValueChange = new EventDelegate(h, "OnOffPush");
+                Click(h.btnEnding, h, "ViewEnding");
+                Click(h.btnSouEnding, h, "PlaySouEnding");
                 break;
             case UIShopHandler h:
                 h.packagePrefab = Wiring.Add<UICoinPackage>(Wiring.Prefab("CoinPackage")).gameObject;

@@ -52,6 +52,9 @@ public static partial class Scenes
         point.uiTexture = rm.pointPrefab.AddComponent<UITexture>();
         point.renderTextures = new RenderTexture[] { new RenderTexture() };
         rm.naviCharacter.AddComponent<Animator>();
+        // The navigator of the ending, a tap away once the player has caught them all.
+        rm.endingNavi.AddComponent<Collider>();
+        rm.endingNavi.AddComponent<EndingNavi>();
 
         // The creatures find the world camera as the rig's child "Camera".
         MoveCamera cam = new GameObject("MoveCamera").AddComponent<MoveCamera>();
