@@ -1,5 +1,4 @@
 using System;
-using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -107,6 +106,37 @@ public class EndingTests
             Choose("Ending3");
             TapUntil(() => Navigator.CurrentScene == Scene.RoomMain, 6000);
             Assert.Equal(GameConst.Ending2Message[0], Page());
+            Assert.Empty(EnginePlayer.Exceptions);
+        });
+    }
+
+    [Fact]
+    public void AtLevel39WithEverySouvenirTheNavigatorLeadsToTheSouvenirEndingWhichIsSavedAndThenReplayed()
+    {
+        Sandbox.Run(() =>
+        {
+            Play.Returning();
+            UserInfo info = UserInfoService.GetUserInfo();
+            info.Level = 39;
+            UserInfoService.SaveUserInfo(info, false);
+            UserSouvenirCurd unlocked = CRUDFactory.GetCRUDByType<UserSouvenirCurd>();
+            foreach (Souvenir souvenir in CRUDFactory.GetCRUDByModel<Souvenir>().GetAll())
+            {
+                unlocked.Insert(new UserSouvenir { Id = souvenir.Id }, false);
+            }
+            GoToRoomMain();
+            Assert.True(RoomManager.Instance.endingNavi.activeSelf);
+
+            RoomManager.Instance.endingNavi.SendMessage("OnMouseDown");
+            Play.Until(() => SouvenirEnding.Instance != null, 10);
+            TapUntil(() => Navigator.CurrentScene == Scene.RoomMain, 6000);
+            Assert.Equal("on", PlayerPrefs.GetString("play_sou_ending"));
+            EnginePlayer.Frame();
+            Assert.False(RoomManager.Instance.endingNavi.activeSelf);
+            UISetting settings = Settings();
+            Assert.False(settings.btnEnding.isEnabled);
+            Play.Click(settings.btnSouEnding.gameObject);
+            Play.Until(() => Navigator.CurrentScene == Scene.SouvenirEnding, 10);
             Assert.Empty(EnginePlayer.Exceptions);
         });
     }
