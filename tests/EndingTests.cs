@@ -25,9 +25,11 @@ public class EndingTests
         EnginePlayer.Frame();
     }
 
-    static UILabel Line()
+    /// <summary>The conversation box's text, null while none is shown.</summary>
+    static string Line()
     {
-        return UIManager.Instance.GetComponentInChildren<UIConversationHandler>().lblContent;
+        UIConversationHandler box = UIManager.Instance.GetComponentInChildren<UIConversationHandler>();
+        return box == null ? null : box.lblContent.text;
     }
 
     /// <summary>The line the conversation box shows once typed out.</summary>
@@ -99,7 +101,7 @@ public class EndingTests
             Choose("Ending2");
             TapUntil(() => Navigator.CurrentScene == Scene.RoomMain, 6000);
             Assert.Equal(GameConst.Ending1Message[0], Page());
-            TapUntil(() => Line().text == GameConst.Ending1Message[1]);
+            TapUntil(() => Line() == GameConst.Ending1Message[1]);
 
             settings = Settings();
             Play.Click(settings.btnEnding.gameObject);
