@@ -46,6 +46,9 @@ public static partial class Scenes
         Points(rm);
         rm.naviCharacter.AddComponent<Animator>();
         foreach (GameObject radar in new[] { rm.radarObject1, rm.radarObject2, rm.radarObject3 }) radar.AddComponent<RadarController>();
+        // The navigator of the ending, a tap away once the player has caught them all.
+        rm.endingNavi.AddComponent<Collider>();
+        rm.endingNavi.AddComponent<EndingNavi>();
         // The −10 s button, and the rare-ad popup that takes its place from the tenth ad on.
         foreach (GameObject minus in new[] { rm.btnMinus10s, rm.adTsuPopup })
         {
