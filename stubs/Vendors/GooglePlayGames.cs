@@ -1,4 +1,5 @@
-// Stand-in for the Google Play Games plugin (PlayGamesPlatform): the player is never signed in.
+// Stand-in for the Google Play Games plugin (PlayGamesPlatform): the player is never signed in
+// (unless a test accepts sign-in: UnityEngine.Social's stand-in).
 using UnityEngine;
 using UnityEngine.SocialPlatforms;
 
@@ -16,8 +17,12 @@ namespace GooglePlayGames
             return instance;
         }
 
-        public ILocalUser localUser { get { return SignedOutUser.Instance; } }
+        public ILocalUser localUser { get { return LocalUser.Instance; } }
 
-        public void SignOut() { Debug.Log("[PlayGames] SignOut"); }
+        public void SignOut()
+        {
+            LocalUser.Instance.authenticated = false;
+            Debug.Log("[PlayGames] SignOut");
+        }
     }
 }
