@@ -93,6 +93,8 @@ public static partial class Scenes
                 h.packagePrefab = Wiring.Add<UICoinPackage>(Wiring.Prefab("CoinPackage")).gameObject;
                 h.festivalPackage.isFestival = true;
                 h.festivalPackage.gameObject.AddComponent<UIButton>();
+                h.packageRoot.SetActive(true);
+                Wiring.Add<UICoinPackage>(h.album).isAlbum = true;
                 break;
             case UINewsHandler h:
                 h.newsItemPref = Wiring.Add<UINewsItem>(Wiring.Prefab("NewsItem")).gameObject;
