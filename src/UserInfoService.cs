@@ -10,9 +10,9 @@ using System.Collections.Generic;
 public static class UserInfoService
 {
     /// <summary>
-    /// Seconds of festival time the daily festival item gives.
+    /// Seconds of festival time the daily festival item gives: the ten minutes the confirm dialog tells of.
     /// </summary>
-    public const int FESTIVAL_TIME = 300;
+    public const int FESTIVAL_TIME = 600;
 
     static UserInfoCrud Crud()
     {
