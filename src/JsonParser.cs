@@ -1,9 +1,8 @@
-using System;
 using System.Collections.Generic;
 
 /// <summary>
-/// Like Parser, over any IDictionary, and every read names its default: a null dictionary, a
-/// missing key or a value of another kind gives the default.
+/// Like Parser, and every read names its default: a null dictionary or a missing key gives the
+/// default.
 /// </summary>
 public static class JsonParser
 {
@@ -15,42 +14,17 @@ public static class JsonParser
 
     public static bool GetBool(IDictionary<string, object> dict, string key, bool defaultValue)
     {
-        object value = Get(dict, key);
-        if (value is bool)
-        {
-            return (bool)value;
-        }
-        if (value is string)
-        {
-            string s = (string)value;
-            return s == "1" || s.Equals("true", StringComparison.OrdinalIgnoreCase);
-        }
-        if (value is long || value is int || value is double)
-        {
-            return Convert.ToDouble(value) != 0;
-        }
-        return defaultValue;
+        return Get(dict, key) == null ? defaultValue : Parser.GetBool(dict, key);
     }
 
     public static long GetLong(IDictionary<string, object> dict, string key, long defaultValue)
     {
-        object value = Get(dict, key);
-        long parsed;
-        if (value is long || value is int || value is double)
-        {
-            return Convert.ToInt64(value);
-        }
-        if (value is string && long.TryParse((string)value, out parsed))
-        {
-            return parsed;
-        }
-        return defaultValue;
+        return Parser.GetLong(dict, key, defaultValue);
     }
 
     public static string GetString(IDictionary<string, object> dict, string key, string defaultValue)
     {
-        object value = Get(dict, key);
-        return value == null ? defaultValue : value.ToString();
+        return Parser.GetString(dict, key, defaultValue);
     }
 
     public static Dictionary<string, object> GetDict(IDictionary<string, object> dict, string key, Dictionary<string, object> defaultValue)

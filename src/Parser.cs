@@ -8,7 +8,7 @@ using System.Collections.Generic;
 /// </summary>
 public static class Parser
 {
-    private static object Get(Dictionary<string, object> dict, string key)
+    private static object Get(IDictionary<string, object> dict, string key)
     {
         object value;
         if (dict == null || key == null || !dict.TryGetValue(key, out value))
@@ -18,7 +18,7 @@ public static class Parser
         return value;
     }
 
-    public static bool GetBool(Dictionary<string, object> dict, string key)
+    public static bool GetBool(IDictionary<string, object> dict, string key)
     {
         object value = Get(dict, key);
         if (value is bool)
@@ -37,12 +37,12 @@ public static class Parser
         return false;
     }
 
-    public static int GetInt(Dictionary<string, object> dict, string key)
+    public static int GetInt(IDictionary<string, object> dict, string key)
     {
         return (int)GetLong(dict, key, 0);
     }
 
-    public static long GetLong(Dictionary<string, object> dict, string key, long defaultValue = 0)
+    public static long GetLong(IDictionary<string, object> dict, string key, long defaultValue = 0)
     {
         object value = Get(dict, key);
         if (value is long || value is int)
@@ -66,13 +66,13 @@ public static class Parser
         return defaultValue;
     }
 
-    public static float GetFloat(Dictionary<string, object> dict, string key)
+    public static float GetFloat(IDictionary<string, object> dict, string key)
     {
         double d;
         return double.TryParse(GetString(dict, key), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out d) ? (float)d : 0f;
     }
 
-    public static string GetString(Dictionary<string, object> dict, string key, string defaultValue = null)
+    public static string GetString(IDictionary<string, object> dict, string key, string defaultValue = null)
     {
         object value = Get(dict, key);
         if (value == null)
@@ -90,19 +90,19 @@ public static class Parser
         return value.ToString();
     }
 
-    public static Dictionary<string, object> GetDict(Dictionary<string, object> dict, string key)
+    public static Dictionary<string, object> GetDict(IDictionary<string, object> dict, string key)
     {
         Dictionary<string, object> value = Get(dict, key) as Dictionary<string, object>;
         return value ?? new Dictionary<string, object>();
     }
 
-    public static List<object> GetListDict(Dictionary<string, object> dict, string key)
+    public static List<object> GetListDict(IDictionary<string, object> dict, string key)
     {
         List<object> value = Get(dict, key) as List<object>;
         return value ?? new List<object>();
     }
 
-    public static List<int> GetListInt(Dictionary<string, object> dict, string key)
+    public static List<int> GetListInt(IDictionary<string, object> dict, string key)
     {
         List<int> list = new List<int>();
         foreach (long l in GetListLong(dict, key))
@@ -112,7 +112,7 @@ public static class Parser
         return list;
     }
 
-    public static List<long> GetListLong(Dictionary<string, object> dict, string key)
+    public static List<long> GetListLong(IDictionary<string, object> dict, string key)
     {
         List<long> list = new List<long>();
         object value = Get(dict, key);
