@@ -18,12 +18,6 @@ public class EndingTests
         }
     }
 
-    static void GoToRoomMain()
-    {
-        Navigator.LoadScene(Scene.RoomMain);
-        Play.Until(() => RoomManager.Instance != null && Navigator.CurrentScene == Scene.RoomMain);
-        EnginePlayer.Frame();
-    }
 
     /// <summary>The conversation box's text, null while none is shown.</summary>
     static string Line()
@@ -75,7 +69,7 @@ public class EndingTests
             {
                 caught.Insert(new UserTsukumon(id) { HuntedTimes = 1 }, false);
             }
-            GoToRoomMain();
+            Play.GoTo(Scene.RoomMain);
             Assert.True(RoomManager.Instance.endingNavi.activeSelf);
 
             RoomManager.Instance.endingNavi.SendMessage("OnMouseDown");
@@ -93,7 +87,7 @@ public class EndingTests
             Assert.Empty(EnginePlayer.Exceptions);
 
             // Played: the navigator is gone, the settings replay the ending.
-            GoToRoomMain();
+            Play.GoTo(Scene.RoomMain);
             Assert.False(RoomManager.Instance.endingNavi.activeSelf);
             UISetting settings = Settings();
             Assert.False(settings.btnSouEnding.isEnabled);
@@ -126,7 +120,7 @@ public class EndingTests
             {
                 unlocked.Insert(new UserSouvenir { Id = souvenir.Id }, false);
             }
-            GoToRoomMain();
+            Play.GoTo(Scene.RoomMain);
             Assert.True(RoomManager.Instance.endingNavi.activeSelf);
 
             RoomManager.Instance.endingNavi.SendMessage("OnMouseDown");

@@ -75,6 +75,20 @@ public static class Play
         }
     }
 
+    /// <summary>Loads a room scene as the game does and runs until its RoomManager has started.</summary>
+    public static void GoTo(Scene room)
+    {
+        Navigator.LoadScene(room);
+        Until(() => RoomManager.Instance != null && Navigator.CurrentScene == room);
+        EnginePlayer.Frame();
+    }
+
+    /// <summary>Some line the game logged holds the text.</summary>
+    public static bool Logged(string text)
+    {
+        return EnginePlayer.Log.Exists(l => l.Contains(text));
+    }
+
     /// <summary>A tap on a button or a collider: NGUI's OnClick message.</summary>
     public static void Click(GameObject target)
     {

@@ -46,10 +46,6 @@ public class RoomMoveTests
         return counter;
     }
 
-    static bool Logged(string text)
-    {
-        return EnginePlayer.Log.Exists(l => l.Contains(text));
-    }
 
     [Fact]
     public void ADragTurnsTheRoomCameraChangeCamCyclesItsPositionsAndATappedCreatureIsLockedOn()
@@ -106,8 +102,8 @@ public class RoomMoveTests
             Assert.InRange(counter.CurrentTsuTime, 34.5f, 35f);
             Assert.False(room.btnMinus10s.activeSelf);
             Assert.Equal(1, TimeManager.Instance.AdCounter);
-            Assert.True(Logged("[Adfurikun] ShowNormalInters"));
-            Assert.True(Logged("action=ad_NORMAL_AD_ID_PLACEHOLDER"));
+            Assert.True(Play.Logged("[Adfurikun] ShowNormalInters"));
+            Assert.True(Play.Logged("action=ad_NORMAL_AD_ID_PLACEHOLDER"));
 
             room.EnableMinusButton(RoomType.ROOM_MAIN);
             EnginePlayer.Frame();
@@ -253,7 +249,7 @@ public class RoomMoveTests
             Assert.True(room.adTsuPopup.activeSelf);
             Play.Click(room.adTsuPopup);
             EnginePlayer.Frame();
-            Assert.True(Logged("[Adfurikun] ShowRareInters"));
+            Assert.True(Play.Logged("[Adfurikun] ShowRareInters"));
             Assert.Equal(0, TimeManager.Instance.AdCounter);
             Assert.InRange(counter.CurrentTsuTime, 34.5f, 35f);
             Assert.False(room.adTsuPopup.activeSelf);

@@ -23,9 +23,7 @@ public class SdkTests
         if (settings != null) settings(startup);
         Play.Launch();
         Play.Until(Play.Loaded);
-        Navigator.LoadScene(Scene.RoomMain);
-        Play.Until(() => RoomManager.Instance != null && Navigator.CurrentScene == Scene.RoomMain);
-        EnginePlayer.Frame();
+        Play.GoTo(Scene.RoomMain);
         return server;
     }
 

@@ -20,12 +20,6 @@ public class SettingsTests
         return server;
     }
 
-    static void GoTo(Scene room)
-    {
-        Navigator.LoadScene(room);
-        Play.Until(() => RoomManager.Instance != null && Navigator.CurrentScene == room);
-        EnginePlayer.Frame();
-    }
 
     static T Dialog<T>() where T : Component
     {
@@ -51,7 +45,7 @@ public class SettingsTests
         {
             Returning(("fevertime_interval", 1));
             UserInfoService.SetLastFeverTime();
-            GoTo(Scene.RoomMain);
+            Play.GoTo(Scene.RoomMain);
             EnginePlayer.Frames(40);
             Assert.False(TimeManager.Instance.IsFeverTime);
 
@@ -91,12 +85,12 @@ public class SettingsTests
         {
             Returning(("review_no_tsukumon", 2));
             SetLevel(5);
-            GoTo(Scene.RoomMain);
+            Play.GoTo(Scene.RoomMain);
             Assert.True(RoomManager.Instance.noTsukumon.activeSelf);
             EnginePlayer.Seconds(3.5f);
             Assert.False(Showing(DialogName.UIReview));
 
-            GoTo(Scene.RoomMain);
+            Play.GoTo(Scene.RoomMain);
             EnginePlayer.Seconds(3.5f);
             Assert.True(Showing(DialogName.UIReview));
             int points = UserInfoService.GetUserInfo().Point;
@@ -124,7 +118,7 @@ public class SettingsTests
         Sandbox.Run(() =>
         {
             Returning(("review_no_tsukumon", 1), ("review_move_room", 2), ("move_room_ad_interval", 10));
-            GoTo(Scene.RoomMain);
+            Play.GoTo(Scene.RoomMain);
             EnginePlayer.Seconds(3.5f);
             Assert.False(Showing(DialogName.UIReview));
 
@@ -143,7 +137,7 @@ public class SettingsTests
             Dialog<UIReviewHandler>().NeverShowAgain();
             EnginePlayer.Seconds(0.5f);
             Assert.Equal("on", PlayerPrefs.GetString("dont_show_review"));
-            GoTo(Scene.RoomMain);
+            Play.GoTo(Scene.RoomMain);
             EnginePlayer.Seconds(3.5f);
             Assert.False(Showing(DialogName.UIReview));
             Assert.Empty(EnginePlayer.Exceptions);
@@ -156,7 +150,7 @@ public class SettingsTests
         Sandbox.Run(() =>
         {
             Returning();
-            GoTo(Scene.RoomMain);
+            Play.GoTo(Scene.RoomMain);
             RoomManager.Instance.ShowSetting();
             UISetting setting = Dialog<UISetting>();
             Assert.Equal("ON", setting.soundToggle.lbl.text);
@@ -191,7 +185,7 @@ public class SettingsTests
         Sandbox.Run(() =>
         {
             Returning();
-            GoTo(Scene.RoomMain);
+            Play.GoTo(Scene.RoomMain);
             RoomManager.Instance.ShowSetting();
             Dialog<UISetting>().ShowNews();
             EnginePlayer.Seconds(0.5f);

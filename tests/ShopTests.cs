@@ -33,10 +33,6 @@ public class ShopTests
         return UIManager.IsDialogShowing(name);
     }
 
-    static bool Asked(string line)
-    {
-        return EnginePlayer.Log.Any(l => l.Contains(line));
-    }
 
     [Fact]
     public void TheShopListsTheServersPointPackagesItsTermsReturnToItAndSupportMailGoesThroughTheDevice()
@@ -53,7 +49,7 @@ public class ShopTests
             Assert.Equal("100ポイント", first.name);
 
             shop.SendMail();
-            Assert.True(Asked("SendMail to support@mail.example"));
+            Assert.True(Play.Logged("SendMail to support@mail.example"));
 
             // Terms closed at once: the shop comes back while it still fades out, its content kept,
             // and so do the terms opened again from it; each still closes, the shop lists each
@@ -67,8 +63,8 @@ public class ShopTests
                 EnginePlayer.Seconds(0.4f);
                 Assert.Equal(new[] { DialogName.UIShop }, UIManager.Instance.ShowingDialogList);
             }
-            Assert.True(Asked("OpenDialogWebview https://api.example/web/page?id=1"));
-            Assert.True(Asked("CloseDialogWebview"));
+            Assert.True(Play.Logged("OpenDialogWebview https://api.example/web/page?id=1"));
+            Assert.True(Play.Logged("CloseDialogWebview"));
             EnginePlayer.Seconds(1f);
             shop = UIManager.Instance.GetComponentInChildren<UIShopHandler>();
             Assert.Equal(4, Packages(shop).Length);
@@ -183,12 +179,12 @@ public class ShopTests
             album.Buy();
             UIConversationHandler box = UIManager.Instance.GetComponentInChildren<UIConversationHandler>();
             Play.Until(() => box.lblContent.text == "アルバムは13ページが最大です。", 200);
-            Assert.False(Asked("CanMakePurchase"));
+            Assert.False(Play.Logged("CanMakePurchase"));
             info.AlbumPage = 12;
             UserInfoService.SaveUserInfo(info);
             album.Buy();
             Assert.Equal(("album_page", 5), (UIShopHandler.buyingPackage, UIShopHandler.buyingPackageId));
-            Assert.True(Asked("CanMakePurchase: False"));
+            Assert.True(Play.Logged("CanMakePurchase: False"));
 
             // Refused: no cover, no indicator, the points as they were, no receipt to verify.
             Packages(shop)[1].Buy();
@@ -205,7 +201,7 @@ public class ShopTests
             Assert.Equal(("disable_button", false), (shop.festivalPackage.buttonRenderer.spriteName, shop.festivalPackage.GetComponent<UIButton>().isEnabled));
             AdColony.WatchVideoForTest("YOUR_ADCOLONY_ZONE_ID_ANDROID");
             shop.festivalPackage.Buy();
-            Assert.False(Asked("ShowV4VC"));
+            Assert.False(Play.Logged("ShowV4VC"));
             Assert.False(Showing(DialogName.RewardError));
             shop.Close();
             EnginePlayer.Seconds(1f);
@@ -214,7 +210,7 @@ public class ShopTests
             shop = OpenShop();
             Assert.Equal(("GreenButton", true), (shop.festivalPackage.buttonRenderer.spriteName, shop.festivalPackage.GetComponent<UIButton>().isEnabled));
             shop.festivalPackage.Buy();
-            Assert.True(Asked("ShowV4VC YOUR_ADCOLONY_ZONE_ID_ANDROID: watched"));
+            Assert.True(Play.Logged("ShowV4VC YOUR_ADCOLONY_ZONE_ID_ANDROID: watched"));
             Assert.Empty(EnginePlayer.Exceptions);
         });
     }
