@@ -4,7 +4,7 @@ public static partial class Scenes
 {
     /// <summary>
     /// The exchange: ExchangeController with a grid per tab, each holding the items "1".."3" (radars
-    /// 1–3, magic cards 4–6) with their price and sold-out cover; the tab buttons; the status bar
+    /// 1–3, magic cards 4–6) with their price and sold-out cover; the tab buttons; the button back to the main room; the status bar
     /// and the dialogs.
     /// </summary>
     static partial void Exchange()
@@ -25,6 +25,7 @@ public static partial class Scenes
         {
             ((UIButton)Wiring.Child(exchange.gameObject, tab, typeof(UIButton))).onClick.Add(new EventDelegate(exchange, tab));
         }
+        new GameObject("ToRoomMain").AddComponent<LoadLevelOnClick>().scene = Scene.RoomMain;
         // The status bar without the level-up button: a level-up reaches for the room (RoomManager).
         Wiring.Root<UserInfoUI>("UserInfoUI").lvUpButton = null;
     }

@@ -2,8 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// What every room scene holds (main room, kitchen, entrance, festival): the RoomManager of the
-/// room with its HUD, the camera rig, the lights, the TV, the status bar, the spots where
-/// creatures appear, and the GUIManager. Also the models ResManager loads, registered once.
+/// room with its HUD, the camera rig and the doors, the lights, the TV, the status bar, the spots
+/// where creatures appear, the buttons to the collection and the exchange, and the GUIManager. Also the models ResManager loads, registered once.
 /// </summary>
 public static partial class Scenes
 {
@@ -79,6 +79,12 @@ public static partial class Scenes
         rm.tvRenderer.material.mainTexture = tv.defaultTexture;
         tv.button.gameObject.AddComponent<UIButton>().onClick.Add(new EventDelegate(rm, "TapTV"));
 
+        // The scene buttons to the collection and the exchange.
+        foreach (Scene to in new[] { Scene.Collection, Scene.Exchange })
+        {
+            new GameObject("To" + to).AddComponent<LoadLevelOnClick>().scene = to;
+        }
+
         UserInfoUI ui = Wiring.Root<UserInfoUI>("UserInfoUI");
         ui.lvUpButton.AddComponent<UIButton>().onClick.Add(new EventDelegate(ui, "LevelUp"));
         new GameObject("PointTarget").AddComponent<PointTarget>();
@@ -143,6 +149,11 @@ public static partial class Scenes
     {
         MoveCamera cam = new GameObject("MoveCamera").AddComponent<MoveCamera>();
         cam.worldCamera = (Camera)Wiring.Child(cam.gameObject, "Camera", typeof(Camera));
+        // The doors stand still in the room, apart from the rig: the kitchen's ahead of the start,
+        // the entrance's and (in the kitchen) the main room's behind it.
+        cam.doorKitchen = new GameObject("doorKitchen").transform;
+        cam.doorEntrance = new GameObject("doorEntrance").transform;
+        cam.doorRoomMain = new GameObject("doorRoomMain").transform;
         Wiring.Fill(cam);
         cam.target = null;
         cam.newTarget = null;
@@ -158,8 +169,8 @@ public static partial class Scenes
             door.AddComponent<UIPanel>();
         }
         cam.doorKitchen.position = new Vector3(0f, 4.5f, 6f);
-        cam.doorEntrance.position = new Vector3(0f, 4.5f, -6f);
-        cam.doorRoomMain.position = new Vector3(0f, 4.5f, -6f);
+        cam.doorEntrance.position = new Vector3(0f, 4.5f, -9f);
+        cam.doorRoomMain.position = new Vector3(0f, 4.5f, -9f);
         return cam;
     }
 }

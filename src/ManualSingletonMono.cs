@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// The instance is the scene object that woke last; outside its scene Instance is null.
+/// The instance is the scene object that woke last. Once its scene is gone the reference stays, as
+/// in the engine: it compares equal to null, yet its plain C# members still run.
 /// </summary>
 public class ManualSingletonMono<T> : MonoBehaviour where T : MonoBehaviour
 {
@@ -11,10 +12,6 @@ public class ManualSingletonMono<T> : MonoBehaviour where T : MonoBehaviour
     {
         get
         {
-            if (instance == null)
-            {
-                return null;
-            }
             return instance;
         }
     }

@@ -36,6 +36,17 @@ public class RoomMoveTests
         TimeManager.Instance.UpdateMaxSpawn();
     }
 
+    /// <summary>Held 200 pixels right of where it went down, the finger turns the rig a degree a frame.</summary>
+    static void Turn(int degrees)
+    {
+        EnginePlayer.Press(new Vector3(640f, 360f, 0f));
+        EnginePlayer.Frame();
+        EnginePlayer.Press(new Vector3(840f, 360f, 0f));
+        EnginePlayer.Frames(degrees);
+        EnginePlayer.Release();
+        EnginePlayer.Frames(2);
+    }
+
     /// <summary>The main room's counter at 45 s with no creature out, before the room loads.</summary>
     static RoomCounter CounterAt45()
     {
@@ -58,13 +69,7 @@ public class RoomMoveTests
             Transform rig = MoveCamera.Instance.transform;
             Assert.Equal(room.defCamPos_Kitchen, rig.position);
 
-            // Held 200 pixels right of where it went down, the finger turns the rig a degree a frame.
-            EnginePlayer.Press(new Vector3(640f, 360f, 0f));
-            EnginePlayer.Frame();
-            EnginePlayer.Press(new Vector3(840f, 360f, 0f));
-            EnginePlayer.Frames(30);
-            EnginePlayer.Release();
-            EnginePlayer.Frames(2);
+            Turn(30);
             Assert.Equal(30f, rig.eulerAngles.y, 0);
             Assert.Equal(room.defCamPos_Kitchen, rig.position);
 
@@ -113,7 +118,7 @@ public class RoomMoveTests
     }
 
     [Fact]
-    public void AtLevel12TheKitchenDoorLoadsTheKitchenSavesTheFirstVisitAndTheKitchenRunsItsOwnCounter()
+    public void AtLevel12TheKitchenDoorShowsWhenFacedLoadsTheKitchenAndTheKitchenRunsItsOwnCounterAndItsDoorLeadsBack()
     {
         Sandbox.Run(() =>
         {
@@ -122,6 +127,10 @@ public class RoomMoveTests
             RoomManager main = Enter(Scene.RoomMain);
             Assert.True(main.newRoomNoti.activeSelf);
             GameObject door = MoveCamera.Instance.moveRoomKitchen;
+            Assert.True(door.activeSelf);
+            Turn(90);
+            Assert.False(door.activeSelf);
+            Turn(270);
             Assert.True(door.activeSelf);
 
             Play.Click(door);
@@ -136,12 +145,22 @@ public class RoomMoveTests
             Assert.Equal(before - 2f, counter.CurrentTsuTime, 1);
             Assert.Equal(((int)counter.CurrentTsuTime).ToString(), kitchen.lblRemainSpawnTime.text);
 
-            // Back in the main room the new-room notice is gone; coming from the entrance, the camera
-            // stands at the entrance side.
-            kitchen.MoveRoomMain();
+            // The door back stands behind the kitchen's start.
+            Assert.False(MoveCamera.Instance.moveRoomMain.activeSelf);
+            Turn(180);
+            Assert.True(MoveCamera.Instance.moveRoomMain.activeSelf);
+            Play.Click(MoveCamera.Instance.moveRoomMain);
             Play.Until(() => InRoom(RoomType.ROOM_MAIN), 40);
             Assert.False(RoomManager.Instance.newRoomNoti.activeSelf);
-            RoomManager.Instance.MoveRoomEntrance();
+
+            // At level 27 the entrance door stands behind the main room's start; coming back from
+            // the entrance, the camera stands at the entrance side.
+            SetLevel(27);
+            EnginePlayer.Seconds(1f);
+            Assert.False(MoveCamera.Instance.moveRoomEntrance.activeSelf);
+            Turn(180);
+            Assert.True(MoveCamera.Instance.moveRoomEntrance.activeSelf);
+            Play.Click(MoveCamera.Instance.moveRoomEntrance);
             Play.Until(() => InRoom(RoomType.ROOM_ENTRANCE), 40);
             RoomManager.Instance.MoveRoomMain();
             Play.Until(() => InRoom(RoomType.ROOM_MAIN), 40);
@@ -274,6 +293,40 @@ public class RoomMoveTests
             room.OnTapRecordLobi();
             Play.Click(toEntrance);
             Play.Until(() => InRoom(RoomType.ROOM_ENTRANCE), 10);
+            Assert.Empty(EnginePlayer.Exceptions);
+        });
+    }
+
+    [Fact]
+    public void TheRoomsButtonsOpenTheExchangeAndTheCollectionAndTheirBackButtonsBringTheRoom()
+    {
+        Sandbox.Run(() =>
+        {
+            Returning();
+            UserInfo info = UserInfoService.GetUserInfo();
+            info.Point = 350;
+            UserInfoService.SaveUserInfo(info);
+            Enter(Scene.RoomMain);
+
+            Play.Click(GameObject.Find("ToExchange"));
+            Play.Until(() => Object.FindObjectOfType<ExchangeController>() != null, 10);
+            EnginePlayer.Frame();
+            Play.Click(Object.FindObjectOfType<ExchangeController>().radarGrid.FindChild("2").gameObject);
+            Play.Click(UIManager.Instance.GetComponentInChildren<UIConversationHandler>().gameObject);
+            EnginePlayer.Seconds(0.3f);
+            EnginePlayer.Press(Vector3.zero);
+            EnginePlayer.Frame();
+            EnginePlayer.Release();
+            EnginePlayer.Frame();
+            UIManager.Instance.GetComponentInChildren<UIConfirmExchangeHandler>().Exchange();
+            Assert.Equal(50, UserInfoService.GetUserInfo().Point);
+            Play.Click(GameObject.Find("ToRoomMain"));
+            Play.Until(() => InRoom(RoomType.ROOM_MAIN), 10);
+
+            Play.Click(GameObject.Find("ToCollection"));
+            Play.Until(() => Object.FindObjectOfType<AlbumHandler>() != null, 10);
+            Object.FindObjectOfType<AlbumHandler>().ReturnRoom();
+            Play.Until(() => InRoom(RoomType.ROOM_MAIN), 10);
             Assert.Empty(EnginePlayer.Exceptions);
         });
     }
