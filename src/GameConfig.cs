@@ -100,6 +100,14 @@ public class GameConfig : SingletonMono<GameConfig>
     }
 
     /// <summary>
+    /// Counts the fevers that ended for the review prompt.
+    /// </summary>
+    public int EndFeverTimes()
+    {
+        return Count("end_fevertime_times");
+    }
+
+    /// <summary>
     /// Counts room moves for the interstitial; the count starts over once it reaches the server's
     /// interval, so every interval-th move shows one.
     /// </summary>

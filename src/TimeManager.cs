@@ -86,11 +86,16 @@ public class TimeManager : ManualSingletonMono<TimeManager>
 
     /// <summary>
     /// The room scene now showing, or null (the tutorial has a RoomManager of its own, but no
-    /// counter runs there).
+    /// counter runs there). Navigator names the next scene at once, while it loads at the end of
+    /// the frame: until then the last scene's RoomManager is not the room's.
     /// </summary>
     static RoomManager CurrentRoom()
     {
         Scene scene = Navigator.CurrentScene;
+        if (Application.loadedLevelName != scene.ToString())
+        {
+            return null;
+        }
         if (scene == Scene.RoomMain || scene == Scene.RoomKitchen || scene == Scene.RoomEntrance || scene == Scene.RoomFestival)
         {
             return RoomManager.Instance;
@@ -340,6 +345,21 @@ public class TimeManager : ManualSingletonMono<TimeManager>
         if (CurrentRoom() != null)
         {
             RoomManager.Instance.HideFeverAnim();
+        }
+
+        // The ended fevers are counted for the review prompt: in a room it asks at once, elsewhere
+        // when the next room has loaded, as after a room move.
+        GameConfig config = SingletonMono<GameConfig>.Instance;
+        if (config.EndFeverTimes() >= config.reviewEndFeverTime && !config.dontShowReview && !config.isReviewed)
+        {
+            if (CurrentRoom() != null)
+            {
+                UIManager.Instance.ShowDialog(DialogName.UIReview, "End Fever Time");
+            }
+            else
+            {
+                showReview = true;
+            }
         }
     }
     #endregion

@@ -39,21 +39,22 @@ public class SettingsTests
     }
 
     [Fact]
-    public void FeverStartsInARoomOnceItsIntervalHasPassedAndTheConfirmCountsDownThenRecordsTheTime()
+    public void AFeverDueWhenTheOpeningIsSkippedStartsInTheRoomItsConfirmCountsDownRecordsTheTimeAndTheReviewFollows()
     {
         Sandbox.Run(() =>
         {
-            Returning(("fevertime_interval", 1));
-            UserInfoService.SetLastFeverTime();
-            Play.GoTo(Scene.RoomMain);
-            EnginePlayer.Frames(40);
-            Assert.False(TimeManager.Instance.IsFeverTime);
+            Returning(("fevertime_interval", 1), ("review_end_fevertime", 1));
+            Play.Until(() => Navigator.CurrentScene == Scene.Top);
+            EnginePlayer.Press(new Vector3(640, 360, 0));
+            Play.Until(() => Navigator.CurrentScene == Scene.Tutorial, 10);
+            EnginePlayer.Release();
+            TutorialController tc = TutorialController.Instance;
+            Play.Until(() => tc.buttonSkip.activeSelf, 400);
+            Play.Click(tc.buttonSkip);
+            Dialog<UISkipTutorialConfirm>().SkipTutorial();
+            Play.Until(() => Navigator.CurrentScene == Scene.RoomMain, 10);
+            Play.Until(() => TimeManager.Instance.IsFeverTime, 10);
 
-            UserInfo info = UserInfoService.GetUserInfo();
-            info.LastFeverTime -= 60000;
-            UserInfoService.SaveUserInfo(info);
-            EnginePlayer.Frame();
-            Assert.True(TimeManager.Instance.IsFeverTime);
             Assert.True(RoomManager.Instance.naviCharacter.activeSelf);
             Assert.True(Showing(DialogName.UIFeverConfirm));
             UIFeverConfirmHandler confirm = Dialog<UIFeverConfirmHandler>();
@@ -72,6 +73,8 @@ public class SettingsTests
             Assert.Equal(string.Empty, UserInfoUI.Instance.lblFeverTimeLabel.text);
             long now = Parser.JavaTimestampFromDateTime(System.DateTime.Now);
             Assert.InRange(now - UserInfoService.GetUserInfo().LastFeverTime, 0, 5000);
+            Assert.True(Showing(DialogName.UIReview));
+            Assert.Equal("End Fever Time", UIReviewHandler.reviewSource);
             EnginePlayer.Frames(40);
             Assert.False(TimeManager.Instance.IsFeverTime);
             Assert.Empty(EnginePlayer.Exceptions);
