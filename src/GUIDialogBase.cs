@@ -35,6 +35,8 @@ public class GUIDialogBase : MonoBehaviour
     public GameObject guiControlLocation;
 
     private GUIBaseDialogHandler handler;
+    /// <summary>The fade-out of the last hide, while it runs.</summary>
+    private Coroutine fadeOut;
     private static int lastLayer;
 
     public void TryLoad()
@@ -54,12 +56,17 @@ public class GUIDialogBase : MonoBehaviour
     {
         if (status != GUIPanelStatus.Invalid)
             return false;
+        // A fade-out still running ends here: its content goes, and this show loads fresh content.
+        if (fadeOut != null)
+        {
+            StopCoroutine(fadeOut);
+            guiControlLocation.SetActive(false);
+            Unload();
+        }
         TryLoad();
         if (guiControlLocation == null)
             return false;
 
-        // A fade-out still running is dropped: the content stays for this show.
-        StopAllCoroutines();
         UIManager manager = GetComponentInParent<UIManager>();
         layer = ++lastLayer;
         saveLayer = manager.sortOrder + 2 * layer;
@@ -121,7 +128,7 @@ public class GUIDialogBase : MonoBehaviour
         else
         {
             TweenAlpha.Begin(guiControlLocation, EFFECT_TIME, 0f);
-            StartCoroutine(Hidden());
+            fadeOut = StartCoroutine(Hidden());
         }
     }
 
@@ -133,6 +140,7 @@ public class GUIDialogBase : MonoBehaviour
 
     void Unload()
     {
+        fadeOut = null;
         Destroy(guiControlLocation);
         guiControlLocation = null;
         handler = null;

@@ -5,11 +5,8 @@ using UnityEngine;
 /// </summary>
 public class SouvenirController : MonoBehaviour
 {
-    public Souvenir Data { get; private set; }
-
     public void Init(Souvenir souvenir)
     {
-        Data = souvenir;
         transform.position = RoomManager.Instance.GetRandomSpawnPoint();
         transform.rotation = Quaternion.Euler(0f, Random.Range(0f, 360f), 0f);
     }

@@ -91,6 +91,8 @@ public class UIScreenshotHandler : GUIBaseDialogHandler
         //Delete file created after taking picture
         string folderName = Path.Combine(Application.persistentDataPath, "album");
         folderName = Path.Combine(folderName, fileName + ".jpg");
-        File.Delete(folderName);
+        // Before a first save there is no file, and maybe no album folder.
+        if (File.Exists(folderName))
+            File.Delete(folderName);
     }
 }

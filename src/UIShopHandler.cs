@@ -39,8 +39,6 @@ public class UIShopHandler : GUIBaseDialogHandler
 
         // The static instance is set on each show.
         instance = this;
-        // A show during the fade-out of the last hide keeps this content.
-        readyHide = false;
 
         if (Navigator.CurrentScene == Scene.Collection)
         {
@@ -56,13 +54,12 @@ public class UIShopHandler : GUIBaseDialogHandler
 
             // Album packages are skipped because they belong only to the album panel.
             packages = UserInfoService.GetCoinpackages(PointPackageType.ANDROID);
-            foreach (Transform old in packageRoot.transform)
-                Destroy(old.gameObject);
             foreach (PointPackage p in packages)
             {
                 if (!p.PackageId.Contains("album"))
                 {
-                    // New entries are added on every show, after the last show's are removed.
+                    // New entries are added on every show, so the package root is expected to be
+                    // empty beforehand.
                     GameObject package = Instantiate(packagePrefab) as GameObject;
                     UICoinPackage ui = package.GetComponent<UICoinPackage>();
                     ui.Set(p);
@@ -75,7 +72,8 @@ public class UIShopHandler : GUIBaseDialogHandler
 
     public void Close()
     {
-        // readyHide blocks repeated taps during the close delay; the next show resets it.
+        // readyHide blocks repeated taps during the close delay; it never resets, since the dialog
+        // is hidden.
         if (readyHide)
         {
             return;

@@ -11,8 +11,6 @@ public class UITermOfUse : GUIBaseDialogHandler
 
 	public override void OnBeginShow (object parameter)
 	{
-		// A show during the fade-out of the last hide keeps this content.
-		readyHide = false;
 		WebviewBinding.InitWebView (false);
 		string url = "https://api.example/web/page?id=1&ss=";
 		// A web view draws above the UI, so Close must hide it itself.

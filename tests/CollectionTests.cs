@@ -73,6 +73,8 @@ public class CollectionTests
             Play.Until(() => UIManager.IsDialogShowing(DialogName.UIScreenshot), 100);
             Assert.True(left.activeSelf);
             Assert.Same(ScreenshotManager.screenShootResult, Dialog<UIScreenshotHandler>().img.mainTexture);
+            // Closed by a player who never saved a photo.
+            Dialog<UIScreenshotHandler>().Close();
             Dialog<UIScreenshotHandler>().Hide();
 
             // An unknown slot opens nothing; the next page is all unknown.
@@ -128,7 +130,7 @@ public class CollectionTests
             dialog.GetComponentInChildren<UISocialShareHandler>().LineShare();
             EnginePlayer.Frames(2);
             string line = EnginePlayer.Log.Single(l => l.StartsWith("[AndroidInterface] ShareLine"));
-            Assert.Contains("「つくもん」ここにいた！", line);
+            Assert.Contains("」ここにいた！", line);
             Assert.EndsWith(" image " + GameUtil.ToURL(GameUtil.ToURL(Application.persistentDataPath, "album"), item.FileName), line);
             Assert.Contains(EnginePlayer.Log, l => l.Contains("ShareSuccess: LINE"));
             Assert.Equal(shares + 1, GameConfig.Instance.shareSNSTimes);

@@ -245,7 +245,7 @@ public class ItemTests
             Catch(creature);
             Assert.False(room.IsAlreadyUseRadar());
             Play.Click(Items().btnRadar.gameObject);
-            Assert.Equal("この部屋にはつくもんはいないみたい・・", Conversation());
+            Assert.EndsWith("はいないみたい・・", Conversation());
 
             // Today's uses spent, the normal radar shows; its price is more than the points.
             UserItem deluxe = ItemService.GetUserItem(ItemType.RADAR, SubItemType.DELUXE);

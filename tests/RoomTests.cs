@@ -130,7 +130,6 @@ public class RoomTests
             Assert.Contains(DialogName.UIConversation, UIManager.Instance.ShowingDialogList);
             MainCounter().CurrentTsuTime = 0.5f;
             Play.Until(() => Object.FindObjectsOfType<SouvenirController>().Length == 1, 100);
-            Assert.Equal(1, Object.FindObjectsOfType<SouvenirController>()[0].Data.Id);
 
             // Leaving and coming back, the room holds again as many as are out.
             Navigator.LoadScene(Scene.Top);

@@ -227,11 +227,20 @@ public class SdkTests
     }
 
     [Fact]
-    public void WithAnalyticsOnTheHitsOfACatchAreLogged()
+    public void TopSendsTheLoginHitWithTheFirstLaunchDimensionsOnceAndTheHitsOfACatchAreLogged()
     {
+        // Top starts before check-startup has answered: the switches count as on.
+        Sandbox.Run(() =>
+        {
+            Play.StartServer();
+            Play.Launch();
+            Play.Until(() => Logged("[GA] event category=Login"), 200);
+            Assert.Contains(EnginePlayer.Log, l => l.StartsWith("[GA] event category=Login") && l.Contains("cd2=FreeUser cd3=Used No Item"));
+        });
         Sandbox.Run(() =>
         {
             InRoom();
+            Assert.Contains(EnginePlayer.Log, l => l.StartsWith("[GA] event category=Login") && !l.Contains("cd2="));
             EnginePlayer.Log.Clear();
             CatchOne();
             Assert.True(Logged("[GA] event category=Point In action=Hunt Tsukumon"));

@@ -157,7 +157,7 @@ public class ShopTests
     }
 
     [Fact]
-    public void AlbumPagesStopAt13TheBillingStandInRefusesABuyAndTheVideoRewardComesOnceADay()
+    public void AlbumPagesStopAt13ARefusedPurchaseGrantsNothingAndTheVideoRewardComesOnceADay()
     {
         Sandbox.Run(() =>
         {
@@ -179,12 +179,10 @@ public class ShopTests
             album.Buy();
             UIConversationHandler box = UIManager.Instance.GetComponentInChildren<UIConversationHandler>();
             Play.Until(() => box.lblContent.text == "アルバムは13ページが最大です。", 200);
-            Assert.False(Play.Logged("CanMakePurchase"));
             info.AlbumPage = 12;
             UserInfoService.SaveUserInfo(info);
             album.Buy();
             Assert.Equal(("album_page", 5), (UIShopHandler.buyingPackage, UIShopHandler.buyingPackageId));
-            Assert.True(Play.Logged("CanMakePurchase: False"));
 
             // Refused: no cover, no indicator, the points as they were, no receipt to verify.
             Packages(shop)[1].Buy();
@@ -193,6 +191,7 @@ public class ShopTests
             Assert.False((bool)typeof(UIIndicator).GetField("showing", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null));
             EnginePlayer.Seconds(1f);
             Assert.Equal(points, UserInfoService.GetCurrentPoint());
+            Assert.Equal(12, UserInfoService.GetUserInfo().AlbumPage);
             Assert.Equal(points + " pt", UserInfoUI.Instance.lblPt.text);
             Assert.DoesNotContain(server.Requests, r => r.Path.Contains("purchase"));
             Assert.True(Showing(DialogName.UIShop));

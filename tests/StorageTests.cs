@@ -28,13 +28,13 @@ public class StorageTests
     {
         Sandbox.Run(() =>
         {
-            CRUDFactory.GetCRUDByModel<Tsukumon>().Insert(new Tsukumon { Id = 7, Name = "つくもん", Desciption = "O'Neil の傘" });
+            CRUDFactory.GetCRUDByModel<Tsukumon>().Insert(new Tsukumon { Id = 7, Name = "からかさ", Desciption = "O'Neil の傘" });
             CRUDFactory.GetCRUDByModel<UserInfo>().Insert(new UserInfo { UserID = "u1", Level = 3, LastUnlockedTsukumon = new List<int> { 7 } });
 
             Sandbox.Restart(() =>
             {
                 Tsukumon t = Assert.Single(CRUDFactory.GetCRUDByModel<Tsukumon>().GetAll());
-                Assert.Equal("つくもん", t.Name);
+                Assert.Equal("からかさ", t.Name);
                 Assert.Equal("O'Neil の傘", t.Desciption);
                 UserInfo u = CRUDFactory.GetCRUDByModel<UserInfo>().FindById(1);
                 Assert.Equal(3, u.Level);
@@ -43,7 +43,7 @@ public class StorageTests
                 Assert.Equal("UserInfo", change.ModelType);
                 Assert.Equal(3L, change.Data["level"]);
             });
-            Assert.Contains("つくもん", Sqlcipher("PRAGMA key='YOUR_DATABASE_KEY';\nSELECT value FROM TSUKUMON;\n"));
+            Assert.Contains("からかさ", Sqlcipher("PRAGMA key='YOUR_DATABASE_KEY';\nSELECT value FROM TSUKUMON;\n"));
             Assert.Contains("file is encrypted", Sqlcipher("SELECT value FROM TSUKUMON;\n"));
             Assert.DoesNotContain(EnginePlayer.Log, line => line.Contains("Exception"));
         });
