@@ -342,9 +342,10 @@ public class TimeManager : ManualSingletonMono<TimeManager>
         {
             UserInfoUI.Instance.UpdateFeverTime(0);
         }
-        if (CurrentRoom() != null)
+        RoomManager room = CurrentRoom();
+        if (room != null)
         {
-            RoomManager.Instance.HideFeverAnim();
+            room.HideFeverAnim();
         }
 
         // The ended fevers are counted for the review prompt: in a room it asks at once, elsewhere
@@ -352,7 +353,7 @@ public class TimeManager : ManualSingletonMono<TimeManager>
         GameConfig config = SingletonMono<GameConfig>.Instance;
         if (config.EndFeverTimes() >= config.reviewEndFeverTime && !config.dontShowReview && !config.isReviewed)
         {
-            if (CurrentRoom() != null)
+            if (room != null)
             {
                 UIManager.Instance.ShowDialog(DialogName.UIReview, "End Fever Time");
             }

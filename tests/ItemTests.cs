@@ -34,20 +34,6 @@ public class ItemTests
         return UIManager.Instance.GetComponentInChildren<T>();
     }
 
-    /// <summary>The conversation's text once typed out; a tap then closes it.</summary>
-    static string Conversation()
-    {
-        UIConversationHandler box = Dialog<UIConversationHandler>();
-        Play.Click(box.gameObject);
-        EnginePlayer.Seconds(0.3f);
-        string text = box.lblContent.text;
-        EnginePlayer.Press(Vector3.zero);
-        EnginePlayer.Frame();
-        EnginePlayer.Release();
-        EnginePlayer.Frame();
-        return text;
-    }
-
     static TsukumonController Creature()
     {
         TimeManager.Instance.GetCounter(RoomType.ROOM_MAIN).CurrentTsuTime = 0.1f;
@@ -118,9 +104,9 @@ public class ItemTests
 
             // The super deluxe card is free: the conversations, then its magic (the only one of the tier).
             Play.Click(Items().btnMagicCard.gameObject);
-            Assert.Equal("さ～～～、魔法をかけるよ！", Conversation());
+            Assert.Equal("さ～～～、魔法をかけるよ！", Play.Conversation());
             Assert.Null(MagicManager.Instance.CurrentMagic);
-            Assert.Equal("ポイントが5倍になる魔法！", Conversation());
+            Assert.Equal("ポイントが5倍になる魔法！", Play.Conversation());
             Assert.Equal((5, 5, 600f), (MagicManager.Instance.CurrentMagic.Id, Info().MagicId, TimeManager.Instance.remainMagicTime));
             Assert.Equal(70, Info().Point);
 
@@ -141,7 +127,7 @@ public class ItemTests
             EnginePlayer.Seconds(0.2f);
             Assert.Null(MagicManager.Instance.CurrentMagic);
             Assert.Equal("", UserInfoUI.Instance.lblMagicTime.text);
-            Assert.Equal("魔法がとけたみたいだね", Conversation());
+            Assert.Equal("魔法がとけたみたいだね", Play.Conversation());
             Assert.Empty(EnginePlayer.Exceptions);
         });
     }
@@ -157,25 +143,25 @@ public class ItemTests
             Assert.Equal(("300Pt", false), (radar.lblPrice.text, radar.cover.activeSelf));
 
             Play.Click(radar.gameObject);
-            Assert.Equal("3回使えるレーダー", Conversation());
+            Assert.Equal("3回使えるレーダー", Play.Conversation());
             UIConfirmExchangeHandler confirm = Dialog<UIConfirmExchangeHandler>();
             Assert.Equal(("radar_deluxe", "300Pt"), (confirm.itemImage.spriteName, confirm.lblPrice.text));
             EnginePlayer.Seconds(0.25f);
-            Assert.Equal("このアイテムとポイントを引換えする？", Conversation());
+            Assert.Equal("このアイテムとポイントを引換えする？", Play.Conversation());
             confirm.Exchange();
             Assert.Equal(50, Info().Point);
             Assert.Equal(3, CRUDFactory.GetCRUDByType<UserItemCrud>().FindById(2).RemainUseTimes);
             Assert.True(radar.cover.activeSelf);
             Assert.Equal("50 pt", UserInfoUI.Instance.lblPt.text);
             Play.Click(radar.gameObject);
-            Assert.Equal("もう必要ないようじゃな", Conversation());
+            Assert.Equal("もう必要ないようじゃな", Play.Conversation());
 
             Play.Click(exchange.transform.FindChild("ShowMagicCard").gameObject);
             Assert.False(exchange.radarGrid.gameObject.activeSelf);
             UIExchangeItem card = exchange.magicCardGrid.FindChild("3").GetComponent<UIExchangeItem>();
             Assert.Equal("1500Pt", card.lblPrice.text);
             Play.Click(card.gameObject);
-            Assert.Equal("ポイントが足りないみたい……", Conversation());
+            Assert.Equal("ポイントが足りないみたい……", Play.Conversation());
             Assert.Equal(50, Info().Point);
             Assert.False(ItemService.IsItemSoldOut(6));
             Assert.Empty(UIManager.Instance.ShowingDialogList);
@@ -205,12 +191,12 @@ public class ItemTests
             // The normal card: its confirm takes nothing.
             Play.Click(Items().btnMagicCard.gameObject);
             Dialog<UIConfirmUseItemHandler>().Use();
-            Assert.Equal("フィーバータイム中は魔法のお札は使えないよ。もう少し待ってね", Conversation());
+            Assert.Equal("フィーバータイム中は魔法のお札は使えないよ。もう少し待ってね", Play.Conversation());
             Assert.Equal(100, Info().Point);
             // The deluxe card keeps its uses.
             ItemService.AddItem(5);
             Play.Click(Items().btnMagicCard.gameObject);
-            Assert.Equal("フィーバータイム中は魔法のお札は使えないよ。もう少し待ってね", Conversation());
+            Assert.Equal("フィーバータイム中は魔法のお札は使えないよ。もう少し待ってね", Play.Conversation());
             Assert.Equal(3, ItemService.GetUserItem(ItemType.MAGIC_CARD, SubItemType.DELUXE).RemainUseTimes);
             Assert.Null(MagicManager.Instance.CurrentMagic);
             Assert.Empty(EnginePlayer.Exceptions);
@@ -225,7 +211,7 @@ public class ItemTests
             Returning(20);
             RoomManager room = GoTo<RoomManager>(Scene.RoomMain);
             Items();
-            Assert.Equal("まだアイテムは持ってないみたい・・", Conversation());
+            Assert.Equal("まだアイテムは持ってないみたい・・", Play.Conversation());
             Assert.DoesNotContain(DialogName.UIItemsDialog, UIManager.Instance.ShowingDialogList);
 
             ItemService.AddItem(1);
@@ -240,12 +226,12 @@ public class ItemTests
             Assert.True(room.radarObject2.activeSelf);
             Assert.Equal((2, 20), (ItemService.GetUserItem(ItemType.RADAR, SubItemType.DELUXE).RemainUseTimes, Info().Point));
             Play.Click(Items().btnRadar.gameObject);
-            Assert.Equal("既にレーダーを使用しているよ。", Conversation());
+            Assert.Equal("既にレーダーを使用しているよ。", Play.Conversation());
 
             Catch(creature);
             Assert.False(room.IsAlreadyUseRadar());
             Play.Click(Items().btnRadar.gameObject);
-            Assert.EndsWith("はいないみたい・・", Conversation());
+            Assert.EndsWith("はいないみたい・・", Play.Conversation());
 
             // Today's uses spent, the normal radar shows; its price is more than the points.
             UserItem deluxe = ItemService.GetUserItem(ItemType.RADAR, SubItemType.DELUXE);
@@ -256,7 +242,7 @@ public class ItemTests
             Assert.Equal("radar_normal", items.sprRadarImage.spriteName);
             Play.Click(items.btnRadar.gameObject);
             Dialog<UIConfirmUseItemHandler>().Use();
-            Assert.Equal("ポイントが足りないみたい……", Conversation());
+            Assert.Equal("ポイントが足りないみたい……", Play.Conversation());
             Assert.Equal(20, Info().Point);
             Assert.False(room.IsAlreadyUseRadar());
             Assert.Empty(EnginePlayer.Exceptions);

@@ -83,6 +83,40 @@ public static class Play
         EnginePlayer.Frame();
     }
 
+    /// <summary>The conversation's text once typed out; a tap then closes it.</summary>
+    public static string Conversation()
+    {
+        UIConversationHandler box = UIManager.Instance.GetComponentInChildren<UIConversationHandler>();
+        Click(box.gameObject);
+        EnginePlayer.Seconds(0.3f);
+        string text = box.lblContent.text;
+        EnginePlayer.Press(Vector3.zero);
+        EnginePlayer.Frame();
+        EnginePlayer.Release();
+        EnginePlayer.Frame();
+        return text;
+    }
+
+    /// <summary>On Top, the player touches the screen: the opening, for one who has not done it.</summary>
+    public static TutorialController EnterOpening()
+    {
+        Until(() => Loaded() && Navigator.CurrentScene == Scene.Top);
+        EnginePlayer.Press(new Vector3(640, 360, 0));
+        Until(() => Navigator.CurrentScene == Scene.Tutorial, 10);
+        EnginePlayer.Release();
+        EnginePlayer.Frame();
+        return TutorialController.Instance;
+    }
+
+    /// <summary>The opening's skip button, once it shows, and the confirm: the main room loads.</summary>
+    public static void SkipOpening(TutorialController tc)
+    {
+        Until(() => tc.buttonSkip.activeSelf, 400);
+        Click(tc.buttonSkip);
+        UIManager.Instance.GetComponentInChildren<UISkipTutorialConfirm>().SkipTutorial();
+        Until(() => Navigator.CurrentScene == Scene.RoomMain, 10);
+    }
+
     /// <summary>Some line the game logged holds the text.</summary>
     public static bool Logged(string text)
     {

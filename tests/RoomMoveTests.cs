@@ -312,12 +312,7 @@ public class RoomMoveTests
             Play.Until(() => Object.FindObjectOfType<ExchangeController>() != null, 10);
             EnginePlayer.Frame();
             Play.Click(Object.FindObjectOfType<ExchangeController>().radarGrid.FindChild("2").gameObject);
-            Play.Click(UIManager.Instance.GetComponentInChildren<UIConversationHandler>().gameObject);
-            EnginePlayer.Seconds(0.3f);
-            EnginePlayer.Press(Vector3.zero);
-            EnginePlayer.Frame();
-            EnginePlayer.Release();
-            EnginePlayer.Frame();
+            Play.Conversation();
             UIManager.Instance.GetComponentInChildren<UIConfirmExchangeHandler>().Exchange();
             Assert.Equal(50, UserInfoService.GetUserInfo().Point);
             Play.Click(GameObject.Find("ToRoomMain"));

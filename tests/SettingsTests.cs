@@ -44,15 +44,7 @@ public class SettingsTests
         Sandbox.Run(() =>
         {
             Returning(("fevertime_interval", 1), ("review_end_fevertime", 1));
-            Play.Until(() => Navigator.CurrentScene == Scene.Top);
-            EnginePlayer.Press(new Vector3(640, 360, 0));
-            Play.Until(() => Navigator.CurrentScene == Scene.Tutorial, 10);
-            EnginePlayer.Release();
-            TutorialController tc = TutorialController.Instance;
-            Play.Until(() => tc.buttonSkip.activeSelf, 400);
-            Play.Click(tc.buttonSkip);
-            Dialog<UISkipTutorialConfirm>().SkipTutorial();
-            Play.Until(() => Navigator.CurrentScene == Scene.RoomMain, 10);
+            Play.SkipOpening(Play.EnterOpening());
             Play.Until(() => TimeManager.Instance.IsFeverTime, 10);
 
             Assert.True(RoomManager.Instance.naviCharacter.activeSelf);

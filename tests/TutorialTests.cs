@@ -13,17 +13,6 @@ public class TutorialTests
         EnginePlayer.Frame();
     }
 
-    /// <summary>On Top, the player touches the screen: the tutorial, for one who has not done it.</summary>
-    static TutorialController Enter()
-    {
-        Play.Until(() => Play.Loaded() && Navigator.CurrentScene == Scene.Top);
-        EnginePlayer.Press(new Vector3(640, 360, 0));
-        Play.Until(() => Navigator.CurrentScene == Scene.Tutorial, 10);
-        EnginePlayer.Release();
-        EnginePlayer.Frame();
-        return TutorialController.Instance;
-    }
-
     static UIConversationHandler Box()
     {
         return UIManager.Instance.GetComponentInChildren<UIConversationHandler>();
@@ -82,7 +71,7 @@ public class TutorialTests
         {
             Play.StartServer();
             Play.Launch();
-            TutorialController tc = Enter();
+            TutorialController tc = Play.EnterOpening();
             Assert.Equal(0, Points());
 
             // The title, then the opening lines, each tapped once typed; then conversations 1 and 2.
@@ -158,11 +147,8 @@ public class TutorialTests
         Sandbox.Run(() =>
         {
             Play.Returning();
-            TutorialController tc = Enter();
-            Play.Until(() => tc.buttonSkip.activeSelf, 400);
-            Play.Click(tc.buttonSkip);
-            UIManager.Instance.GetComponentInChildren<UISkipTutorialConfirm>().SkipTutorial();
-            Play.Until(() => Navigator.CurrentScene == Scene.RoomMain, 10);
+            TutorialController tc = Play.EnterOpening();
+            Play.SkipOpening(tc);
             Assert.Equal(90, Points());
             Assert.Equal("off", PlayerPrefs.GetString("tutorial"));
 
@@ -171,10 +157,7 @@ public class TutorialTests
             UIManager.Instance.GetComponentInChildren<UISetting>().PlayOpening();
             Play.Until(() => Navigator.CurrentScene == Scene.Tutorial, 10);
             tc = TutorialController.Instance;
-            Play.Until(() => tc.buttonSkip.activeSelf, 400);
-            Play.Click(tc.buttonSkip);
-            UIManager.Instance.GetComponentInChildren<UISkipTutorialConfirm>().SkipTutorial();
-            Play.Until(() => Navigator.CurrentScene == Scene.RoomMain, 10);
+            Play.SkipOpening(tc);
             Assert.Equal(90, Points());
             Assert.Empty(EnginePlayer.Exceptions);
         });
