@@ -6,7 +6,7 @@ public static partial class Scenes
     /// The collection: CollectionController with the list (five name slots "0".."4", each a label
     /// with its CollectionItem and "New" mark, and five model spots), the detail (its handler and
     /// the "LeftPanel" a capture hides), the tabs (creatures / album), and the AlbumHandler with
-    /// its book of six photo slots and the page buttons.
+    /// its book of six photo slots and the page buttons; the button back to the main room.
     /// </summary>
     static partial void Collection()
     {
@@ -54,6 +54,7 @@ public static partial class Scenes
         Click(album.nextButton, album, "NextPage");
         Click(album.lastButton, album, "LastPage");
         Click(album.back.AddComponent<UIButton>(), album, "ReturnRoom");
+        new GameObject("ToRoomMain").AddComponent<LoadLevelOnClick>().scene = Scene.RoomMain;
 
         // The tabs: the first shows the creatures, the second the album.
         cc.tab.magicTab.group = cc.tab.radarTab.group = 1;

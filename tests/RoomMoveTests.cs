@@ -162,7 +162,8 @@ public class RoomMoveTests
             Assert.True(MoveCamera.Instance.moveRoomEntrance.activeSelf);
             Play.Click(MoveCamera.Instance.moveRoomEntrance);
             Play.Until(() => InRoom(RoomType.ROOM_ENTRANCE), 40);
-            RoomManager.Instance.MoveRoomMain();
+            Assert.True(MoveCamera.Instance.moveRoomMain.activeSelf);
+            Play.Click(MoveCamera.Instance.moveRoomMain);
             Play.Until(() => InRoom(RoomType.ROOM_MAIN), 40);
             EnginePlayer.Frame();
             Assert.Equal(RoomManager.Instance.defCamPos_Entrance, MoveCamera.Instance.transform.position);
@@ -320,7 +321,7 @@ public class RoomMoveTests
 
             Play.Click(GameObject.Find("ToCollection"));
             Play.Until(() => Object.FindObjectOfType<AlbumHandler>() != null, 10);
-            Object.FindObjectOfType<AlbumHandler>().ReturnRoom();
+            Play.Click(GameObject.Find("ToRoomMain"));
             Play.Until(() => InRoom(RoomType.ROOM_MAIN), 10);
             Assert.Empty(EnginePlayer.Exceptions);
         });
