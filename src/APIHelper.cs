@@ -86,6 +86,8 @@ public class APIHelper : MonoBehaviour
         // Checked before the error branch so a timed-out call reports null exactly once.
         if (isTimeouted)
         {
+            // Disposing aborts the request and frees its connection and buffers.
+            w.Dispose();
             res(null);
             yield break;
         }
@@ -109,7 +111,7 @@ public class APIHelper : MonoBehaviour
             response.parseResponse(textResponse);
             res(response);
         }
-
+        w.Dispose();
     }
 
     public static GameObject newInstanceCarrier()

@@ -35,9 +35,9 @@ public class APIResponseGetSessionId: APIResponse
 
         if (isSuccess())
         {
-            // After a 200 reply responseJson is the inner data; a 426 reply without session_id
-            // makes this throw.
-            sessionId = responseJson["session_id"].ToString();
+            // After a 200 reply responseJson is the inner data; a 426 reply has no session_id and
+            // leaves sessionId null.
+            sessionId = Parser.GetString(responseJson, "session_id");
         }
 
         responseJson = null;

@@ -12,7 +12,7 @@ public class APIResponseSendInviteCode : APIResponse {
 			return false;
 		}
 
-		// A missing or non-numeric item_id or item_num throws here instead of returning false.
+		// A missing or non-numeric item_id or item_num (a 426 reply has neither) reads as 0.
 		if(isSuccess()) {
 
 			/*
@@ -22,8 +22,8 @@ public class APIResponseSendInviteCode : APIResponse {
 				"item_num":1
 			 }
 			*/
-			itemID = Convert.ToInt64(responseJson["item_id"].ToString());
-			itemNum = Convert.ToInt32(responseJson["item_num"].ToString());
+			itemID = Parser.GetLong(responseJson, "item_id");
+			itemNum = Parser.GetInt(responseJson, "item_num");
 		}
 
 		responseJson = null;

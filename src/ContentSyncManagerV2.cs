@@ -350,10 +350,12 @@ public class ContentSyncManagerv2 : MonoBehaviour
 	long PrepareDataLocal(){
 		Reset ();
 
+		// Read through WWW: on Android the streaming assets lie inside the compressed package, where
+		// a file reader cannot reach them.
 		string rpath = Path.Combine (Application.streamingAssetsPath, "ri");
-		StreamReader stt = new StreamReader (rpath);
-		string riStr = stt.ReadToEnd ();
-		stt.Close ();
+		WWW stt = new WWW (rpath.Contains ("://") ? rpath : "file://" + rpath);
+		while (!stt.isDone) { }
+		string riStr = stt.text;
 		Dictionary<string, object> riDict = MiniJSON.Json.Deserialize (riStr) as Dictionary<string, object>;
 
 		List<object> resourceList = Parser.GetListDict (riDict, "resource_data");
@@ -382,9 +384,9 @@ public class ContentSyncManagerv2 : MonoBehaviour
 		count = 0;
 		// The "ci" file is read and parsed, but fileTable is never used below.
 		string rpath = Path.Combine (Application.streamingAssetsPath, "ci");
-		StreamReader stt = new StreamReader (rpath);
-		string riStr = stt.ReadToEnd ();
-		stt.Close ();
+		WWW stt = new WWW (rpath.Contains ("://") ? rpath : "file://" + rpath);
+		yield return stt;
+		string riStr = stt.text;
 		Dictionary<string, object> fileTable = MiniJSON.Json.Deserialize (riStr) as Dictionary<string, object>;
 
 		StorageHelper.Begin ();

@@ -38,13 +38,13 @@ public class MasterDataService
 		
 		Action<string> OnError            = (errorString) => {
 			deviceSyncErrorTimes          += 1;
-			// Only the third consecutive failure raises the error screen; the first two just
-			// report false and the loop retries at once.
+			// Only the third failure raises the error screen and reports the sync ended (false);
+			// after the first two the loop retries at once.
 			if (deviceSyncErrorTimes >= 3) {
 				hasError                  = true;
 				onErrorGUI.Invoke(retry);
+				onComplete.Invoke(false);
 			}
-			onComplete.Invoke(false);
 		};
         
         Action<string, byte[]> OnSuccess  = (stringData, bytesData) => {

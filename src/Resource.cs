@@ -137,9 +137,8 @@ public class Resource : JsonSerializer,JsonDeserializer
 
 		}
 
-		// Path.Combine drops the first part when the second starts with "/", so the result here is
-		// just "/question.png".
-		return Path.Combine (Application.streamingAssetsPath, "/question.png");
+		// The placeholder image in StreamingAssets.
+		return Path.Combine (Application.streamingAssetsPath, "question.png");
 	}
 
 	public static bool IsAssetBundleResource(long id){

@@ -66,11 +66,12 @@ public class ResourceCrud : CRUD<Resource>
 				q.Deserialize (entry.Value);
 				q.id = entry.Key;
 				string id = q.GetId ().ToString ();
+				// A row already cached (through FindById or Insert) is returned as cached.
 				if (!this.dict.ContainsKey(id))
 				{
 					this.dict.Add (id, q);
-					t.Add (q);
 				}
+				t.Add (this.dict [id]);
 			}
 			inited = true;
 		} else {

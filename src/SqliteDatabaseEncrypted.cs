@@ -29,7 +29,7 @@ public class SqliteDatabaseEncrypted
     [DllImport("__Internal")]
     private static extern int _sqlite3_column_type(IntPtr stmHandle, int iCol);
     [DllImport("__Internal")]
-    private static extern int _sqlite3_column_int(IntPtr stmHandle, int iCol);
+    private static extern long _sqlite3_column_int64(IntPtr stmHandle, int iCol);
     [DllImport("__Internal")]
     private static extern IntPtr _sqlite3_column_text(IntPtr stmHandle, int iCol);
     [DllImport("__Internal")]
@@ -171,8 +171,11 @@ public class SqliteDatabaseEncrypted
         if (executeResult != SQLITE_DONE)
         {
             IntPtr errMsg = _sqlite3_errmsg(this._connection);
-            throw new SqliteException("Could not execute SQL statement. error_code :" + executeResult +
+            SqliteException error = new SqliteException("Could not execute SQL statement. error_code :" + executeResult +
                                       ". error_message :" + Marshal.PtrToStringAnsi(errMsg));
+            // The failed statement is released before the error is raised.
+            _sqlite3_finalize(stmHandle);
+            throw error;
         }
         this.Finalize(stmHandle);
         this.Close();
@@ -210,8 +213,8 @@ public class SqliteDatabaseEncrypted
             table.Columns.Add(columnName);
         }
 
-        // Stops at the first code other than SQLITE_ROW. SQLITE_DONE and errors both end the loop
-        // without raising.
+        // Stops at the first code other than SQLITE_ROW. SQLITE_DONE and errors both end the loop;
+        // an error is then returned by finalize, and Finalize raises it.
         while (_sqlite3_step(stmHandle) == SQLITE_ROW)
         {
             object[] row = new object[columnCount];
@@ -223,8 +226,8 @@ public class SqliteDatabaseEncrypted
                 switch (type)
                 {
                     case SQLITE_INTEGER:
-                        // Read as a 32-bit int, so a larger stored integer loses its high bits.
-                        row[i] = _sqlite3_column_int(stmHandle, i);
+                        // Read as a 64-bit integer, so a timestamp in milliseconds keeps its value.
+                        row[i] = _sqlite3_column_int64(stmHandle, i);
                         break;
                     case SQLITE_TEXT:
                         IntPtr text = _sqlite3_column_text(stmHandle, i);
@@ -237,7 +240,8 @@ public class SqliteDatabaseEncrypted
                         IntPtr blobPtr = _sqlite3_column_blob(stmHandle, i);
                         int length = _sqlite3_column_bytes(stmHandle, i);
                         byte[] blob = new byte[length];
-                        Marshal.Copy(blobPtr, blob, 0, length);
+                        // A zero-length blob comes back as a null pointer, with nothing to copy.
+                        if (length > 0) Marshal.Copy(blobPtr, blob, 0, length);
                         row[i] = blob;
                         break;
                     case SQLITE_NULL:

@@ -48,10 +48,12 @@ public class SyncDataManager : MonoBehaviour {
 		yield return StartCoroutine (sync.callAPI (totalchange.ToDict(), value => {
 			response = value;
 		}));
-		// Local changes are deleted only after a successful response, so a failed upload keeps
-		// them queued for the next attempt.
+		// Only the changes sent are deleted, and only after a successful response: a failed upload
+		// keeps them queued for the next attempt, and changes queued meanwhile wait for the next.
 		if (response != null && response.isSuccess ()) {
-			datachangeCrud.DeleteAll();
+			foreach(UserDataChange datachange in datachangeList) {
+				datachangeCrud.Delete(datachange);
+			}
 		}
 	}
 	

@@ -12,16 +12,19 @@ public class TextureLoader : MonoBehaviour {
 		url = url.Replace ("////", "///");
 		Logger.d (url);
 		Texture t = ExternalTextureCache.Get (url);
-		// Cache hits return without disposing or destroying this loader object.
+		// A cache hit also ends this single-use loader.
 		if (t != null) {
 			result.Invoke (t);
+			Destroy (gameObject);
 			yield break;
 		}
 		WWW w = new WWW (url);
 		yield return w;
 		if (string.IsNullOrEmpty (w.error)) {
-			ExternalTextureCache.Cache (url, w.texture);			
-			result.Invoke (w.texture);
+			// Each read of w.texture makes a new texture, so the cached one is the one delivered.
+			Texture2D texture = w.texture;
+			ExternalTextureCache.Cache (url, texture);			
+			result.Invoke (texture);
 		} else {	
 			Logger.d (w.error);
 			result.Invoke (null);

@@ -59,11 +59,11 @@ public class UISerialCodeHandler : GUIBaseDialogHandler {
 
 	/// <summary>
 	/// The server takes another player's invite code once and names the reward item; a refused
-	/// code or no reply shows the error panel.
+	/// code, no reply or a reply that names no item (a forced update) shows the error panel.
 	/// </summary>
 	void OnVerifyCode (APIResponseSendInviteCode response)
 	{
-		bool verified = response != null && response.isSuccess ();
+		bool verified = response != null && response.isSuccess () && response.itemID > 0;
 
 		if (verified) {
 			ItemService.AddItem ((int)response.itemID);

@@ -20,10 +20,16 @@ public class SyncTests
         {
             GameServer server = Play.StartServer();
             int rows = server.Data["master_data"].AsArray().Count;
+            // The first request fails once: it is asked again, and the game is let in only after.
+            JsonNode master = server.Data["master_data"];
+            server.Data.Remove("master_data");
             Play.Launch();
-            Play.Until(() => Play.Loaded() && StorageManager.GetDataVersion() == rows);
+            Play.Until(() => Count(server, "/api/data/sync_master_data") > 0);
+            server.Data["master_data"] = master;
+            Play.Until(Play.Loaded);
+            Assert.Equal(rows, StorageManager.GetDataVersion());
 
-            Assert.Equal(new[] { "{\"segment_key\":0}", "{\"segment_key\":50}" },
+            Assert.Equal(new[] { "{\"segment_key\":0}", "{\"segment_key\":0}", "{\"segment_key\":50}" },
                 server.Requests.Where(r => r.Path == "/api/data/sync_master_data").Select(r => r.Body));
             Func<string, int> rowsOf = type => server.Data["master_data"].AsArray().Count(r => (string)r["type"] == type);
             Assert.Equal(rowsOf("Tsukumon"), CRUDFactory.GetCRUDByModel<Tsukumon>().Count());
@@ -85,16 +91,19 @@ public class SyncTests
                 Assert.Contains("\"version\":\"3\"", again.Requests.Last(r => r.Path == "/api/data/sync_server_data").Body);
             });
 
-            // The next day: it goes up.
+            // The next day: it goes up; a change made while the upload is on its way waits.
             Sandbox.Restart(() =>
             {
                 GameServer again = Play.ServerKnowingTheStoredUser();
                 GameConfig.SetLastTimeLogin(DateTime.Now.DayOfYear - 1);
                 Play.Launch();
-                Play.Until(() => Play.Loaded() && again.AppData.Count > 0);
+                Play.Until(() => again.AppData.Count > 0);
+                CRUDFactory.GetCRUDByModel<UserTsukumon>().Insert(new UserTsukumon(3));
+                Play.Until(Play.Loaded);
+                EnginePlayer.Frames(40);
 
                 Assert.Contains("\"UserTsukumon\"", Assert.Single(again.AppData.Values.Single()));
-                Assert.Empty(CRUDFactory.GetCRUDByModel<UserDataChange>().GetAll());
+                Assert.Equal("3", Assert.Single(CRUDFactory.GetCRUDByModel<UserDataChange>().GetAll()).ModelId);
                 Assert.Equal(500, UserInfoService.GetUserInfo().Point);
             });
         });

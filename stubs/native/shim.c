@@ -12,7 +12,7 @@ const char *_sqlite3_errmsg(sqlite3 *db) { return sqlite3_errmsg(db); }
 int _sqlite3_column_count(sqlite3_stmt *stmt) { return sqlite3_column_count(stmt); }
 const char *_sqlite3_column_name(sqlite3_stmt *stmt, int i) { return sqlite3_column_name(stmt, i); }
 int _sqlite3_column_type(sqlite3_stmt *stmt, int i) { return sqlite3_column_type(stmt, i); }
-int _sqlite3_column_int(sqlite3_stmt *stmt, int i) { return sqlite3_column_int(stmt, i); }
+sqlite3_int64 _sqlite3_column_int64(sqlite3_stmt *stmt, int i) { return sqlite3_column_int64(stmt, i); }
 const unsigned char *_sqlite3_column_text(sqlite3_stmt *stmt, int i) { return sqlite3_column_text(stmt, i); }
 double _sqlite3_column_double(sqlite3_stmt *stmt, int i) { return sqlite3_column_double(stmt, i); }
 const void *_sqlite3_column_blob(sqlite3_stmt *stmt, int i) { return sqlite3_column_blob(stmt, i); }
