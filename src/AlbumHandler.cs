@@ -87,10 +87,11 @@ using System.Linq;
 				albumItemsUI[i].Unload();
 			}
 			if (ExternalTextureCache.textures.Count > 0) {
-				ExternalTextureCache.Clear ();
 				// The wait grows with the cache size, 0.1 s per texture, before unused assets are
-				// unloaded.
-				yield return new WaitForSeconds (ExternalTextureCache.textures.Count * 0.1f);
+				// unloaded; the size is read before the cache is cleared.
+				float wait = ExternalTextureCache.textures.Count * 0.1f;
+				ExternalTextureCache.Clear ();
+				yield return new WaitForSeconds (wait);
 				Resources.UnloadUnusedAssets();
 			}
 			string resPath = GameUtil.ToURL(Application.persistentDataPath, "album");

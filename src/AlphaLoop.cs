@@ -21,14 +21,14 @@ public class AlphaLoop : MonoBehaviour {
     // pulse loops forever.
     TweenAlpha tween = TweenAlpha.Begin(target, duration, min);
 
-    // A new handler is added on every pass. Begin may hand back the tween already on the target,
-    // so handlers can pile up.
-    EventDelegate.Add(tween.onFinished, Reset);
+    // Begin hands back the tween already on the target, so each handler runs once and is dropped;
+    // a kept one would fire again next to the other on every finish.
+    EventDelegate.Add(tween.onFinished, Reset, true);
   }
 
   public void Reset() {
     TweenAlpha tween = TweenAlpha.Begin(target, duration, max);
 
-    EventDelegate.Add(tween.onFinished, Tween);
+    EventDelegate.Add(tween.onFinished, Tween, true);
   }
 }

@@ -56,7 +56,8 @@ public class BounceToggle : MonoBehaviour {
     onValueChange.Execute();
     bounceTimes = 0;
     TweenPosition tween = TweenPosition.Begin(thumb, 0.1f, target);
-    EventDelegate.Add(tween.onFinished, Bounce);
+    // One shot each: the thumb's tween is shared, and a kept Bounce would bounce it for good.
+    EventDelegate.Add(tween.onFinished, Bounce, true);
      if (Value) {
         lbl.text = "ON";
       } else {
@@ -83,10 +84,10 @@ public class BounceToggle : MonoBehaviour {
 
     TweenPosition bounceTween = TweenPosition.Begin(thumb, 0.06f - bounceTimes * 0.01f, bouncePos);
     if (bounceTimes < 2) {
-      EventDelegate.Add(bounceTween.onFinished, Bounce);
+      EventDelegate.Add(bounceTween.onFinished, Bounce, true);
       ++bounceTimes;
     } else {
-      EventDelegate.Add(bounceTween.onFinished, ReturnTarget);
+      EventDelegate.Add(bounceTween.onFinished, ReturnTarget, true);
     }
   }
 

@@ -50,9 +50,8 @@ public class MagicManager : SingletonMono<MagicManager> {
         tmpMagic = null;
 		UIManager.Instance.ShowDialog (DialogName.UIConversation, new ConversationContent ("魔法がとけたみたいだね", 0.25f));
 		if (RoomManager.Instance != null) {
-			// UserInfoUI.Instance is used here before the null check on the next line.
-			UserInfoUI.Instance.CheckLvUp (false);
 			if (UserInfoUI.Instance != null) {
+				UserInfoUI.Instance.CheckLvUp (false);
 				UserInfoUI.Instance.UpdateMagicTime (0);
 			}
 			UIItemDialogHandler.isUseItem = false;

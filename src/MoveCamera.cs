@@ -386,8 +386,12 @@ public class MoveCamera : SingletonMono<MoveCamera> {
 		return false;
 	}
 	
+	// The colliders touched now: isHit holds while any of them still touches.
+	int hitCount;
+
 	void OnCollisionEnter(Collision col) {
-		// Any contact switches movement to rigidbody velocity until the next exit.
+		// Any contact switches movement to rigidbody velocity until the last exit.
+		hitCount++;
 		isHit = true;
 
 		if(col.collider.tag != "Tsukumon") {
@@ -397,13 +401,13 @@ public class MoveCamera : SingletonMono<MoveCamera> {
 		if(col.gameObject.tag == "Obstacle" || col.gameObject.tag == "Floor" || col.gameObject.tag == "ResetArea") {
 			// Resets the vertical swipe origin to the finger, so swipeDistanceY returns to zero
 			// and the push stops.
-			touchMark.transform.position = worldCamera.ScreenToWorldPoint(Input.mousePosition);
+			touchMark.transform.position = guiCamera.ScreenToWorldPoint(Input.mousePosition);
 			touchDownPos.y = Input.mousePosition.y;
 		}
 	}
 	
 	void OnCollisionExit(Collision col) {
-		isHit = false;
+		isHit = --hitCount > 0;
 	}
 	
 	public void SetTarget(GameObject target) {

@@ -23,12 +23,13 @@ public class MoveLoop : MonoBehaviour {
   public void Move() {
     TweenPosition tween = TweenPosition.Begin(target, duration, new Vector3(orgPos.x + moveOffset.x, orgPos.y + moveOffset.y, orgPos.z + moveOffset.z));
 
-    EventDelegate.Add(tween.onFinished, Reset);
+    // One shot each: the tween is shared, and a kept handler would fire next to the other.
+    EventDelegate.Add(tween.onFinished, Reset, true);
   }
 
   public void Reset() {
     TweenPosition tween = TweenPosition.Begin(target, duration, orgPos);
 
-    EventDelegate.Add(tween.onFinished, Move);
+    EventDelegate.Add(tween.onFinished, Move, true);
   }
 }

@@ -58,8 +58,10 @@ public class Point : MonoBehaviour
 
     IEnumerator CollectAnim()
     {
-        // Set first so Update, OnClick and the Idle loop stop at once.
+        // Set first so Update, OnClick and the Idle loop stop at once; the Idle's last move ends here.
         collected = true;
+        StopCoroutine("Idle");
+        LeanTween.cancel(gameObject);
         SingletonMono<AudioManager>.Instance.PlaySFX(Audio.GET_POINT, true);
 
         iTween.ShakeScale(gameObject, Vector3.one, 0.25f);

@@ -14,7 +14,7 @@ public class TestForward : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // Translate works in local space, so passing transform.forward may turn it twice.
-        transform.Translate(transform.forward * Time.deltaTime * 10.0f);
+        // Translate works in local space, where forward is the object's own facing.
+        transform.Translate(Vector3.forward * Time.deltaTime * 10.0f);
     }
 }

@@ -68,8 +68,9 @@ public class UIFeverConfirmHandler : GUIBaseDialogHandler
         }
         else
         {
+            // Only a running countdown goes on: the share panel has stopped it.
             string timeStr = PlayerPrefs.GetString("fever_confirm_count");
-            if (!string.IsNullOrEmpty(timeStr))
+            if (!string.IsNullOrEmpty(timeStr) && feverConfirm.activeSelf)
             {
                 DateTime x = DateTime.Parse(timeStr);
                 TimeSpan span = DateTime.Now.Subtract(x);

@@ -176,7 +176,8 @@ public class CollectionTests
             Assert.True(album.back.activeSelf);
             Play.Click(album.albumItemsUI[2].gameObject);
             Dialog<UIConfirmDeleteImageHandler>().Yes();
-            EnginePlayer.Frames(20);
+            // The page reloads after 0.1 s for each texture it had cached.
+            EnginePlayer.Seconds(1f);
             Assert.False(File.Exists(AlbumFile("old3.jpg")));
             Assert.Null(TsukumonService.GetAlbumItem(3));
             Assert.Equal(added, TsukumonService.GetAlbumItem(7).FileName);
@@ -186,7 +187,7 @@ public class CollectionTests
             // Without a photo waiting, a photo opens the share dialog, whose delete removes it.
             Play.Click(album.albumItemsUI[0].gameObject);
             Dialog<UIShareAlbumHandler>().DeleteImage();
-            EnginePlayer.Frames(20);
+            EnginePlayer.Seconds(1f);
             Assert.False(File.Exists(AlbumFile("old1.jpg")));
             Assert.Null(TsukumonService.GetAlbumItem(1));
             Assert.Equal(-1, album.albumItemsUI[5].Id);

@@ -46,6 +46,15 @@ public class EventDelegate
         return added;
     }
 
+    /// <summary>
+    /// A one-shot delegate runs once and is dropped; the stand-in's tweens and typewriter drop
+    /// every delegate once it has run.
+    /// </summary>
+    public static EventDelegate Add(List<EventDelegate> list, Callback callback, bool oneShot)
+    {
+        return Add(list, callback);
+    }
+
     /// <summary>Runs each delegate; one that throws is logged and the rest still run.</summary>
     public static void Execute(List<EventDelegate> list)
     {
