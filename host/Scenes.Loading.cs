@@ -14,7 +14,7 @@ public static partial class Scenes
         CheckStartup startup = check.AddComponent<CheckStartup>();
         startup.timeManager = Wiring.Child(check, "timeManager", false);
         Wiring.Add<TimeManager>(startup.timeManager);
-        startup.syncResource = (ContentSyncManagerv2)Wiring.Child(check, "ContentSyncManagerv2", typeof(ContentSyncManagerv2));
+        startup.syncResource = (ContentSyncManagerV2)Wiring.Child(check, "ContentSyncManagerv2", typeof(ContentSyncManagerV2));
         startup.syncManager = (SyncDataManager)Wiring.Child(check, "SyncDataManager", typeof(SyncDataManager));
         Wiring.Fill(startup);
         new GameObject("PushManager").AddComponent<ServerPushManager>();

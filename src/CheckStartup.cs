@@ -11,7 +11,7 @@ public class CheckStartup : MonoBehaviour {
 
 	public GameObject loading;
 	public GameObject timeManager;
-	public ContentSyncManagerv2 syncResource;
+	public ContentSyncManagerV2 syncResource;
 	public SyncDataManager syncManager;
 
 	private UserDataManager userManager;
@@ -157,7 +157,7 @@ public class CheckStartup : MonoBehaviour {
 		if (numberOfThread < 1 || numberOfThread > 100) {
 			numberOfThread = 4;
 		}
-		ContentSyncManagerv2.SetNumberOfThread (numberOfThread);
+		ContentSyncManagerV2.SetNumberOfThread (numberOfThread);
 	}
 	
 	public IEnumerator GetMemID () {

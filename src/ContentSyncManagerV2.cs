@@ -8,7 +8,7 @@ using System.Collections.Generic;
 /// records finished files in the resource store. Native callbacks arrive as messages to this
 /// object.
 /// </summary>
-public class ContentSyncManagerv2 : MonoBehaviour
+public class ContentSyncManagerV2 : MonoBehaviour
 {
 	private const int MAGIC_NUMBER = 5;
 	private static int NUMBER_OF_THREAD = 4;

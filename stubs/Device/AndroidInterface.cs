@@ -13,7 +13,7 @@ public class AndroidInterface
 {
     /// <summary>The content host the game strips from resource URLs; its paths are served there.</summary>
     private const string ContentHost = "http://game-content.example";
-    /// <summary>The object whose ContentSyncManagerv2 hears of asynchronous downloads.</summary>
+    /// <summary>The object whose ContentSyncManagerV2 hears of asynchronous downloads.</summary>
     private const string DownloadReceiver = "ContentSyncManagerv2";
     /// <summary>The name ServerPushManager gives its object.</summary>
     private const string PushReceiver = "ServerPushManager";
