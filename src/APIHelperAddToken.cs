@@ -5,9 +5,7 @@ public class APIHelperAddToken : APIHelper {
 	
 	public static APIHelperAddToken newInstance() {
 		
-		APIHelperAddToken h = APIHelper.newInstanceCarrier().AddComponent<APIHelperAddToken>();
-
-		return h;
+		return APIHelper.newInstanceCarrier().AddComponent<APIHelperAddToken>();
 	}
 	
 	/// <summary>

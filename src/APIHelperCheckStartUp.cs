@@ -7,9 +7,7 @@ public class APIHelperCheckStartUp : APIHelper
     public static APIHelperCheckStartUp newInstance()
     {
 
-        APIHelperCheckStartUp h = APIHelper.newInstanceCarrier().AddComponent<APIHelperCheckStartUp>();
-
-        return h;
+        return APIHelper.newInstanceCarrier().AddComponent<APIHelperCheckStartUp>();
     }
 
     /// <summary>

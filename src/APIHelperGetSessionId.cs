@@ -7,9 +7,7 @@ public class APIHelperGetSessionId : APIHelper
 
     {
 
-        APIHelperGetSessionId h = APIHelper.newInstanceCarrier().AddComponent<APIHelperGetSessionId>();
-
-        return h;
+        return APIHelper.newInstanceCarrier().AddComponent<APIHelperGetSessionId>();
 
     }
     /// <summary>

@@ -6,9 +6,7 @@ public class APIHelperGetUserID : APIHelper
     public static APIHelperGetUserID newInstance()
     {
 
-        APIHelperGetUserID h = APIHelper.newInstanceCarrier().AddComponent<APIHelperGetUserID>();
-
-        return h;
+        return APIHelper.newInstanceCarrier().AddComponent<APIHelperGetUserID>();
 
     }
 

@@ -7,9 +7,7 @@ public class APIHelperNewPublish : APIHelper
     public static APIHelperNewPublish newInstance()
     {
 
-        APIHelperNewPublish h = APIHelper.newInstanceCarrier().AddComponent<APIHelperNewPublish>();
-
-        return h;
+        return APIHelper.newInstanceCarrier().AddComponent<APIHelperNewPublish>();
 
     }
     /// <summary>

@@ -6,9 +6,7 @@ public class APIHelperSendInviteCode : APIHelper
     public static APIHelperSendInviteCode newInstance()
     {
 
-        APIHelperSendInviteCode h = APIHelper.newInstanceCarrier().AddComponent<APIHelperSendInviteCode>();
-
-        return h;
+        return APIHelper.newInstanceCarrier().AddComponent<APIHelperSendInviteCode>();
 
     }
     /// <summary>

@@ -6,9 +6,7 @@ public class APIHelperServerSync : APIHelper
     public static APIHelperServerSync newInstance()
     {
 
-        APIHelperServerSync h = APIHelper.newInstanceCarrier().AddComponent<APIHelperServerSync>();
-
-        return h;
+        return APIHelper.newInstanceCarrier().AddComponent<APIHelperServerSync>();
 
     }
 

@@ -14,9 +14,7 @@ public class APIHelperSyncData : APIHelper
 
     public static APIHelperSyncData newInstance()
     {
-        APIHelperSyncData h = APIHelper.newInstanceCarrier().AddComponent<APIHelperSyncData>();
-
-        return h;
+        return APIHelper.newInstanceCarrier().AddComponent<APIHelperSyncData>();
     }
     /// <summary>
     /// Every key in data becomes a top-level parameter; duplicate keys cannot reach here because

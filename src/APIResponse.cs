@@ -103,8 +103,7 @@ public class APIResponse
         if (isForcingUpdate)
             return;
 
-        bool val = Parser.GetBool(responseJson, IS_FORCE_UPDATE);
-        if (val)
+        if (Parser.GetBool(responseJson, IS_FORCE_UPDATE))
         {
             if(Navigator.CurrentScene != Scene.Top)
             {

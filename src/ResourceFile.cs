@@ -25,9 +25,7 @@ public class ResourceFile
 	private string GenerateUrl(string path)
 	{
 		// Stored paths take the form "/resource/<path>".
-		string result = string.Format("/{0}/{1}", "resource", path); 
-		
-		return result;
+		return string.Format("/{0}/{1}", "resource", path);
 
 	}
 }

@@ -112,8 +112,7 @@ public class StorageHelper : StorageManager
 	}
 
 	public static string GetLastSyncTime(){
-        string time = GetResourceContentString (PREF_TABLE_NAME, LAST_SYNC_TIME);
-        return time;
+        return GetResourceContentString (PREF_TABLE_NAME, LAST_SYNC_TIME);
 	}
 
 	/// <summary>
@@ -167,8 +166,7 @@ public class StorageHelper : StorageManager
 
 		// The list is stored inside a JSON object under its own key.
 		Dictionary<string, object> dict = MiniJSON.Json.Deserialize(str) as Dictionary<string, object>;
-		List<long> listId = Parser.GetListLong(dict, AKKO_VIEWED_ID_LIST);
-		return listId;
+		return Parser.GetListLong(dict, AKKO_VIEWED_ID_LIST);
 	}
 
     public static void SaveAkkoViewedIdList(List<long> akkoviewedidlist)

@@ -37,7 +37,6 @@ public class TextureLoader : MonoBehaviour {
 	public static TextureLoader CreateLoader() {		
 		GameObject temp = new GameObject ();
 		DontDestroyOnLoad (temp);
-		TextureLoader loader = temp.AddComponent<TextureLoader> ();
-		return loader;
+		return temp.AddComponent<TextureLoader> ();
 	}
 }

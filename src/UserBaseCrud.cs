@@ -7,8 +7,7 @@ public class UserBaseCrud<T> : CRUD<T>, IUserCRUD where T : class,JsonSerializer
 
 	public UserModel FindUserModelById (string id)
 	{		
-		T t = FindById (id);
-		return (UserModel)t;
+		return FindById (id);
 	}
 
 	public void Delete (T obj, bool record)
