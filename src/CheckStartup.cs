@@ -289,7 +289,7 @@ public class CheckStartup : MonoBehaviour {
 		SingletonMono<GameConfig>.Instance.reviewMoveRoom = Parser.GetInt(dict, "review_move_room");
 		SingletonMono<GameConfig>.Instance.reviewEndFeverTime = Parser.GetInt(dict, "review_end_fevertime");
 		// The interval from the server is in minutes; for example 30 becomes 1800 seconds.
-		SingletonMono<GameConfig>.Instance.feverTimeInterval = (int)Parser.GetInt(dict, "fevertime_interval") * 60;
+		SingletonMono<GameConfig>.Instance.feverTimeInterval = Parser.GetInt(dict, "fevertime_interval") * 60;
 		
 		SingletonMono<GameConfig>.Instance.isApply = Parser.GetBool(dict, "is_apply_app");
 		SingletonMono<GameConfig>.Instance.offerwallUrl = Parser.GetString(dict, "apply_promotion_url", string.Empty);
@@ -300,7 +300,7 @@ public class CheckStartup : MonoBehaviour {
 		SingletonMono<GameConfig>.Instance.isPromotion = Parser.GetBool(dict, "promotion");
 		SingletonMono<GameConfig>.Instance.showOfferWall = Parser.GetBool(dict, "show_offer_wall");
 		SingletonMono<GameConfig>.Instance.showSerialCodeMessage = Parser.GetBool(dict, "show_serial_code_message");
-		SingletonMono<GameConfig>.Instance.moveRoomAdInterval = (int)Parser.GetInt(dict, "move_room_ad_interval");
+		SingletonMono<GameConfig>.Instance.moveRoomAdInterval = Parser.GetInt(dict, "move_room_ad_interval");
 		SingletonMono<GameConfig>.Instance.showButton10s = Parser.GetBool(dict, "show_button_10s");
 
 		// Promo webview

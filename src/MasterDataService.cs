@@ -140,8 +140,8 @@ public class MasterDataService
 		foreach (var item in data) {
 			var itemDict          = item as Dictionary<string, object>;
 			
-			MasterTypeEnum type   = JsonParser.ParseEnumDefault<MasterTypeEnum>(JsonParser.GetString((IDictionary<string, object>)itemDict, "type", string.Empty));
-			ActionTypeEnum action = JsonParser.ParseEnumDefault<ActionTypeEnum>(JsonParser.GetString((IDictionary<string, object>)itemDict, "action", string.Empty));
+			MasterTypeEnum type   = JsonParser.ParseEnumDefault<MasterTypeEnum>(JsonParser.GetString(itemDict, "type", string.Empty));
+			ActionTypeEnum action = JsonParser.ParseEnumDefault<ActionTypeEnum>(JsonParser.GetString(itemDict, "action", string.Empty));
 
             Dictionary<string, object> objData = new Dictionary<string, object>();
 	        // Delete entries carry only an id, so a one-key dictionary is built; other actions
