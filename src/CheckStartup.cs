@@ -259,7 +259,7 @@ public class CheckStartup : MonoBehaviour {
 		if(roomCounterCRUD.GetAll().Count == 0) {
 			RoomCounter counter = new RoomCounter();
 			counter.CurrentTsuNum = 0;
-			counter.CurrentTsuTime = 60f;
+			counter.CurrentTsuTime = TimeManager.SPAWN_TIME;
 			counter.MaxTsuSpawnNum = 1;
 			counter.CanMinus10s = true;
 			counter.Room = RoomType.ROOM_MAIN;

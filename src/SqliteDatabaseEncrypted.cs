@@ -130,7 +130,7 @@ public class SqliteDatabaseEncrypted
             return;
 
         Logger.d("[SQLCIPHER] Reading key ....");
-        if (_sqlite3_open(path, out _connection) != 0)
+        if (_sqlite3_open(path, out _connection) != SQLITE_OK)
         {
             throw new SqliteException("Could not open database file: " + path);
         }
@@ -262,7 +262,7 @@ public class SqliteDatabaseEncrypted
         // Only the first statement is compiled. The tail is not collected, so any SQL after it is
         // ignored. The length -1 reads the marshalled UTF-8 text up to its end; query.Length counts
         // chars, fewer than the bytes of non-ASCII text, and cut such SQL short.
-        if (_sqlite3_prepare_v2(_connection, query, -1, out stmHandle, IntPtr.Zero) != 0)
+        if (_sqlite3_prepare_v2(_connection, query, -1, out stmHandle, IntPtr.Zero) != SQLITE_OK)
         {
             IntPtr errMsg = _sqlite3_errmsg(this._connection);
             throw new SqliteException(Marshal.PtrToStringAnsi(errMsg));
@@ -272,7 +272,7 @@ public class SqliteDatabaseEncrypted
 
     private void Finalize(IntPtr stmHandle)
     {
-        if (_sqlite3_finalize(stmHandle) != 0)
+        if (_sqlite3_finalize(stmHandle) != SQLITE_OK)
         {
             throw new SqliteException("Could not finalize SQL statement.");
         }
