@@ -41,8 +41,8 @@ public class UserBaseCrud<T> : CRUD<T>, IUserCRUD where T : class,JsonSerializer
 			if (record) {
 				UserDataChange change = new UserDataChange ();
 				change.AppendDelete (id, typeof(T).ToString ());
-				UserDataChangeCrud chageCrud = CRUDFactory.GetCRUDByType<UserDataChangeCrud> ();
-				chageCrud.Insert (change);
+				UserDataChangeCrud changeCrud = CRUDFactory.GetCRUDByType<UserDataChangeCrud> ();
+				changeCrud.Insert (change);
 			}
 			base.Delete (id);
 		} catch (System.Exception e) {
@@ -64,8 +64,8 @@ public class UserBaseCrud<T> : CRUD<T>, IUserCRUD where T : class,JsonSerializer
 			if (record) {
 				UserDataChange change = new UserDataChange();
 				change.AppendOverwrite(obj);
-				UserDataChangeCrud chageCrud = CRUDFactory.GetCRUDByType<UserDataChangeCrud> ();
-				chageCrud.Insert (change);
+				UserDataChangeCrud changeCrud = CRUDFactory.GetCRUDByType<UserDataChangeCrud> ();
+				changeCrud.Insert (change);
 			}
 			base.Insert(obj);
 		} catch (System.Exception e) {
