@@ -152,9 +152,9 @@ public class Resource : JsonSerializer,JsonDeserializer
 	{
 		string path = GetLocalLinkOfResource (id);
 		try {
-			StreamReader tt = new StreamReader (path);
-			string json =tt.ReadToEnd ();
-			tt.Close ();
+			StreamReader reader = new StreamReader (path);
+			string json =reader.ReadToEnd ();
+			reader.Close ();
 			return json;
 		} catch {
 			// Do nothing
