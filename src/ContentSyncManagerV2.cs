@@ -353,9 +353,9 @@ public class ContentSyncManagerV2 : MonoBehaviour
 		// Read through WWW: on Android the streaming assets lie inside the compressed package, where
 		// a file reader cannot reach them.
 		string rpath = Path.Combine (Application.streamingAssetsPath, "ri");
-		WWW stt = new WWW (rpath.Contains ("://") ? rpath : "file://" + rpath);
-		while (!stt.isDone) { }
-		string riStr = stt.text;
+		WWW www = new WWW (rpath.Contains ("://") ? rpath : "file://" + rpath);
+		while (!www.isDone) { }
+		string riStr = www.text;
 		Dictionary<string, object> riDict = MiniJSON.Json.Deserialize (riStr) as Dictionary<string, object>;
 
 		List<object> resourceList = Parser.GetListDict (riDict, "resource_data");
@@ -384,9 +384,9 @@ public class ContentSyncManagerV2 : MonoBehaviour
 		count = 0;
 		// The "ci" file is read and parsed, but fileTable is never used below.
 		string rpath = Path.Combine (Application.streamingAssetsPath, "ci");
-		WWW stt = new WWW (rpath.Contains ("://") ? rpath : "file://" + rpath);
-		yield return stt;
-		string riStr = stt.text;
+		WWW www = new WWW (rpath.Contains ("://") ? rpath : "file://" + rpath);
+		yield return www;
+		string riStr = www.text;
 		Dictionary<string, object> fileTable = MiniJSON.Json.Deserialize (riStr) as Dictionary<string, object>;
 
 		StorageHelper.Begin ();
