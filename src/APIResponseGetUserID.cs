@@ -21,10 +21,10 @@ public class APIResponseGetUserID : APIResponse {
 		if(isSuccess()) {
 			Dictionary<string, object> jd = MiniJSON.Json.Deserialize(json) as Dictionary<string, object>;
 			if(null != jd) {
-				Dictionary<string, object> jd2 = Parser.GetDict(jd, "data");
-				userID = Parser.GetString(jd2, "user_id", string.Empty);
-				shortCut = Parser.GetString(jd2, "shortcut_id", string.Empty);
-				inviteCode = Parser.GetString(jd2, "invite_code", string.Empty);
+				Dictionary<string, object> data = Parser.GetDict(jd, "data");
+				userID = Parser.GetString(data, "user_id", string.Empty);
+				shortCut = Parser.GetString(data, "shortcut_id", string.Empty);
+				inviteCode = Parser.GetString(data, "invite_code", string.Empty);
 			}
 		}
 
