@@ -20,8 +20,8 @@ public class APIResponseServerSync : APIResponse
 		if(isSuccess()) {
 			// The raw text is parsed again to reach the nested data.server_data list and its
 			// version.
-			Dictionary<string, object> json2 = Json.Deserialize(json) as Dictionary<string, object>;
-			Dictionary<string, object> data = Parser.GetDict(json2, "data");
+			Dictionary<string, object> responseDict = Json.Deserialize(json) as Dictionary<string, object>;
+			Dictionary<string, object> data = Parser.GetDict(responseDict, "data");
 			// "this." is required because the local data dictionary shadows the field.
 			this.data = Parser.GetListDict(data, "server_data");
 			this.ver_gift = Parser.GetInt(data, "version");
