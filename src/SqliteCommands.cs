@@ -55,8 +55,8 @@ public class SqliteCommands : MonoBehaviour
     {
         try
         {
-            string riv = GetData(table, id);
-            if (String.IsNullOrEmpty(riv))
+            string existing = GetData(table, id);
+            if (String.IsNullOrEmpty(existing))
             {
                 string insert = string.Format("INSERT INTO {0} VALUES('{1}','{2}');",
                      table, FormatString(id), FormatString(content));
