@@ -256,15 +256,15 @@ public class ContentSyncManagerV2 : MonoBehaviour
 					batched = true;
 				}
 
-				SimpleResource idr = downloadListResource [finishedList [0]];
+				SimpleResource sr = downloadListResource [finishedList [0]];
 				Resource resource = new Resource ();
-				resource.id = idr.id;
-				resource.SetFilename (idr.filename);
-				resource.url = idr.url;
-				resource.checksum = idr.checksum;
+				resource.id = sr.id;
+				resource.SetFilename (sr.filename);
+				resource.url = sr.url;
+				resource.checksum = sr.checksum;
 				resource.isDownloaded = true;
 				crud.Insert (resource);
-				finishedList.Remove (idr.id);
+				finishedList.Remove (sr.id);
 				count++;
 			}
 
