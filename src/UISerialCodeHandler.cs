@@ -16,11 +16,11 @@ public class UISerialCodeHandler : GUIBaseDialogHandler {
 		// The parameter must be a dictionary with bool "input" and News "news"; a missing key
 		// throws.
 		Dictionary<string,object> dict = parameter as Dictionary<string,object>;
-		bool isInputnig = (bool)dict ["input"];
+		bool isInputting = (bool)dict ["input"];
 
 		news = (News)dict ["news"];
 
-		if (isInputnig) {
+		if (isInputting) {
 			serialCode.SetActive (true);
 			serialCodeOtherApp.SetActive (false);
 			inputComplete.SetActive (false);
