@@ -64,7 +64,7 @@ public class EndingController : ManualSingletonMono<EndingController>
             character40.gameObject.SetActive(true);
             return;
         }
-        ConversationType convertsationFrom = ConversationType.ME;
+        ConversationType conversationFrom = ConversationType.ME;
         string txtTitle = "わたし";
         // Indexes 1, 2 and 4 are the navigator's lines; every other index is spoken by the player.
         // Editing the array means editing these cases too.
@@ -73,7 +73,7 @@ public class EndingController : ManualSingletonMono<EndingController>
             case 1:
             case 2:
             case 4:
-                convertsationFrom = ConversationType.NAVIGATOR;
+                conversationFrom = ConversationType.NAVIGATOR;
                 txtTitle = "ごとうさん";
                 break;
         }
@@ -83,7 +83,7 @@ public class EndingController : ManualSingletonMono<EndingController>
             AudioManager.Instance.PlayBGM(Audio.ENDING1);
         }
 
-        UIManager.Instance.ShowDialog(DialogName.UIConversation, new ConversationContent(convertsationFrom, txtTitle, conversation1[msg1Index], new EventDelegate.Callback(ShowConversation1), 0.25f));
+        UIManager.Instance.ShowDialog(DialogName.UIConversation, new ConversationContent(conversationFrom, txtTitle, conversation1[msg1Index], new EventDelegate.Callback(ShowConversation1), 0.25f));
         msg1Index++;
     }
 
@@ -95,7 +95,7 @@ public class EndingController : ManualSingletonMono<EndingController>
             selectEnding.SetActive(true);
             return;
         }
-        ConversationType convertsationFrom = ConversationType.ME;
+        ConversationType conversationFrom = ConversationType.ME;
         string txtTitle = "わたし";
         // Speaker table for conversation2: indexes 0, 1, 3, 5, 6, 7 and 9 belong to the navigator.
         switch (msg2Index)
@@ -107,11 +107,11 @@ public class EndingController : ManualSingletonMono<EndingController>
             case 6:
             case 7:
             case 9:
-                convertsationFrom = ConversationType.NAVIGATOR;
+                conversationFrom = ConversationType.NAVIGATOR;
                 txtTitle = "ごとうさん";
                 break;
         }
-        UIManager.Instance.ShowDialog(DialogName.UIConversation, new ConversationContent(convertsationFrom, txtTitle, conversation2[msg2Index], new EventDelegate.Callback(ShowConversation2), 0.25f));
+        UIManager.Instance.ShowDialog(DialogName.UIConversation, new ConversationContent(conversationFrom, txtTitle, conversation2[msg2Index], new EventDelegate.Callback(ShowConversation2), 0.25f));
         msg2Index++;
     }
     public void ShowHunted()

@@ -55,7 +55,7 @@ public class FinalEndingController : ManualSingletonMono<FinalEndingController>
             ShowAllCharacter();
             return;
         }
-        ConversationType convertsationFrom = ConversationType.ME;
+        ConversationType conversationFrom = ConversationType.ME;
         string txtTitle = "わたし";
         // Index 1 and indexes 5 through 11 are the navigator's; keep this in step with
         // conversation1.
@@ -69,7 +69,7 @@ public class FinalEndingController : ManualSingletonMono<FinalEndingController>
             case 9:
             case 10:
             case 11:
-                convertsationFrom = ConversationType.NAVIGATOR;
+                conversationFrom = ConversationType.NAVIGATOR;
                 txtTitle = "ごとうさん";
                 break;
         }
@@ -82,7 +82,7 @@ public class FinalEndingController : ManualSingletonMono<FinalEndingController>
             SingletonMono<AudioManager>.Instance.PlaySFX(Audio.JOUKA, false);
             SingletonMono<AudioManager>.Instance.PlayBGM(Audio.ENDING2);
         }
-        UIManager.Instance.ShowDialog(DialogName.UIConversation, new ConversationContent(convertsationFrom, txtTitle, conversation1[msg1Index], new EventDelegate.Callback(ShowConversation1), 0.25f));
+        UIManager.Instance.ShowDialog(DialogName.UIConversation, new ConversationContent(conversationFrom, txtTitle, conversation1[msg1Index], new EventDelegate.Callback(ShowConversation1), 0.25f));
         msg1Index++;
     }
 
@@ -112,7 +112,7 @@ public class FinalEndingController : ManualSingletonMono<FinalEndingController>
             return;
         }    
 
-        ConversationType convertsationFrom = ConversationType.NAVIGATOR;
+        ConversationType conversationFrom = ConversationType.NAVIGATOR;
         string txtTitle = "ごとうさん";
         switch (msg2Index)
         {
@@ -126,7 +126,7 @@ public class FinalEndingController : ManualSingletonMono<FinalEndingController>
                 SingletonMono<AudioManager>.Instance.PlaySFX(Audio.SE_ENDING, false);
                 break;
         }
-        UIManager.Instance.ShowDialog(DialogName.UIConversation, new ConversationContent(convertsationFrom, txtTitle, conversation2[msg2Index], new EventDelegate.Callback(ShowConversation2), 0.25f));
+        UIManager.Instance.ShowDialog(DialogName.UIConversation, new ConversationContent(conversationFrom, txtTitle, conversation2[msg2Index], new EventDelegate.Callback(ShowConversation2), 0.25f));
         msg2Index++;
     }
 

@@ -85,13 +85,13 @@ public class SouvenirEnding : ManualSingletonMono<SouvenirEnding>
             Invoke("ShowConversation2", 0.75f);
             return;
         }
-        ConversationType convertsationFrom = ConversationType.ME;
+        ConversationType conversationFrom = ConversationType.ME;
         string txtTitle = "わたし";
         switch (msg1Index)
         {
             case 1:
             case 4:
-                convertsationFrom = ConversationType.NAVIGATOR;
+                conversationFrom = ConversationType.NAVIGATOR;
                 txtTitle = "ごとうさん";
                 break;
         }
@@ -99,7 +99,7 @@ public class SouvenirEnding : ManualSingletonMono<SouvenirEnding>
         {
             ShowAnimTutorial1();
         }
-        UIManager.Instance.ShowDialog(DialogName.UIConversation, new ConversationContent(convertsationFrom, txtTitle, conversation1[msg1Index], new EventDelegate.Callback(ShowConversation1), 0.25f));
+        UIManager.Instance.ShowDialog(DialogName.UIConversation, new ConversationContent(conversationFrom, txtTitle, conversation1[msg1Index], new EventDelegate.Callback(ShowConversation1), 0.25f));
         msg1Index++;
     }
 
@@ -118,7 +118,7 @@ public class SouvenirEnding : ManualSingletonMono<SouvenirEnding>
             roomEntrance.SetActive(true);
             TweenAlpha tween = TweenAlpha.Begin(blackCover, 0.75f, 0f);
         }
-        ConversationType convertsationFrom = ConversationType.ME;
+        ConversationType conversationFrom = ConversationType.ME;
         string txtTitle = "わたし";
         // Three speakers here: the navigator at 11 and 17, the grandmother at the listed indexes,
         // the player everywhere else.
@@ -126,7 +126,7 @@ public class SouvenirEnding : ManualSingletonMono<SouvenirEnding>
         {
             case 11:
             case 17:
-                convertsationFrom = ConversationType.NAVIGATOR;
+                conversationFrom = ConversationType.NAVIGATOR;
                 txtTitle = "ごとうさん";
                 break;
             case 1:
@@ -139,7 +139,7 @@ public class SouvenirEnding : ManualSingletonMono<SouvenirEnding>
             case 14:
             case 15:
             case 16:
-                convertsationFrom = ConversationType.GRANMA;
+                conversationFrom = ConversationType.GRANMA;
                 txtTitle = "おばあちゃん";
                 break;
         }
@@ -159,7 +159,7 @@ public class SouvenirEnding : ManualSingletonMono<SouvenirEnding>
                 SingletonMono<AudioManager>.Instance.PlaySFX(Audio.CAT, false);
                 break;
         }
-        UIManager.Instance.ShowDialog(DialogName.UIConversation, new ConversationContent(convertsationFrom, txtTitle, conversation2[msg2Index], new EventDelegate.Callback(ShowConversation2), 0.25f));
+        UIManager.Instance.ShowDialog(DialogName.UIConversation, new ConversationContent(conversationFrom, txtTitle, conversation2[msg2Index], new EventDelegate.Callback(ShowConversation2), 0.25f));
         msg2Index++;
     }
     public void ShowConversation3()
@@ -178,7 +178,7 @@ public class SouvenirEnding : ManualSingletonMono<SouvenirEnding>
             TweenAlpha tween = TweenAlpha.Begin(blackCover, 0.75f, 0f);
             SingletonMono<AudioManager>.Instance.PlayBGM(Audio.COLLECTION);
         }
-        ConversationType convertsationFrom = ConversationType.ME;
+        ConversationType conversationFrom = ConversationType.ME;
         string txtTitle = "わたし";
         switch (msg3Index)
         {
@@ -186,7 +186,7 @@ public class SouvenirEnding : ManualSingletonMono<SouvenirEnding>
             case 5:
             case 7:
             case 8:
-                convertsationFrom = ConversationType.NAVIGATOR;
+                conversationFrom = ConversationType.NAVIGATOR;
                 txtTitle = "ごとうさん";
                 break;
         }
@@ -210,7 +210,7 @@ public class SouvenirEnding : ManualSingletonMono<SouvenirEnding>
         {
             ShowAnimTutorial3();
         }
-        UIManager.Instance.ShowDialog(DialogName.UIConversation, new ConversationContent(convertsationFrom, txtTitle, conversation3[msg3Index], new EventDelegate.Callback(ShowConversation3), 0.25f));
+        UIManager.Instance.ShowDialog(DialogName.UIConversation, new ConversationContent(conversationFrom, txtTitle, conversation3[msg3Index], new EventDelegate.Callback(ShowConversation3), 0.25f));
         msg3Index++;
     }
 
@@ -236,9 +236,9 @@ public class SouvenirEnding : ManualSingletonMono<SouvenirEnding>
             SingletonMono<AudioManager>.Instance.BGMSource.volume = 0.4f;
             SingletonMono<AudioManager>.Instance.PlaySFX(Audio.SE_ENDING, false);
         }
-        ConversationType convertsationFrom = ConversationType.NAVIGATOR;
+        ConversationType conversationFrom = ConversationType.NAVIGATOR;
         string txtTitle = "ごとうさん";
-        UIManager.Instance.ShowDialog(DialogName.UIConversation, new ConversationContent(convertsationFrom, txtTitle, conversation4[msg4Index], new EventDelegate.Callback(ShowConversation4), 0.25f));
+        UIManager.Instance.ShowDialog(DialogName.UIConversation, new ConversationContent(conversationFrom, txtTitle, conversation4[msg4Index], new EventDelegate.Callback(ShowConversation4), 0.25f));
         msg4Index++;
     }
     /// <summary>
