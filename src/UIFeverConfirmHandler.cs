@@ -72,8 +72,8 @@ public class UIFeverConfirmHandler : GUIBaseDialogHandler
             string timeStr = PlayerPrefs.GetString("fever_confirm_count");
             if (!string.IsNullOrEmpty(timeStr) && feverConfirm.activeSelf)
             {
-                DateTime x = DateTime.Parse(timeStr);
-                TimeSpan span = DateTime.Now.Subtract(x);
+                DateTime pauseTime = DateTime.Parse(timeStr);
+                TimeSpan span = DateTime.Now.Subtract(pauseTime);
                 time -= Mathf.FloorToInt((float)span.TotalSeconds);
                 lblNum.text = time.ToString();
                 if (time <= 0)
