@@ -89,10 +89,10 @@ public class UIScreenshotHandler : GUIBaseDialogHandler
     public void Close()
     {
         //Delete file created after taking picture
-        string folderName = Path.Combine(Application.persistentDataPath, "album");
-        folderName = Path.Combine(folderName, fileName + ".jpg");
+        string path = Path.Combine(Application.persistentDataPath, "album");
+        path = Path.Combine(path, fileName + ".jpg");
         // Before a first save there is no file, and maybe no album folder.
-        if (File.Exists(folderName))
-            File.Delete(folderName);
+        if (File.Exists(path))
+            File.Delete(path);
     }
 }
