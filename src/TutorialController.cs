@@ -568,11 +568,11 @@ public class TutorialController : ManualSingletonMono<TutorialController>
             naviCharacter3.CrossFade("Tutorial3", 0.5f);
         }
 
-        int[] typeMe = {
+        int[] nameUnknown = {
             1, 2, 4
         };
 
-        if (typeMe.Contains(msg8Index))
+        if (nameUnknown.Contains(msg8Index))
         {
             nameSpeaker = "？？？？？";
         }
