@@ -81,7 +81,7 @@ public class SouvenirEnding : ManualSingletonMono<SouvenirEnding>
     {
         if (msg1Index == conversation1.Length)
         {
-            TweenAlpha tween = TweenAlpha.Begin(blackCover, 0.75f, 1f);
+            TweenAlpha.Begin(blackCover, 0.75f, 1f);
             Invoke("ShowConversation2", 0.75f);
             return;
         }
@@ -107,7 +107,7 @@ public class SouvenirEnding : ManualSingletonMono<SouvenirEnding>
     {
         if (msg2Index == conversation2.Length)
         {
-            TweenAlpha tween = TweenAlpha.Begin(blackCover, 0.75f, 1f);
+            TweenAlpha.Begin(blackCover, 0.75f, 1f);
             Invoke("ShowConversation3", 0.75f);
             ShowAnimFever();
             return;
@@ -116,7 +116,7 @@ public class SouvenirEnding : ManualSingletonMono<SouvenirEnding>
         if(msg2Index == 0)
         {
             roomEntrance.SetActive(true);
-            TweenAlpha tween = TweenAlpha.Begin(blackCover, 0.75f, 0f);
+            TweenAlpha.Begin(blackCover, 0.75f, 0f);
         }
         ConversationType conversationFrom = ConversationType.ME;
         string txtTitle = "わたし";
@@ -166,7 +166,7 @@ public class SouvenirEnding : ManualSingletonMono<SouvenirEnding>
     {
         if (msg3Index == conversation3.Length)
         {
-            TweenAlpha tween = TweenAlpha.Begin(blackCover, 0.5f, 1f);
+            TweenAlpha.Begin(blackCover, 0.5f, 1f);
             StartCoroutine(ShowAllSouvenir());
             return;
         }
@@ -175,7 +175,7 @@ public class SouvenirEnding : ManualSingletonMono<SouvenirEnding>
         if(msg3Index == 0)
         {
             roomEntrance.SetActive(false);
-            TweenAlpha tween = TweenAlpha.Begin(blackCover, 0.75f, 0f);
+            TweenAlpha.Begin(blackCover, 0.75f, 0f);
             SingletonMono<AudioManager>.Instance.PlayBGM(Audio.COLLECTION);
         }
         ConversationType conversationFrom = ConversationType.ME;
@@ -229,7 +229,7 @@ public class SouvenirEnding : ManualSingletonMono<SouvenirEnding>
         }
         if (msg4Index == 0)
         {
-            TweenAlpha tween = TweenAlpha.Begin(blackCover, 0.75f, 0f);
+            TweenAlpha.Begin(blackCover, 0.75f, 0f);
         }
         else if (msg4Index == 1)
         {
@@ -249,8 +249,8 @@ public class SouvenirEnding : ManualSingletonMono<SouvenirEnding>
     {
         yield return new WaitForSeconds(0.6f);
         souCam.SetActive(true);
-        var tween = TweenAlpha.Begin(blackCover, 0.5f, 0f);
-        var tween2 = TweenAlpha.Begin(lblEndingText, 1.5f, 1f);
+        TweenAlpha.Begin(blackCover, 0.5f, 0f);
+        TweenAlpha.Begin(lblEndingText, 1.5f, 1f);
         TweenScale.Begin(lblEndingText, 2f, new Vector3(1.75f, 1.75f, 1.75f));
         yield return new WaitForSeconds(2f);
 
@@ -271,7 +271,7 @@ public class SouvenirEnding : ManualSingletonMono<SouvenirEnding>
         {
             targetScale = 1.1f;
         }
-        TweenScale tween = TweenScale.Begin(lblEndingText, 1.5f, new Vector3(targetScale, targetScale, targetScale));
+        TweenScale.Begin(lblEndingText, 1.5f, new Vector3(targetScale, targetScale, targetScale));
         Invoke("EndingTextIdle", 1.75f);
     }
     public void ShowAnimTutorial3()

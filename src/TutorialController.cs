@@ -784,8 +784,7 @@ public class TutorialController : ManualSingletonMono<TutorialController>
 
     public void Hint()
     {
-        ConversationType type = ConversationType.NAVIGATOR;
-        UIManager.Instance.ShowDialog(DialogName.UIConversation, new ConversationContent(type, "ごとうさん", "座布団のところがあやしい～～！", 0.25f));
+        UIManager.Instance.ShowDialog(DialogName.UIConversation, new ConversationContent(ConversationType.NAVIGATOR, "ごとうさん", "座布団のところがあやしい～～！", 0.25f));
     }
 
     int msg10Index = 0;
