@@ -62,7 +62,7 @@ public class UICoinPackage : MonoBehaviour
 		if (!p.PackageId.Contains ("album")) {
 			// Ten points count as one soul, e.g. 150 points show ×15; album packages skip these
 			// labels.
-			lblSoul.text = String.Format ("×{0}個分", p.PointNumber / 10);
+			lblSoul.text = String.Format ("×{0}個分", p.PointNumber / UserInfoUI.PT_PER_POINT);
 			lblPoint.text = p.PointNumber.ToString ();
 		}
 	}
