@@ -81,17 +81,17 @@ public class SouvenirEnding : ManualSingletonMono<SouvenirEnding>
     {
         if (msg1Index == conversation1.Length)
         {
-            TweenAlpha tween = TweenAlpha.Begin(blackCover, 0.75f, 1f);
+            TweenAlpha.Begin(blackCover, 0.75f, 1f);
             Invoke("ShowConversation2", 0.75f);
             return;
         }
-        ConversationType convertsationFrom = ConversationType.ME;
+        ConversationType conversationFrom = ConversationType.ME;
         string txtTitle = "わたし";
         switch (msg1Index)
         {
             case 1:
             case 4:
-                convertsationFrom = ConversationType.NAVIGATOR;
+                conversationFrom = ConversationType.NAVIGATOR;
                 txtTitle = "ごとうさん";
                 break;
         }
@@ -99,7 +99,7 @@ public class SouvenirEnding : ManualSingletonMono<SouvenirEnding>
         {
             ShowAnimTutorial1();
         }
-        UIManager.Instance.ShowDialog(DialogName.UIConversation, new ConversationContent(convertsationFrom, txtTitle, conversation1[msg1Index], new EventDelegate.Callback(ShowConversation1), 0.25f));
+        UIManager.Instance.ShowDialog(DialogName.UIConversation, new ConversationContent(conversationFrom, txtTitle, conversation1[msg1Index], new EventDelegate.Callback(ShowConversation1), 0.25f));
         msg1Index++;
     }
 
@@ -107,7 +107,7 @@ public class SouvenirEnding : ManualSingletonMono<SouvenirEnding>
     {
         if (msg2Index == conversation2.Length)
         {
-            TweenAlpha tween = TweenAlpha.Begin(blackCover, 0.75f, 1f);
+            TweenAlpha.Begin(blackCover, 0.75f, 1f);
             Invoke("ShowConversation3", 0.75f);
             ShowAnimFever();
             return;
@@ -116,9 +116,9 @@ public class SouvenirEnding : ManualSingletonMono<SouvenirEnding>
         if(msg2Index == 0)
         {
             roomEntrance.SetActive(true);
-            TweenAlpha tween = TweenAlpha.Begin(blackCover, 0.75f, 0f);
+            TweenAlpha.Begin(blackCover, 0.75f, 0f);
         }
-        ConversationType convertsationFrom = ConversationType.ME;
+        ConversationType conversationFrom = ConversationType.ME;
         string txtTitle = "わたし";
         // Three speakers here: the navigator at 11 and 17, the grandmother at the listed indexes,
         // the player everywhere else.
@@ -126,7 +126,7 @@ public class SouvenirEnding : ManualSingletonMono<SouvenirEnding>
         {
             case 11:
             case 17:
-                convertsationFrom = ConversationType.NAVIGATOR;
+                conversationFrom = ConversationType.NAVIGATOR;
                 txtTitle = "ごとうさん";
                 break;
             case 1:
@@ -139,7 +139,7 @@ public class SouvenirEnding : ManualSingletonMono<SouvenirEnding>
             case 14:
             case 15:
             case 16:
-                convertsationFrom = ConversationType.GRANMA;
+                conversationFrom = ConversationType.GRANMA;
                 txtTitle = "おばあちゃん";
                 break;
         }
@@ -159,14 +159,14 @@ public class SouvenirEnding : ManualSingletonMono<SouvenirEnding>
                 SingletonMono<AudioManager>.Instance.PlaySFX(Audio.CAT, false);
                 break;
         }
-        UIManager.Instance.ShowDialog(DialogName.UIConversation, new ConversationContent(convertsationFrom, txtTitle, conversation2[msg2Index], new EventDelegate.Callback(ShowConversation2), 0.25f));
+        UIManager.Instance.ShowDialog(DialogName.UIConversation, new ConversationContent(conversationFrom, txtTitle, conversation2[msg2Index], new EventDelegate.Callback(ShowConversation2), 0.25f));
         msg2Index++;
     }
     public void ShowConversation3()
     {
         if (msg3Index == conversation3.Length)
         {
-            TweenAlpha tween = TweenAlpha.Begin(blackCover, 0.5f, 1f);
+            TweenAlpha.Begin(blackCover, 0.5f, 1f);
             StartCoroutine(ShowAllSouvenir());
             return;
         }
@@ -175,10 +175,10 @@ public class SouvenirEnding : ManualSingletonMono<SouvenirEnding>
         if(msg3Index == 0)
         {
             roomEntrance.SetActive(false);
-            TweenAlpha tween = TweenAlpha.Begin(blackCover, 0.75f, 0f);
+            TweenAlpha.Begin(blackCover, 0.75f, 0f);
             SingletonMono<AudioManager>.Instance.PlayBGM(Audio.COLLECTION);
         }
-        ConversationType convertsationFrom = ConversationType.ME;
+        ConversationType conversationFrom = ConversationType.ME;
         string txtTitle = "わたし";
         switch (msg3Index)
         {
@@ -186,7 +186,7 @@ public class SouvenirEnding : ManualSingletonMono<SouvenirEnding>
             case 5:
             case 7:
             case 8:
-                convertsationFrom = ConversationType.NAVIGATOR;
+                conversationFrom = ConversationType.NAVIGATOR;
                 txtTitle = "ごとうさん";
                 break;
         }
@@ -210,7 +210,7 @@ public class SouvenirEnding : ManualSingletonMono<SouvenirEnding>
         {
             ShowAnimTutorial3();
         }
-        UIManager.Instance.ShowDialog(DialogName.UIConversation, new ConversationContent(convertsationFrom, txtTitle, conversation3[msg3Index], new EventDelegate.Callback(ShowConversation3), 0.25f));
+        UIManager.Instance.ShowDialog(DialogName.UIConversation, new ConversationContent(conversationFrom, txtTitle, conversation3[msg3Index], new EventDelegate.Callback(ShowConversation3), 0.25f));
         msg3Index++;
     }
 
@@ -229,16 +229,16 @@ public class SouvenirEnding : ManualSingletonMono<SouvenirEnding>
         }
         if (msg4Index == 0)
         {
-            TweenAlpha tween = TweenAlpha.Begin(blackCover, 0.75f, 0f);
+            TweenAlpha.Begin(blackCover, 0.75f, 0f);
         }
         else if (msg4Index == 1)
         {
             SingletonMono<AudioManager>.Instance.BGMSource.volume = 0.4f;
             SingletonMono<AudioManager>.Instance.PlaySFX(Audio.SE_ENDING, false);
         }
-        ConversationType convertsationFrom = ConversationType.NAVIGATOR;
+        ConversationType conversationFrom = ConversationType.NAVIGATOR;
         string txtTitle = "ごとうさん";
-        UIManager.Instance.ShowDialog(DialogName.UIConversation, new ConversationContent(convertsationFrom, txtTitle, conversation4[msg4Index], new EventDelegate.Callback(ShowConversation4), 0.25f));
+        UIManager.Instance.ShowDialog(DialogName.UIConversation, new ConversationContent(conversationFrom, txtTitle, conversation4[msg4Index], new EventDelegate.Callback(ShowConversation4), 0.25f));
         msg4Index++;
     }
     /// <summary>
@@ -249,8 +249,8 @@ public class SouvenirEnding : ManualSingletonMono<SouvenirEnding>
     {
         yield return new WaitForSeconds(0.6f);
         souCam.SetActive(true);
-        var tween = TweenAlpha.Begin(blackCover, 0.5f, 0f);
-        var tween2 = TweenAlpha.Begin(lblEndingText, 1.5f, 1f);
+        TweenAlpha.Begin(blackCover, 0.5f, 0f);
+        TweenAlpha.Begin(lblEndingText, 1.5f, 1f);
         TweenScale.Begin(lblEndingText, 2f, new Vector3(1.75f, 1.75f, 1.75f));
         yield return new WaitForSeconds(2f);
 
@@ -271,7 +271,7 @@ public class SouvenirEnding : ManualSingletonMono<SouvenirEnding>
         {
             targetScale = 1.1f;
         }
-        TweenScale tween = TweenScale.Begin(lblEndingText, 1.5f, new Vector3(targetScale, targetScale, targetScale));
+        TweenScale.Begin(lblEndingText, 1.5f, new Vector3(targetScale, targetScale, targetScale));
         Invoke("EndingTextIdle", 1.75f);
     }
     public void ShowAnimTutorial3()
