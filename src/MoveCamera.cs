@@ -339,7 +339,7 @@ public class MoveCamera : SingletonMono<MoveCamera> {
 		if(RoomManager.Instance.currentRoom == RoomType.ROOM_MAIN) {
 			// A door shortcut shows only within 60 degrees of the rig's forward. Its alpha is
 			// distance / 6 - 0.3, so it fades out by 1.8 units.
-			if(RoomManager.Instance.ShowMoveRoomKitChen && IsFacingAt(doorKitchen, 60f)) {
+			if(RoomManager.Instance.ShowMoveRoomKitchen && IsFacingAt(doorKitchen, 60f)) {
 				if(!moveRoomKitchen.activeSelf) {
 					moveRoomKitchen.SetActive(true);
 				}

@@ -218,7 +218,7 @@ public class RoomManager : ManualSingletonMono<RoomManager> {
 	/// The kitchen unlocks at level 12; the same threshold is repeated in OnLevelWasLoaded for the
 	/// new-room notice.
 	/// </summary>
-	public bool ShowMoveRoomKitChen {
+	public bool ShowMoveRoomKitchen {
 		get {
 			return UserInfoService.GetUserInfo().Level >= 12;
 		}
