@@ -113,10 +113,10 @@ public class CollectionDetailHandler : MonoBehaviour {
 			leftPanel.SetActive(false);
 		}
 		
-		StartCoroutine(DelayShowScreenshoot());
+		StartCoroutine(DelayShowScreenshot());
 	}
 
-	IEnumerator DelayShowScreenshoot() {
+	IEnumerator DelayShowScreenshot() {
 		
 		// The capture waits for the end of the frame, when the hidden panel is no longer rendered.
 		yield return new WaitForEndOfFrame();

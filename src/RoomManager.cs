@@ -270,7 +270,7 @@ public class RoomManager : ManualSingletonMono<RoomManager> {
 	public void Screenshot() {
 		if(!UIManager.Instance.ShowingDialogList.Contains(DialogName.UIScreenshot)) {
 			camUI.enabled = false;
-			StartCoroutine(DelayShowScreenshoot());
+			StartCoroutine(DelayShowScreenshot());
 		}
 	}
 	
@@ -309,7 +309,7 @@ public class RoomManager : ManualSingletonMono<RoomManager> {
 		SingletonMono<MoveCamera>.Instance.transform.rotation = camPositions[curCamPos].rotation;
 	}
 	
-	IEnumerator DelayShowScreenshoot(){
+	IEnumerator DelayShowScreenshot(){
 		// Waits for end of frame so the capture holds the frame just rendered without the UI. The
 		// UI comes back 0.25 s later.
 		yield return new WaitForEndOfFrame();
