@@ -135,21 +135,21 @@ public class TsukumonController : MonoBehaviour
             {
                 // Chooses whether a walker spawns at an isolated point: 80% normally, only 40%
                 // during fever time.
-                ProportionValue<bool>[] percents2 = new ProportionValue<bool>[]
+                ProportionValue<bool>[] isolationPercents = new ProportionValue<bool>[]
                 {
                     ProportionValue.Create(0.8f, true),
                     ProportionValue.Create(0.2f, false)
                 };
                 if (TimeManager.Instance.IsFeverTime)
                 {
-                    percents2 = new ProportionValue<bool>[]
+                    isolationPercents = new ProportionValue<bool>[]
                     {
                         ProportionValue.Create(0.4f, true),
                         ProportionValue.Create(0.6f, false)
                     };
                 }
 
-                bool isIsolationPosition = ProportionValue.ChooseByRandom<bool>(percents2);
+                bool isIsolationPosition = ProportionValue.ChooseByRandom<bool>(isolationPercents);
                 mTrans.position = RoomManager.Instance.GetRandomSpawnPoint(isIsolationPosition);
                 Walk(false);
             }
