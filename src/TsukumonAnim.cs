@@ -51,15 +51,15 @@ public class TsukumonAnim : MonoBehaviour {
     
     public void RandomChangeAnim()
     {
-		TsukumonState tmp = TsukumonState.REST;
+		TsukumonState newState = TsukumonState.REST;
 		// Redraws until the state differs from the current one; states has four entries, so this
 		// ends.
 		do 
 		{
-			tmp = states[Random.Range(0, states.Length)];
-		} while (tmp == currentState);
+			newState = states[Random.Range(0, states.Length)];
+		} while (newState == currentState);
 
-		SetState(tmp);
+		SetState(newState);
     }
 
     void SetState(TsukumonState state)
