@@ -465,18 +465,18 @@ public class RoomManager : ManualSingletonMono<RoomManager> {
 		}
 		
 		GameObject character = SingletonMono<ResManager>.Instance.LoadCharacter(tsukumon.ResourceId);
-		GameObject temp = Instantiate(character) as GameObject;
+		GameObject tsukumonObject = Instantiate(character) as GameObject;
 		// With an active magic whose size factor is positive, the scale is factor × 0.5; for
 		// example, a factor of 2 gives scale 1.0. Otherwise the default is 0.5.
 		if(SingletonMono<MagicManager>.Instance.CurrentMagic != null && SingletonMono<MagicManager>.Instance.CurrentMagic.TskumonSizeFactor > 0) {
 			float newScale = SingletonMono<MagicManager>.Instance.CurrentMagic.TskumonSizeFactor * 0.5f;
-			temp.transform.localScale = new Vector3(newScale, newScale, newScale);
+			tsukumonObject.transform.localScale = new Vector3(newScale, newScale, newScale);
 		}
 		else {
-			temp.transform.localScale = new Vector3(0.5f, 0.5f, 0.5f);
+			tsukumonObject.transform.localScale = new Vector3(0.5f, 0.5f, 0.5f);
 		}
 		
-		TsukumonController controller = temp.GetComponent<TsukumonController>();
+		TsukumonController controller = tsukumonObject.GetComponent<TsukumonController>();
 		controller.Init(tsukumon, unlockedNew);
 		
 		if(unlockedNew) {
@@ -491,9 +491,9 @@ public class RoomManager : ManualSingletonMono<RoomManager> {
 	public void HideNewTsukumonNoti(int id) {
 		TsukumonController[] controllers = GameObject.FindObjectsOfType<TsukumonController>();
 		
-		foreach(TsukumonController temp in controllers) {
-			if(temp.isNew) {
-				if(id != temp.Id) {
+		foreach(TsukumonController controller in controllers) {
+			if(controller.isNew) {
+				if(id != controller.Id) {
 					return;
 				}
 			}
@@ -513,8 +513,8 @@ public class RoomManager : ManualSingletonMono<RoomManager> {
 
 		if(souvenir != null) {
 			GameObject res = SingletonMono<ResManager>.Instance.LoadSouvenir(souvenir.ResourceId);
-			GameObject temp = Instantiate(res) as GameObject;
-			SouvenirController controller = temp.GetComponent<SouvenirController>();
+			GameObject souvenirObject = Instantiate(res) as GameObject;
+			SouvenirController controller = souvenirObject.GetComponent<SouvenirController>();
 			controller.Init(souvenir);
 		}
 	}
