@@ -154,9 +154,9 @@ public class LobiRecordAdapter
 		if (!string.IsNullOrEmpty(message)) {
 			// The message must be a JSON object containing try_post; anything else makes the
 			// lookup below throw.
-			Dictionary<string, object> _adData = Json.Deserialize(message) as Dictionary<string, object>;
+			Dictionary<string, object> postResult = Json.Deserialize(message) as Dictionary<string, object>;
 
-			int try_post = int.Parse(_adData["try_post"].ToString());
+			int try_post = int.Parse(postResult["try_post"].ToString());
 			// Any try_post other than 1 counts as a cancel. Cancel events put the user id in
 			// dimension 4, while share events put the level there.
 			if (try_post != 1) {
@@ -176,10 +176,10 @@ public class LobiRecordAdapter
 
 				// All four flags must be present even though at most one becomes the label,
 				// because a missing key throws.
-				int twitter_share = int.Parse(_adData["twitter_share"].ToString());
-				int facebook_share = int.Parse(_adData["facebook_share"].ToString());
-				int youtube_share = int.Parse(_adData["youtube_share"].ToString());
-				int nicovideo_share = int.Parse(_adData["nicovideo_share"].ToString());
+				int twitter_share = int.Parse(postResult["twitter_share"].ToString());
+				int facebook_share = int.Parse(postResult["facebook_share"].ToString());
+				int youtube_share = int.Parse(postResult["youtube_share"].ToString());
+				int nicovideo_share = int.Parse(postResult["nicovideo_share"].ToString());
 				string label = string.Empty;
 
 				// The first flag set to 1 wins, in the order Twitter, Facebook, Youtube,
