@@ -31,8 +31,6 @@ public class AutoReposition : MonoBehaviour {
 
     void tweenOnUpdateCallBack(int newValue)
     {
-        float convertedFloatValue = newValue * 1f / 100f;
-
-        panel.alpha = convertedFloatValue;
+        panel.alpha = newValue * 1f / 100f;
     }
 }

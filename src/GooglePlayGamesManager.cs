@@ -35,8 +35,7 @@ public class GooglePlayGamesManager
         get
         {
             // GetInt yields 0 for a missing key, so a first launch reads as never signed in.
-            int isLogin = PlayerPrefs.GetInt(googleLoginPrefix);
-            return (isLogin == 1)? true : false;
+            return (PlayerPrefs.GetInt(googleLoginPrefix) == 1)? true : false;
         }
 
         set

@@ -19,9 +19,9 @@ public class MoveOnpress : MonoBehaviour {
   /// </summary>
   void OnPress(bool press) {
     if (press) {
-      TweenPosition tween = TweenPosition.Begin (target, duration, new Vector3 (orgPos.x + moveOffset.x, orgPos.y + moveOffset.y, orgPos.z + moveOffset.z));
+      TweenPosition.Begin (target, duration, new Vector3 (orgPos.x + moveOffset.x, orgPos.y + moveOffset.y, orgPos.z + moveOffset.z));
     } else {
-      TweenPosition tween = TweenPosition.Begin (target, duration, orgPos);
+      TweenPosition.Begin (target, duration, orgPos);
     }
   }
 }

@@ -1165,8 +1165,7 @@ public class RoomManager : ManualSingletonMono<RoomManager> {
 			// read the length of the last capture.
 			recordedTime = (long)recordInterval.TotalSeconds;
 			
-			var record = String.Format("{0:D2}:{1:D2}",recordInterval.Minutes,recordInterval.Seconds);
-			lbRecordTime.text = record;
+			lbRecordTime.text = String.Format("{0:D2}:{1:D2}",recordInterval.Minutes,recordInterval.Seconds);
 			yield return null;
 		}
 	}
