@@ -24,8 +24,8 @@ public class RankingManager {
 		UserInfo userInfo = UserInfoService.GetUserInfo ();
 
 		// Level and Point are converted to float so the ratios keep their fractions.
-		float baseLevel = (float)userInfo.Level;
-		float basePoints = (float)userInfo.Point;
+		float baseLevel = userInfo.Level;
+		float basePoints = userInfo.Point;
 		float bestEnding = 0;
 		if (SingletonMono<GameConfig>.Instance.playedEnding) {
 			bestEnding = 100;

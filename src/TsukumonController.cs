@@ -487,7 +487,7 @@ public class TsukumonController : MonoBehaviour
             eventBuilder.SetEventCategory("Point In");
             eventBuilder.SetEventAction("Hunt Tsukumon");
             eventBuilder.SetEventLabel(GameUtil.FormatId(data.Id, prefix: "Tsu_"));
-            eventBuilder.SetEventValue((long)data.Point);
+            eventBuilder.SetEventValue(data.Point);
             eventBuilder.SetCustomDimension((int)GoogleAnalyticsCustomDimensions.UserLocation, Navigator.CurrentSceneName);
             eventBuilder.SetCustomDimension((int)GoogleAnalyticsCustomDimensions.UserId, UserInfoService.GetIdString());
 
