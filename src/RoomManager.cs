@@ -714,7 +714,7 @@ public class RoomManager : ManualSingletonMono<RoomManager> {
 	
 	public void UpdateCountbar(float time) {
 		// Maps a 60-second spawn cycle onto the 0–1 bar; for example, 45 s gives 0.75.
-		countBar.value = time/60;
+		countBar.value = time/TimeManager.SPAWN_TIME;
 	}
 	#endregion
 	

@@ -209,7 +209,7 @@ public class UserInfoUI : ManualSingletonMono<UserInfoUI>
     public void UpdateFeverTime(float time)
     {
         // The fever label shows only when 0 < time ≤ 1200 seconds.
-        if(time > 0 && time <= 1200)
+        if(time > 0 && time <= TimeManager.FEVER_TIME)
         {
             lblFeverTimeLabel.text = string.Format("フィーバータイム終了まで\n{0}", GameUtil.FormatTime(time));
         }
