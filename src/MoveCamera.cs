@@ -438,7 +438,7 @@ public class MoveCamera : SingletonMono<MoveCamera> {
 		SetTarget(null);
 	}
 	
-	public void SetNewtarget(GameObject newTarget) {
+	public void SetNewTarget(GameObject newTarget) {
 		this.newTarget = newTarget;
 		
 		if(this.newTarget != null) {

@@ -200,7 +200,7 @@ public class TsukumonController : MonoBehaviour
             {
                 huntedTimes = 0;
                 MoveCamera.Instance.SetTarget(null);
-                MoveCamera.Instance.SetNewtarget(null);
+                MoveCamera.Instance.SetNewTarget(null);
                 beHunted = false;
 
                 if (isNew)
@@ -414,7 +414,7 @@ public class TsukumonController : MonoBehaviour
         MoveCamera.Instance.SetTarget(gameObject);
         if (isNew)
         {
-            MoveCamera.Instance.SetNewtarget(gameObject);
+            MoveCamera.Instance.SetNewTarget(gameObject);
         }
         lastTap = Time.realtimeSinceStartup;
         beHunted = true;
@@ -461,7 +461,7 @@ public class TsukumonController : MonoBehaviour
 			if (isNew)
 			{
 				RoomManager.Instance.HideNewTsukumonNoti(data.Id);
-				MoveCamera.Instance.SetNewtarget(null);
+				MoveCamera.Instance.SetNewTarget(null);
 				RoomManager.Instance.UpdateNewTsukumon(data.Id);
 			}
 
@@ -655,7 +655,7 @@ public class TsukumonController : MonoBehaviour
 
         if (isNew)
         {
-            MoveCamera.Instance.SetNewtarget(null);
+            MoveCamera.Instance.SetNewTarget(null);
         }
     }
 
