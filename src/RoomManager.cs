@@ -218,7 +218,7 @@ public class RoomManager : ManualSingletonMono<RoomManager> {
 	/// The kitchen unlocks at level 12; the same threshold is repeated in OnLevelWasLoaded for the
 	/// new-room notice.
 	/// </summary>
-	public bool ShowMoveRoomKitChen {
+	public bool ShowMoveRoomKitchen {
 		get {
 			return UserInfoService.GetUserInfo().Level >= 12;
 		}
@@ -465,18 +465,18 @@ public class RoomManager : ManualSingletonMono<RoomManager> {
 		}
 		
 		GameObject character = SingletonMono<ResManager>.Instance.LoadCharacter(tsukumon.ResourceId);
-		GameObject temp = Instantiate(character) as GameObject;
+		GameObject tsukumonObject = Instantiate(character) as GameObject;
 		// With an active magic whose size factor is positive, the scale is factor × 0.5; for
 		// example, a factor of 2 gives scale 1.0. Otherwise the default is 0.5.
 		if(SingletonMono<MagicManager>.Instance.CurrentMagic != null && SingletonMono<MagicManager>.Instance.CurrentMagic.TskumonSizeFactor > 0) {
 			float newScale = SingletonMono<MagicManager>.Instance.CurrentMagic.TskumonSizeFactor * 0.5f;
-			temp.transform.localScale = new Vector3(newScale, newScale, newScale);
+			tsukumonObject.transform.localScale = new Vector3(newScale, newScale, newScale);
 		}
 		else {
-			temp.transform.localScale = new Vector3(0.5f, 0.5f, 0.5f);
+			tsukumonObject.transform.localScale = new Vector3(0.5f, 0.5f, 0.5f);
 		}
 		
-		TsukumonController controller = temp.GetComponent<TsukumonController>();
+		TsukumonController controller = tsukumonObject.GetComponent<TsukumonController>();
 		controller.Init(tsukumon, unlockedNew);
 		
 		if(unlockedNew) {
@@ -491,9 +491,9 @@ public class RoomManager : ManualSingletonMono<RoomManager> {
 	public void HideNewTsukumonNoti(int id) {
 		TsukumonController[] controllers = GameObject.FindObjectsOfType<TsukumonController>();
 		
-		foreach(TsukumonController temp in controllers) {
-			if(temp.isNew) {
-				if(id != temp.Id) {
+		foreach(TsukumonController controller in controllers) {
+			if(controller.isNew) {
+				if(id != controller.Id) {
 					return;
 				}
 			}
@@ -513,8 +513,8 @@ public class RoomManager : ManualSingletonMono<RoomManager> {
 
 		if(souvenir != null) {
 			GameObject res = SingletonMono<ResManager>.Instance.LoadSouvenir(souvenir.ResourceId);
-			GameObject temp = Instantiate(res) as GameObject;
-			SouvenirController controller = temp.GetComponent<SouvenirController>();
+			GameObject souvenirObject = Instantiate(res) as GameObject;
+			SouvenirController controller = souvenirObject.GetComponent<SouvenirController>();
 			controller.Init(souvenir);
 		}
 	}
@@ -714,7 +714,7 @@ public class RoomManager : ManualSingletonMono<RoomManager> {
 	
 	public void UpdateCountbar(float time) {
 		// Maps a 60-second spawn cycle onto the 0–1 bar; for example, 45 s gives 0.75.
-		countBar.value = time/60;
+		countBar.value = time/TimeManager.SPAWN_TIME;
 	}
 	#endregion
 	
@@ -1165,8 +1165,7 @@ public class RoomManager : ManualSingletonMono<RoomManager> {
 			// read the length of the last capture.
 			recordedTime = (long)recordInterval.TotalSeconds;
 			
-			var record = String.Format("{0:D2}:{1:D2}",recordInterval.Minutes,recordInterval.Seconds);
-			lbRecordTime.text = record;
+			lbRecordTime.text = String.Format("{0:D2}:{1:D2}",recordInterval.Minutes,recordInterval.Seconds);
 			yield return null;
 		}
 	}

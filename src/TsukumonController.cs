@@ -135,21 +135,21 @@ public class TsukumonController : MonoBehaviour
             {
                 // Chooses whether a walker spawns at an isolated point: 80% normally, only 40%
                 // during fever time.
-                ProportionValue<bool>[] percents2 = new ProportionValue<bool>[]
+                ProportionValue<bool>[] isolationPercents = new ProportionValue<bool>[]
                 {
                     ProportionValue.Create(0.8f, true),
                     ProportionValue.Create(0.2f, false)
                 };
                 if (TimeManager.Instance.IsFeverTime)
                 {
-                    percents2 = new ProportionValue<bool>[]
+                    isolationPercents = new ProportionValue<bool>[]
                     {
                         ProportionValue.Create(0.4f, true),
                         ProportionValue.Create(0.6f, false)
                     };
                 }
 
-                bool isIsolationPosition = ProportionValue.ChooseByRandom<bool>(percents2);
+                bool isIsolationPosition = ProportionValue.ChooseByRandom<bool>(isolationPercents);
                 mTrans.position = RoomManager.Instance.GetRandomSpawnPoint(isIsolationPosition);
                 Walk(false);
             }
@@ -200,7 +200,7 @@ public class TsukumonController : MonoBehaviour
             {
                 huntedTimes = 0;
                 MoveCamera.Instance.SetTarget(null);
-                MoveCamera.Instance.SetNewtarget(null);
+                MoveCamera.Instance.SetNewTarget(null);
                 beHunted = false;
 
                 if (isNew)
@@ -414,7 +414,7 @@ public class TsukumonController : MonoBehaviour
         MoveCamera.Instance.SetTarget(gameObject);
         if (isNew)
         {
-            MoveCamera.Instance.SetNewtarget(gameObject);
+            MoveCamera.Instance.SetNewTarget(gameObject);
         }
         lastTap = Time.realtimeSinceStartup;
         beHunted = true;
@@ -461,7 +461,7 @@ public class TsukumonController : MonoBehaviour
 			if (isNew)
 			{
 				RoomManager.Instance.HideNewTsukumonNoti(data.Id);
-				MoveCamera.Instance.SetNewtarget(null);
+				MoveCamera.Instance.SetNewTarget(null);
 				RoomManager.Instance.UpdateNewTsukumon(data.Id);
 			}
 
@@ -487,7 +487,7 @@ public class TsukumonController : MonoBehaviour
             eventBuilder.SetEventCategory("Point In");
             eventBuilder.SetEventAction("Hunt Tsukumon");
             eventBuilder.SetEventLabel(GameUtil.FormatId(data.Id, prefix: "Tsu_"));
-            eventBuilder.SetEventValue((long)data.Point);
+            eventBuilder.SetEventValue(data.Point);
             eventBuilder.SetCustomDimension((int)GoogleAnalyticsCustomDimensions.UserLocation, Navigator.CurrentSceneName);
             eventBuilder.SetCustomDimension((int)GoogleAnalyticsCustomDimensions.UserId, UserInfoService.GetIdString());
 
@@ -655,7 +655,7 @@ public class TsukumonController : MonoBehaviour
 
         if (isNew)
         {
-            MoveCamera.Instance.SetNewtarget(null);
+            MoveCamera.Instance.SetNewTarget(null);
         }
     }
 
