@@ -386,8 +386,8 @@ public class ContentSyncManagerV2 : MonoBehaviour
 		string rpath = Path.Combine (Application.streamingAssetsPath, "ci");
 		WWW www = new WWW (rpath.Contains ("://") ? rpath : "file://" + rpath);
 		yield return www;
-		string riStr = www.text;
-		Dictionary<string, object> fileTable = MiniJSON.Json.Deserialize (riStr) as Dictionary<string, object>;
+		string ciStr = www.text;
+		Dictionary<string, object> fileTable = MiniJSON.Json.Deserialize (ciStr) as Dictionary<string, object>;
 
 		StorageHelper.Begin ();
 		foreach (long id in downloadList) {

@@ -153,9 +153,9 @@ public class Resource : JsonSerializer,JsonDeserializer
 		string path = GetLocalLinkOfResource (id);
 		try {
 			StreamReader reader = new StreamReader (path);
-			string json =reader.ReadToEnd ();
+			string html =reader.ReadToEnd ();
 			reader.Close ();
-			return json;
+			return html;
 		} catch {
 			// Do nothing
 		}

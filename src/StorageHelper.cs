@@ -222,11 +222,11 @@ public class StorageHelper : StorageManager
 
 	public static long GetVersionServerData()
 	{
-		string count = GetResourceContentString (PREF_TABLE_NAME, VERSION_SERVER_DATA);
-		if (string.IsNullOrEmpty(count)) {
+		string version = GetResourceContentString (PREF_TABLE_NAME, VERSION_SERVER_DATA);
+		if (string.IsNullOrEmpty(version)) {
 			return 0;
 		}else{
-			return long.Parse (count);
+			return long.Parse (version);
 		}
 	}
 	/// <summary>
@@ -234,11 +234,11 @@ public class StorageHelper : StorageManager
 	/// </summary>
 	public static long GetLastPublishId()
 	{
-		string count = GetResourceContentString (PREF_TABLE_NAME, LAST_PUBLISH_ID);
-		if (string.IsNullOrEmpty(count)) {
+		string publishId = GetResourceContentString (PREF_TABLE_NAME, LAST_PUBLISH_ID);
+		if (string.IsNullOrEmpty(publishId)) {
 			return 0;
 		}else{
-			return long.Parse (count);
+			return long.Parse (publishId);
 		}
 	}
 
