@@ -172,7 +172,7 @@ public class GameConfig : SingletonMono<GameConfig>
     /// <summary>
     /// The day of the year of the last login sync; -1 before the first.
     /// </summary>
-    public static int GetLasTimeLogin()
+    public static int GetLastTimeLogin()
     {
         return PlayerPrefs.GetInt("last_time_login", -1);
     }

@@ -59,7 +59,7 @@ public class SyncDataManager : MonoBehaviour {
 	
 	
 	public void SyncDataLogin() {
-		int lastTimeLogin = GameConfig.GetLasTimeLogin();
+		int lastTimeLogin = GameConfig.GetLastTimeLogin();
 		System.DateTime currentTime = System.DateTime.Now;
 		int currentTimeLogin = currentTime.DayOfYear;
 		
