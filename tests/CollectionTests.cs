@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The collection, screenshots, the album and sharing (issue 12: jobs 21, 22, 23).</summary>
+/// <summary>The collection, screenshots, the album and sharing.</summary>
 public class CollectionTests
 {
     static void Open(Scene scene)

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Top (issue 6, job 6) and the dialog system (job 36).</summary>
+/// <summary>Top and the dialog system.</summary>
 public class DialogTests
 {
     static void Tap()

@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Issue 14 (job 29): the endings, from the navigator in the room to the replays in the settings.</summary>
+/// <summary>The endings, from the navigator in the room to the replays in the settings.</summary>
 public class EndingTests
 {
     /// <summary>Taps, a frame down and a frame up, until done: they close each line once typed out.</summary>

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>Level-up, items (radar, magic) and exchange (issue 9, jobs 14, 15, 16).</summary>
+/// <summary>Level-up, items (radar, magic) and exchange.</summary>
 public class ItemTests
 {
     /// <summary>A returning player, without fever (it would cover the room), with these points.</summary>

@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
 
-/// <summary>Rooms (issue 8): the camera, the −10 s skip, moving between rooms, the lights and the TV.</summary>
+/// <summary>Rooms: the camera, the −10 s skip, moving between rooms, the lights and the TV.</summary>
 public class RoomMoveTests
 {
     /// <summary>A returning player, without fever (which would take the camera).</summary>

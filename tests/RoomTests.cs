@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Rooms (issue 7): TimeManager's counters spawn creatures, six taps catch one, its points are collected; souvenirs.</summary>
+/// <summary>Rooms: TimeManager's counters spawn creatures, six taps catch one, its points are collected; souvenirs.</summary>
 public class RoomTests
 {
     /// <summary>A first start (without fever, which would cover the room), the player waiting on the top page.</summary>

@@ -6,7 +6,7 @@ using UnityEngine;
 using UnityEngine.SocialPlatforms;
 using Xunit;
 
-/// <summary>Issue 15: ranking (job 30), video recording (24), the offer wall and ads (31), analytics (32).</summary>
+/// <summary>Ranking, video recording, the offer wall and ads, analytics.</summary>
 public class SdkTests
 {
     /// <summary>A returning player (no fever) with the server's check-startup settings changed, in the main room.</summary>

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Issue 11: fever time (job 20), the review prompt (28), settings and help (27), news (25), the serial code (26).</summary>
+/// <summary>Fever time, the review prompt, settings and help, news, the serial code.</summary>
 public class SettingsTests
 {
     /// <summary>A returning player with the server's settings changed (no fever unless given).</summary>

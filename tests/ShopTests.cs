@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The shop (issue 10, job 17), the rewarded video (18) and the festival room (19).</summary>
+/// <summary>The shop, the rewarded video and the festival room.</summary>
 public class ShopTests
 {
     /// <summary>A returning player in the main room, with no fever to come (it would refuse the festival).</summary>

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The first start (issue 4): check-startup, registration, session, seed rows, push token.</summary>
+/// <summary>The first start: check-startup, registration, session, seed rows, push token.</summary>
 public class StartupTests
 {
     internal static string[] Paths()

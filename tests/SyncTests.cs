@@ -5,7 +5,7 @@ using System.Text.Json.Nodes;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Data sync (issue 5): master data, player data and content, started by CheckStartup.</summary>
+/// <summary>Data sync: master data, player data and content, started by CheckStartup.</summary>
 public class SyncTests
 {
     private static int Count(GameServer server, string path)

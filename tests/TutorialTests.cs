@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The opening tutorial (issue 13, job 7) and the first-time guidance in the main room (job 8).</summary>
+/// <summary>The opening tutorial and the first-time guidance in the main room.</summary>
 public class TutorialTests
 {
     static void Tap()
