@@ -35,7 +35,7 @@ public class GooglePlayGamesManager
         get
         {
             // GetInt yields 0 for a missing key, so a first launch reads as never signed in.
-            return (PlayerPrefs.GetInt(googleLoginPrefix) == 1)? true : false;
+            return PlayerPrefs.GetInt(googleLoginPrefix) == 1;
         }
 
         set
